@@ -14,6 +14,9 @@ public class LBACGCMgr : MonoBehaviour
 {
 	private static LBACGCMgr _instance;
 
+	// SaveACScore types (SendACScore cases 0..3).
+	public enum ACSCore { CONNECT, NEW_RES, USER_PROGRESS, ADS }
+
 	/// <summary>
 	/// This flag guards the leaderboard and achievement buttons against re-entry. It stays true
 	/// from Awake until Start has finished Init.

@@ -84,7 +84,7 @@ public class PrestigeItem : MonoBehaviour {
 	/// 프티니지 효과 설정
 	/// </summary>
 	/// <param name="desc">프티니지 효과 값</param>
-	public void SetDesc(string desc, string nextdesc)
+	public void SetDesc(string desc, string nextdesc = "")
 	{
 		this.lblEffect.text		= desc;
 		this.lblNextEffect.text	= nextdesc;

@@ -38,6 +38,7 @@ public class TCDataMgr : Singleton<TCDataMgr>
     public const int	UPDATE_SUB				=   0;
     public const int	UPDATE_CUSTOMIZE		=   0;
     public const int	UPDATE_LEFTTIME			=	2;		//현재 사용 중인 시간
+    public const int	RT_Dia					=	1;		// mission RewType paid in diamonds
 
     protected bool	bCheck;
     protected bool	bLoad;

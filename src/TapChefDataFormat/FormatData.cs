@@ -435,6 +435,22 @@ namespace TapChefDataFormat
 		public int IHave;
 	}
 
+	/// <summary>
+	/// One MissionData.xml row (mirrors the CurMissionData table). MssType is a MissionMgr.TYPE_*
+	/// value; RewType TCDataMgr.RT_Dia pays diamonds, any other gold.
+	/// </summary>
+	public class sMissionData
+	{
+		public int ID;
+		public string Desc;
+		public int MssRate;
+		public int MssType;
+		public int SubType;
+		public int MssCond;
+		public float MssReward;
+		public int RewType;
+	}
+
 	public class ApkInfoFormat
 	{
 		/// <summary>

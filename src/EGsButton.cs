@@ -1,0 +1,7 @@
+/// <summary>
+/// Extra SQL argument of the skill sums (not used by the query).
+/// </summary>
+public enum EGsButton
+{
+	SCREW = 0,
+}

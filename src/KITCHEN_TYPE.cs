@@ -1,0 +1,7 @@
+/// <summary>
+/// KitchenData TYPE.
+/// </summary>
+public enum KITCHEN_TYPE
+{
+	TOOL_TYPE_COUNTER = 4,
+}

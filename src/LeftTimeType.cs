@@ -1,0 +1,7 @@
+/// <summary>
+/// LeftTimeData TYPE.
+/// </summary>
+public enum LeftTimeType
+{
+	PETEVENT = 10,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Card list position checked after a new restaurant opens.
+/// </summary>
+public enum WinCondType
+{
+	NEWRESTAURANT = 8,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// UIGame.SetMenuBadge index.
+/// </summary>
+public enum eGameMenu
+{
+	Prestige = 4,
+}
