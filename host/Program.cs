@@ -7,7 +7,11 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		if (args.Length == 2 && args[0] == "--make-db") { MakeDb.Run(args[1]); return 0; }
+		if (args.Length == 2 && args[0] == "--make-db")
+		{
+			MakeDb.Run(args[1]);
+			return 0;
+		}
 		string sData = Path.Combine(Environment.CurrentDirectory, "data");
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--data")

@@ -13,6 +13,7 @@ using UnityEngine.Events;
 public class SceneKit
 {
 	readonly List<Component> members = new List<Component>();
+	readonly List<Component> links = new List<Component>();
 	readonly GameObject goPrefabs;
 
 	/// <summary>Array sizes by "Type.field" (or ".field" for any type).</summary>
@@ -21,10 +22,27 @@ public class SceneKit
 	/// <summary>Component types of prefab fields whose name does not say it ("prfX" holds an X).</summary>
 	public Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
 
+	/// <summary>Components an object made for a field carries besides the field's type, by "Type.field"
+	/// or by the field's type name; for an abstract field type the first one is the field's.</summary>
+	public Dictionary<string, Type[]> with = new Dictionary<string, Type[]>
+	{
+		["UIScrollView"] = new[] { typeof(UIPanel) },	// NGUI: a scroll view requires its clipping panel
+	};
+
+	/// <summary>Shared scene objects by field name (the cameras): such a field gets this object, its
+	/// transform or its component of the field's type.</summary>
+	public Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
+
+	/// <summary>False: a cmpX field with no manager of its type stays empty (the scene has none).</summary>
+	public bool makeLinks = true;
+
 	/// <summary>Fields left empty, by "Type.field".</summary>
 	public HashSet<string> skip = new HashSet<string>();
 
-	/// <summary>Objects that start active although their name says panel or popup, by "Type.field".</summary>
+	/// <summary>Objects whose name says they are shown only on demand start inactive.</summary>
+	static readonly string[] arSTR_Hidden = { "Panel", "Popup", "Loading" };
+
+	/// <summary>Objects that start active although their name says panel, popup or loading, by "Type.field".</summary>
 	public HashSet<string> active = new HashSet<string>();
 
 	public SceneKit()
@@ -52,17 +70,18 @@ public class SceneKit
 		return go;
 	}
 
-	/// <summary>A scene member: its fields are filled by Wire, and others link to it.</summary>
+	/// <summary>A scene member: its fields are filled by Wire, and the others' cmpX fields link to it.</summary>
 	public T Add<T>(string sPath) where T : Component
 	{
 		T c = Make(sPath).AddComponent<T>();
 		members.Add(c);
+		links.Add(c);
 		return c;
 	}
 
 	public T Get<T>() where T : Component
 	{
-		return members.OfType<T>().FirstOrDefault();
+		return links.OfType<T>().FirstOrDefault();
 	}
 
 	/// <summary>Fills the empty fields of every member, and of what that creates.</summary>
@@ -78,7 +97,8 @@ public class SceneKit
 		{
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || f.IsInitOnly)
+				// what the inspector shows: public or [SerializeField], not [HideInInspector]
+				if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || f.IsInitOnly || f.IsDefined(typeof(HideInInspector)))
 					continue;
 				string sKey = t.Name + "." + f.Name;
 				if (skip.Contains(sKey))
@@ -97,11 +117,11 @@ public class SceneKit
 					}
 					for (int i = 0; i < ar.Length; i++)
 						if (ar.GetValue(i) == null || ar.GetValue(i) is UnityEngine.Object o && o == null)
-							ar.SetValue(Create(ft.GetElementType(), f.Name + i, sKey, c, iDepth, i, bPrefab), i);
+							ar.SetValue(Create(ft.GetElementType(), f.Name + i, sKey, c, iDepth, bPrefab), i);
 					f.SetValue(c, ar);
 				}
 				else if (IsSceneType(ft) && (v == null || v is UnityEngine.Object uo && uo == null))
-					f.SetValue(c, Create(ft, f.Name, sKey, c, iDepth, -1, bPrefab));
+					f.SetValue(c, Create(ft, f.Name, sKey, c, iDepth, bPrefab));
 			}
 		}
 	}
@@ -111,38 +131,69 @@ public class SceneKit
 		return typeof(UnityEngine.Object).IsAssignableFrom(t) || t == typeof(UnityEvent);
 	}
 
-	object Create(Type t, string sName, string sKey, Component owner, int iDepth, int index, bool bPrefab)
+	object Create(Type t, string sName, string sKey, Component owner, int iDepth, bool bPrefab)
 	{
 		if (t == typeof(UnityEvent))
 			return new UnityEvent();
 		if (t == typeof(GameObject) && sName.StartsWith("prf"))
 			return Prefab(sName, sKey);
-		if (typeof(Component).IsAssignableFrom(t) && t != typeof(Transform) && t != typeof(RectTransform))
-		{
-			List<Component> found = members.Where(m => t.IsInstanceOfType(m) && m != owner).ToList();
-			if (found.Count > 0 && (index < 0 || index < found.Count))
-				return found[Math.Max(index, 0)];
-		}
+		if (named.TryGetValue(sName, out GameObject goNamed))
+			return t == typeof(GameObject) ? goNamed : typeof(Transform).IsAssignableFrom(t) ? goNamed.transform : Comp(goNamed, t);
+		bool bLink = sName.StartsWith("cmp") && typeof(Component).IsAssignableFrom(t);
+		if (bLink && links.FirstOrDefault(m => t.IsInstanceOfType(m) && m != owner) is Component found)
+			return found;
+		// a template cannot hold scene objects: its manager links are set by the code that clones it
+		if (bLink && (bPrefab || !makeLinks))
+			return null;
 		if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
 		{
 			UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(t, true);
 			asset.name = sName;
 			return asset;
 		}
-		GameObject go = t == typeof(RectTransform) ? new GameObject(sName, typeof(RectTransform)) : new GameObject(sName);
-		go.transform.SetParent(owner.transform);
-		if ((sName.Contains("Panel") || sName.Contains("Popup")) && !active.Contains(sKey))
-			go.SetActive(false);
+		Type[] arWith = with.TryGetValue(sKey, out Type[] w) || with.TryGetValue(t.Name, out w) ? w : new Type[0];
+		if (t.IsAbstract)
+			t = arWith[0];
+		GameObject go;
+		// "xSelf" is a component of the owner's own object (twpSelf, lblSelf, trfSelf ...)
+		if (sName.EndsWith("Self") && t != typeof(GameObject) && (t != typeof(RectTransform) || owner.transform is RectTransform))
+			go = owner.gameObject;
+		else
+		{
+			go = t == typeof(RectTransform) ? new GameObject(sName, typeof(RectTransform)) : new GameObject(sName);
+			go.transform.SetParent(owner.transform);
+			if (t == typeof(GameObject) && arSTR_Hidden.Any(sName.Contains) && !active.Contains(sKey))
+				go.SetActive(false);
+		}
+		foreach (Type tw in arWith)
+			if (tw != t && Comp(go, tw) == null)
+				Join(go.AddComponent(tw), false, iDepth, bPrefab);
 		if (t == typeof(GameObject))
 			return go;
 		if (typeof(Transform).IsAssignableFrom(t))
 			return go.transform;
-		Component c = go.AddComponent(t);
-		if (t.Assembly != typeof(MonoBehaviour).Assembly && !bPrefab)
+		return Comp(go, t) ?? Join(go.AddComponent(t), bLink, iDepth, bPrefab);
+	}
+
+	/// <summary>A component made for a field: own classes become members (filled by Wire), the
+	/// others are filled at once; a sprite widget holds the placeholder art the scene gave it.</summary>
+	Component Join(Component c, bool bLink, int iDepth, bool bPrefab)
+	{
+		if (bLink)
+			links.Add(c);
+		if (c is UI2DSprite ui2d)
+			ui2d.sprite2D = new Sprite { name = c.name };
+		if (c.GetType().Assembly != typeof(MonoBehaviour).Assembly && !bPrefab)
 			members.Add(c);
 		else if (iDepth < 4)
 			Fill(c, iDepth + 1, bPrefab);
 		return c;
+	}
+
+	/// <summary>The object's component of a type (the engine stand-in has only the generic form).</summary>
+	public static Component Comp(GameObject go, Type t)
+	{
+		return (Component)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(t).Invoke(go, null);
 	}
 
 	GameObject Prefab(string sName, string sKey)
