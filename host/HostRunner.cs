@@ -40,7 +40,8 @@ public static class HostRunner
 	/// <summary>Runs one command line; false after quit.</summary>
 	public static bool Execute(string sLine)
 	{
-		int iHash = sLine.IndexOf('#');
+		// `#` starts a comment at the line's start or after a space; `Type#N` is no comment
+		int iHash = (" " + sLine).IndexOf(" #");
 		if (iHash >= 0)
 			sLine = sLine.Substring(0, iHash);
 		string[] arWord = sLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -103,7 +104,7 @@ public static class HostRunner
 			iNth = int.Parse(sType.Substring(iSharp + 1));
 			sType = sType.Substring(0, iSharp);
 		}
-		Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(sType)).FirstOrDefault(t => t != null);
+		Type type = typeof(ConnectDBMgr).Assembly.GetType(sType) ?? typeof(UILabel).Assembly.GetType(sType);
 		if (type == null)
 			throw new ArgumentException("no type " + sType);
 		UnityEngine.Object[] arFound = UnityEngine.Object.FindObjectsOfType(type);

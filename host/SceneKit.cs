@@ -39,8 +39,8 @@ public class SceneKit
 	/// <summary>Fields left empty, by "Type.field".</summary>
 	public HashSet<string> skip = new HashSet<string>();
 
-	/// <summary>Objects whose name says they are shown only on demand start inactive.</summary>
-	static readonly string[] arSTR_Hidden = { "Panel", "Popup", "Loading" };
+	/// <summary>Objects (and holders) whose name says they are shown only on demand start inactive.</summary>
+	static readonly string[] arSTR_Hidden = { "Panel", "Popup", "Loading", "Invisible" };
 
 	/// <summary>Objects that start active although their name says panel, popup or loading, by "Type.field".</summary>
 	public HashSet<string> active = new HashSet<string>();
@@ -162,7 +162,7 @@ public class SceneKit
 		{
 			go = t == typeof(RectTransform) ? new GameObject(sName, typeof(RectTransform)) : new GameObject(sName);
 			go.transform.SetParent(owner.transform);
-			if (t == typeof(GameObject) && arSTR_Hidden.Any(sName.Contains) && !active.Contains(sKey))
+			if ((t == typeof(GameObject) || t == typeof(Transform)) && arSTR_Hidden.Any(sName.Contains) && !active.Contains(sKey))
 				go.SetActive(false);
 		}
 		foreach (Type tw in arWith)

@@ -51,10 +51,34 @@ public static class Scenes
 
 	static Vector3 V(float x, float y) { return new Vector3(x, y, 0f); }
 
+	/// <summary>Puts each element of parallel widget arrays inside element i of the first (an icon
+	/// and its progress bar and time label).</summary>
+	static void Group(Array arParent, params Array[] arChild)
+	{
+		for (int i = 0; i < arParent.Length; i++)
+			foreach (Array ar in arChild)
+				Trf(ar.GetValue(i)).SetParent(Trf(arParent.GetValue(i)));
+	}
+
+	static Transform Trf(object o)
+	{
+		return o is GameObject go ? go.transform : ((Component)o).transform;
+	}
+
 	/// <summary>A curve object's control points.</summary>
 	static void Course(BezierCurve bc, params Vector3[] arV3)
 	{
 		bc.arV3Point = arV3;
+	}
+
+	/// <summary>The chef's food animation: its animation events step the food (ChangeFoodStep, which
+	/// no field names); the main camera widens on narrow screens (AutoSizeCamera).</summary>
+	static void Chef(CharacterFSM cmpChar)
+	{
+		GameObject go = SceneKit.Make("AnimFood", cmpChar.transform);
+		Set(cmpChar, "goAnimFood", go);
+		Set(cmpChar, "animFood", go.AddComponent<Animator>());
+		go.AddComponent<ChangeFoodStep>().cmpCharacterFSM = cmpChar;
 	}
 
 	static void BuildTitle()
@@ -126,6 +150,7 @@ public static class Scenes
 		// cameras shared by the touch handlers and the effects that map between them
 		GameObject goMain = SceneKit.Make("Main Camera"), goUI = SceneKit.Make("UI Root/Camera");
 		goMain.AddComponent<Camera>().orthographicSize = 6.4f;	// 12.8 world units over the screen height
+		goMain.AddComponent<AutoSizeCamera>();
 		goUI.AddComponent<Camera>();
 		SceneKit.Make("UI Root/CameraPanel").AddComponent<Camera>();
 		SceneKit.Make("UI Root/CameraPopup").AddComponent<Camera>();
@@ -138,6 +163,7 @@ public static class Scenes
 		kit.named["goCameraKit"] = kit.named["trfCameraKit"] = goKit;	// KitchenMgr shows and moves one kitchen camera
 
 		CharacterFSM cmpChar = kit.Add<CharacterFSM>("CharacterWrapper/Character");
+		Chef(cmpChar);
 		ToolFSM[] arTool = new ToolFSM[arSTR_Tool.Length];
 		for (int i = 0; i < arTool.Length; i++)
 		{
@@ -194,7 +220,7 @@ public static class Scenes
 		PetUIFSM cmpPetUI = kit.Add<PetUIFSM>("UI Root/PetUI");
 		kit.Add<SubCharFSM>("CharacterWrapper/SubCharacter");
 		SettingsMgr cmpSettings = kit.Add<SettingsMgr>("SettingsMgr");	// its Awake reloads every manager's text
-		UIGame cmpUIGame = kit.Add<UIGame>("UIGame");	// last: its Awake closes the panels, its Start sums up
+		kit.Add<UIGame>("UIGame");	// last: its Awake closes the panels, its Start sums up
 
 		// sizes the code indexes
 		foreach (string s in new[] { "asSkillInvoke", "arMethodSkillStart", "arBtnSkillInvoke", "arUi2dSkillIcon", "arUi2dSkillReuse", "arLblSkillReuse" })
@@ -203,7 +229,8 @@ public static class Scenes
 			kit.sizes["UseTimeMgr." + s] = 4;	// SkillAppInfo.SkillMax
 		foreach (string s in new[] { "arGoDrinkIcon", "arUi2dDrinkPrg", "arLblDrinkTime" })
 			kit.sizes["UseTimeMgr." + s] = 3;	// timed drinks DrinkMgr.I_CABIL, I_AUTOTAP, I_CRTRATE (I_GOLD is instant)
-		foreach (string s in new[] { "arGoBoostIcon", "arTwsBoostIcon", "arUi2dBoostPrg", "arLblBoostTime" })
+		kit.skip.Add("UseTimeMgr.arTwsBoostIcon");	// on the icons, below
+		foreach (string s in new[] { "arGoBoostIcon", "arUi2dBoostPrg", "arLblBoostTime" })
 			kit.sizes["UseTimeMgr." + s] = 6;	// BoostType 1..5, and 6 the octo-tap icon (GetTouch.SetOctoTap)
 		foreach (string s in new[] { "arTrfMDList", "arSvModule", "arGoBadge", "arTglTab", "arTrfTab", "arGoModuleTapGrid", "arAtlasIcon" })
 			kit.sizes["CustomMgr." + s] = 7;	// CUSTOM_MAIN_TYPE.COUNT: parts 0..5 and skin 6
@@ -247,13 +274,11 @@ public static class Scenes
 		Clip(kit.Get<ManageMgr>().svMarketStaff, 450f);	// ManageMgr: "a 450 high view with 100 high cells"
 		Clip(kit.Get<AchieveMgr>().svAchieve, 750f);	// AchieveMgr: "a 750 view and 100 cells"
 		Clip(cmpKitchen.svTool, 420f);	// KitchenMgr: "a 420-high view with 100-high rows"
-		Clip(cmpKitchen.svToolMenu, 420f);
 		Clip(cmpRes.svResItem, 500f);	// ResMgr: "panel 500, cell 120"
 		foreach (UIScrollView sv in cmpCustom.arSvModule)
 			Clip(sv, 400f);	// CustomMgr: "a 400 high view with 120 high lines"
 		foreach (UIScrollView sv in cmpCard.arSvCard)
-			Clip(sv, 500f);
-		Clip(kit.Get<CertMgr>().svPasv, 450f);
+			Clip(sv, 500f);	// CardMgr: room for four 120 lines and the 24 gap
 		cmpCustom.prfModuleLine.GetComponent<UISprite>().height = 120;	// a line of four costume items
 		for (int i = 0; i < 7; i++)
 		{
@@ -283,12 +308,26 @@ public static class Scenes
 		for (int i = 0; i < arTglLang.Length; i++)
 			On<LanguageItem>(arTglLang[i]).index = i;
 		cmpKitchen.arCmpToolFSM = arTool;
+		// the skill and drink icons wait in the hidden holder and move to the shown table while their
+		// time runs, with their bar and label; the boost icons sit in the table, shown on demand
+		UseTimeMgr cmpUT = kit.Get<UseTimeMgr>();
+		Group(cmpUT.arGoSkillIcon, cmpUT.arUi2dSkillPrg, cmpUT.arLblSkillTime);
+		Group(cmpUT.arGoDrinkIcon, cmpUT.arUi2dDrinkPrg, cmpUT.arLblDrinkTime);
+		Group(cmpUT.arGoBoostIcon, cmpUT.arUi2dBoostPrg, cmpUT.arLblBoostTime);
+		foreach (GameObject go in cmpUT.arGoSkillIcon.Concat(cmpUT.arGoDrinkIcon))
+			go.transform.SetParent(cmpUT.trfSkillDrinkBoostInvisible);
+		foreach (GameObject go in cmpUT.arGoBoostIcon)
+			go.transform.SetParent(cmpUT.tblSkillDrinkBoost.transform);
+		cmpUT.arTwsBoostIcon = cmpUT.arGoBoostIcon.Select(go => go.AddComponent<TweenScale>()).ToArray();	// the icon pops itself
+		// a skill button holds its icon, cooldown fill and cooldown label
+		Group(cmpSkill.arBtnSkillInvoke, cmpSkill.arUi2dSkillIcon, cmpSkill.arUi2dSkillReuse, cmpSkill.arLblSkillReuse);
 		// each skill's effect on the chef starts with the skill and ends with its time
+		Action[] arShow = { cmpChar.ShowEfcSkill1, cmpChar.ShowEfcSkill2, cmpChar.ShowEfcSkill3, cmpChar.ShowEfcSkill4 };
+		Action[] arHide = { cmpChar.HideEfcSkill1, cmpChar.HideEfcSkill2, cmpChar.HideEfcSkill3, cmpChar.HideEfcSkill4 };
 		for (int i = 0; i < 4; i++)
 		{
-			MethodInfo miShow = typeof(CharacterFSM).GetMethod("ShowEfcSkill" + (i + 1)), miHide = typeof(CharacterFSM).GetMethod("HideEfcSkill" + (i + 1));
-			cmpSkill.arMethodSkillStart[i].AddListener((Action)Delegate.CreateDelegate(typeof(Action), cmpChar, miShow));
-			kit.Get<UseTimeMgr>().arMethodSkillFinish[i].AddListener((Action)Delegate.CreateDelegate(typeof(Action), cmpChar, miHide));
+			cmpSkill.arMethodSkillStart[i].AddListener(arShow[i]);
+			cmpUT.arMethodSkillFinish[i].AddListener(arHide[i]);
 		}
 		// the fairy waits off screen and flies three courses across the kitchen
 		cmpFairy.trfFairy.position = V(0f, 9f);
@@ -310,6 +349,7 @@ public static class Scenes
 		kit.Add<ShopReadMgr>("ShopReadMgr");
 		GameObject goMain = SceneKit.Make("Main Camera"), goUI = SceneKit.Make("UI Root/Camera");
 		goMain.AddComponent<Camera>().orthographicSize = 6.4f;
+		goMain.AddComponent<AutoSizeCamera>();
 		goUI.AddComponent<Camera>();
 		SceneKit.Make("UI Root/CameraPanel").AddComponent<Camera>();
 		SceneKit.Make("UI Root/CameraPopup").AddComponent<Camera>();
@@ -319,6 +359,8 @@ public static class Scenes
 		kit.named["cameraUIPopup"] = GameObject.Find("UI Root/CameraPopup");
 		CharacterFSM cmpPlayer = kit.Add<CharacterFSM>("CharacterWrapper/Character");
 		CharacterFSM cmpEnemy = kit.Add<CharacterFSM>("EnemyWrapper/Character");
+		Chef(cmpPlayer);
+		Chef(cmpEnemy);
 		ContestMgr cmpContest = kit.Add<ContestMgr>("ContestMgr");
 		Set(cmpContest, "charPlayerFSM", cmpPlayer);
 		Set(cmpContest, "charEnemyFSM", cmpEnemy);

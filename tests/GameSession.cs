@@ -48,12 +48,39 @@ public sealed class GameSession : IDisposable
 		return output.ToString().Substring(iFrom);
 	}
 
+	Type GameType(string sType)
+	{
+		return context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(sType)
+			?? context.LoadFromAssemblyName(new AssemblyName("Game")).GetType(sType);
+	}
+
 	/// <summary>Calls a static method of a stand-in or game type inside this run.</summary>
 	public object Call(string sType, string sMethod, params object[] arArg)
 	{
-		Type t = context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(sType)
-			?? context.LoadFromAssemblyName(new AssemblyName("Game")).GetType(sType);
-		return t.GetMethod(sMethod).Invoke(null, arArg);
+		return GameType(sType).GetMethod(sMethod).Invoke(null, arArg);
+	}
+
+	/// <summary>A value inside the run by a path of members: "TCDataMgr.playData.TapCount",
+	/// "TCDataMgr.Instance.skillDataList[0].Level"; a component type starts from the scene's
+	/// active one of that type ("CookMgr.biCookHP").</summary>
+	public object Get(string sPath)
+	{
+		string[] arPart = sPath.Split('.');
+		Type t = GameType(arPart[0]);
+		object o = null;
+		const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+		for (int i = 1; i < arPart.Length; i++)
+		{
+			string sName = arPart[i].Split('[')[0];
+			Type tt = o?.GetType() ?? t;
+			MemberInfo m = (MemberInfo)tt.GetField(sName, flags) ?? tt.GetProperty(sName, flags);
+			if (o == null && m is FieldInfo { IsStatic: false } || m is PropertyInfo { GetMethod.IsStatic: false } && o == null)
+				o = GameType("UnityEngine.Object").GetMethod("FindObjectOfType").Invoke(null, new object[] { t });
+			o = m is FieldInfo fi ? fi.GetValue(o) : ((PropertyInfo)m).GetValue(o);
+			if (arPart[i].EndsWith("]"))
+				o = ((System.Collections.IList)o)[int.Parse(arPart[i].Split('[')[1].TrimEnd(']'))];
+		}
+		return o;
 	}
 
 	/// <summary>The value of a label as `show` prints it.</summary>
