@@ -60,6 +60,15 @@ public sealed class GameSession : IDisposable
 		return GameType(sType).GetMethod(sMethod).Invoke(null, arArg);
 	}
 
+	/// <summary>Calls a method on the object a path leads to: "TGoldMgr.Instance.AlterAddChar".</summary>
+	public object Invoke(string sPath, params object[] arArg)
+	{
+		int iDot = sPath.LastIndexOf('.');
+		object o = Get(sPath.Substring(0, iDot));
+		string sName = sPath.Substring(iDot + 1);
+		return o.GetType().GetMethods().First(m => m.Name == sName && m.GetParameters().Length == arArg.Length).Invoke(o, arArg);
+	}
+
 	/// <summary>A value inside the run by a path of members: "TCDataMgr.playData.TapCount",
 	/// "TCDataMgr.Instance.skillDataList[0].Level"; a component type starts from the scene's
 	/// active one of that type ("CookMgr.biCookHP").</summary>
@@ -67,18 +76,17 @@ public sealed class GameSession : IDisposable
 	{
 		string[] arPart = sPath.Split('.');
 		Type t = GameType(arPart[0]);
-		object o = null;
+		Type tObject = GameType("UnityEngine.Object");
+		object o = tObject.IsAssignableFrom(t) ? tObject.GetMethod("FindObjectOfType").Invoke(null, new object[] { t }) : null;
 		const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
 		for (int i = 1; i < arPart.Length; i++)
 		{
 			string sName = arPart[i].Split('[')[0];
 			Type tt = o?.GetType() ?? t;
 			MemberInfo m = (MemberInfo)tt.GetField(sName, flags) ?? tt.GetProperty(sName, flags);
-			if (o == null && m is FieldInfo { IsStatic: false } || m is PropertyInfo { GetMethod.IsStatic: false } && o == null)
-				o = GameType("UnityEngine.Object").GetMethod("FindObjectOfType").Invoke(null, new object[] { t });
 			o = m is FieldInfo fi ? fi.GetValue(o) : ((PropertyInfo)m).GetValue(o);
-			if (arPart[i].EndsWith("]"))
-				o = ((System.Collections.IList)o)[int.Parse(arPart[i].Split('[')[1].TrimEnd(']'))];
+			foreach (string sIndex in arPart[i].Split('[').Skip(1))
+				o = ((System.Collections.IList)o)[int.Parse(sIndex.TrimEnd(']'))];
 		}
 		return o;
 	}
