@@ -76,6 +76,8 @@ public static class HostRunner
 					TimeServer.TimeServerStub.AddHours(double.Parse(arWord[1], CultureInfo.InvariantCulture));
 					break;
 				case "quit":
+					// a device pauses the app before it ends
+					EngineLoop.Broadcast("OnApplicationPause", true);
 					EngineLoop.Broadcast("OnApplicationQuit");
 					output.Flush();
 					return false;

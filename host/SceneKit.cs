@@ -40,7 +40,7 @@ public class SceneKit
 	public HashSet<string> skip = new HashSet<string>();
 
 	/// <summary>Objects (and holders) whose name says they are shown only on demand start inactive.</summary>
-	static readonly string[] arSTR_Hidden = { "Panel", "Popup", "Loading", "Invisible" };
+	static readonly string[] arSTR_Hidden = { "Panel", "Popup", "Loading", "Invisible", "Badge" };
 
 	/// <summary>Objects that start active although their name says panel, popup or loading, by "Type.field".</summary>
 	public HashSet<string> active = new HashSet<string>();
@@ -155,8 +155,9 @@ public class SceneKit
 		if (t.IsAbstract)
 			t = arWith[0];
 		GameObject go;
-		// "xSelf" is a component of the owner's own object (twpSelf, lblSelf, trfSelf ...)
-		if (sName.EndsWith("Self") && t != typeof(GameObject) && (t != typeof(RectTransform) || owner.transform is RectTransform))
+		// "xSelf" is a component of the owner's own object (twpSelf, lblSelf, trfSelf ...), but the
+		// item image imgSelf is a child that the items show and hide
+		if (sName.EndsWith("Self") && sName != "imgSelf" && t != typeof(GameObject) && (t != typeof(RectTransform) || owner.transform is RectTransform))
 			go = owner.gameObject;
 		else
 		{
@@ -208,5 +209,34 @@ public class SceneKit
 		foreach (Type t in arType)
 			Fill(go.AddComponent(t), 1, true);
 		return go;
+	}
+}
+
+/// <summary>NGUI's tween onFinished as a prefab wires it: calls the target's method once the tween
+/// has run to its end (an effect going back to its pool).</summary>
+public class TweenEnd : MonoBehaviour
+{
+	public UITweener tween;
+	public MonoBehaviour target;
+	public string sMethod;
+	bool bPlaying;
+
+	public static void Join(UITweener tween, MonoBehaviour target, string sMethod)
+	{
+		TweenEnd te = target.gameObject.AddComponent<TweenEnd>();
+		te.tween = tween;
+		te.target = target;
+		te.sMethod = sMethod;
+	}
+
+	void Update()
+	{
+		if (tween.enabled)
+			bPlaying = true;
+		else if (bPlaying)
+		{
+			bPlaying = false;
+			EngineLoop.Send(target, sMethod);
+		}
 	}
 }

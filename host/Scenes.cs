@@ -151,7 +151,7 @@ public static class Scenes
 		GameObject goMain = SceneKit.Make("Main Camera"), goUI = SceneKit.Make("UI Root/Camera");
 		goMain.AddComponent<Camera>().orthographicSize = 6.4f;	// 12.8 world units over the screen height
 		goMain.AddComponent<AutoSizeCamera>();
-		goUI.AddComponent<Camera>();
+		goUI.AddComponent<Camera>().orthographicSize = 640f;	// NGUI pixels: 1280 over the screen height
 		SceneKit.Make("UI Root/CameraPanel").AddComponent<Camera>();
 		SceneKit.Make("UI Root/CameraPopup").AddComponent<Camera>();
 		GameObject goKit = SceneKit.Make("KitchenCamera");
@@ -208,9 +208,9 @@ public static class Scenes
 		kit.Add<TapChefPluginMgr>("TapChefPluginMgr");
 		kit.Add<GetTouch>("GetTouch");
 		kit.Add<GetTouchUI>("GetTouchUI");
-		// the sliding skill and mission tags move themselves with their own TweenPosition
-		On<TweenPosition>(kit.Add<DraggableTag>("UI Root/DraggableTag"));
-		On<TweenPosition>(kit.Add<DraggableMssTag>("UI Root/DraggableMssTag"));
+		// the sliding skill and mission tags move themselves with their own TweenPosition, when told
+		On<TweenPosition>(kit.Add<DraggableTag>("UI Root/DraggableTag")).enabled = false;
+		On<TweenPosition>(kit.Add<DraggableMssTag>("UI Root/DraggableMssTag")).enabled = false;
 		kit.Add<TouchBoxDegree>("UI Root/TouchBoxDegree");
 		kit.Add<SNSMgr>("SNSMgr");
 		kit.Add<RouletteMgr>("RouletteMgr");
@@ -337,6 +337,22 @@ public static class Scenes
 		// the pets walk between points on the floor (world units) and in their UI box (pixels)
 		Set(Get<PetFSM>(cmpPet, "petFSMBeen"), "arV3MovePoint", new[] { V(-2f, -3f), V(0f, -3.4f), V(2f, -3f) });
 		Set(cmpPetUI, "arV3MovePoint", new[] { V(-120f, 0f), V(0f, -20f), V(120f, 0f) });
+		// the skill drawer rests closed beside its closed and full-open places (its x at one skill
+		// row) and opens when dragged past their middle
+		DraggableTag cmpTag = kit.Get<DraggableTag>();
+		Transform[] arAnchor = { cmpTag.trfTopLeft, cmpTag.trfBotRight, cmpTag.trfOpenStandard };
+		for (int i = 0; i < arAnchor.Length; i++)
+		{
+			arAnchor[i].SetParent(cmpTag.transform.parent);
+			arAnchor[i].localPosition = V(new[] { -680f, 728f, 24f }[i], 0f);
+		}
+		cmpTag.transform.localPosition = arAnchor[0].localPosition;
+		// the tap and bonus-tap numbers go back to their pools when they have risen
+		UIGame cmpUIGame = kit.Get<UIGame>();
+		foreach (GetNumerEfc efc in new[] { cmpUIGame.prfTouchCAbil, cmpUIGame.prfTouchCAbilCrt }.Select(go => go.GetComponent<GetNumerEfc>()))
+			TweenEnd.Join(efc.twpSelf, efc, "DisableSelf");
+		SecTapEfc efcSecTap = kit.Get<CertMgr>().prfEfcSecTap.GetComponent<SecTapEfc>();
+		TweenEnd.Join(efcSecTap.twpSelf, efcSecTap, "DisableSelf");
 	}
 
 	static void BuildContest()
@@ -393,6 +409,8 @@ public static class Scenes
 		kit.skip.Add("TutorialMgr.arTwsPopup");	// the popups' own tweens, below
 		kit.Wire();
 		cmpTuto.arTwsPopup = cmpTuto.arGoPopup.Select(go => go.AddComponent<TweenScale>()).ToArray();
+		foreach (TweenScale tws in cmpTuto.arTwsPopup)
+			tws.duration = 0.3f;	// shorter than the fairy's flight, which hides the old popup after it
 		// the fairy rests beside each popup (NGUI pixels); course 1 swings left past x -650 and
 		// course 2 right past x 650, where TutorialMgr turns it round
 		cmpTuto.arV3FairyPos = new[] { V(400f, 300f), V(-400f, 300f), V(-500f, -200f), V(500f, -200f) };
@@ -405,10 +423,14 @@ public static class Scenes
 	{
 		SceneKit kit = new SceneKit();
 		AddFade(kit);
-		kit.Add<GCloudMgr>("GCloudMgr");
+		GCloudMgr cmpCloud = kit.Add<GCloudMgr>("GCloudMgr");
 		// the popups scale in with their own tween (GCloudMgr.Awake reads it)
 		foreach (string s in new[] { "goPanelConfirm", "goPanelComp", "goPanelMsg" })
 			kit.with["GCloudMgr." + s] = new[] { typeof(TweenScale) };
 		kit.Wire();
+		// each popup holds its labels
+		GameObject[] arPopup = { cmpCloud.goPanelConfirm, cmpCloud.goPanelComp, cmpCloud.goPanelMsg };
+		Group(arPopup, new[] { cmpCloud.lblPopupConfTitle, cmpCloud.lblPopupCompMsg, cmpCloud.lblMsg }, new[] { cmpCloud.lblPopupConfYes, cmpCloud.lblPopupCompOK, cmpCloud.lblPopupMsgOK });
+		Group(new[] { arPopup[0], arPopup[0], arPopup[0] }, new[] { cmpCloud.lblPopupConfMsg1, cmpCloud.lblPopupConfMsg2, cmpCloud.lblPopupConfNo });
 	}
 }

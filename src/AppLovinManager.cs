@@ -130,12 +130,9 @@ public class AppLovinManager : MonoBehaviour
 			{
 				Time.timeScale = 1f;
 				AudioListener.pause = false;
-				cmpAdsMgr.InvokeAdsFinishSkip();
+				if (bReward) cmpAdsMgr.InvokeAdsFinishSucc(); else cmpAdsMgr.InvokeAdsFinishSkip();
 				bRewardPlay = false;
 			}
-			// Success is reported on every hide, even after a skip has already been reported
-			// above.
-			cmpAdsMgr.InvokeAdsFinishSucc();
 			AppLovin.LoadRewardedInterstitial();
 		}
 

@@ -234,6 +234,8 @@ public class IAPMgr: MonoBehaviour, IStoreListener
 		}
 		
 		iLoading++;
+		// The store hands back the receipts of the paid packs; the saved flags follow them
+		CheckNonConsum();
 		iLoading--;
 	}
 	

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
@@ -399,10 +400,27 @@ public class LBACGCMgr : MonoBehaviour
 		bLoading = false;
 	}
 
+	/// <summary>
+	/// Opens the saved game, then writes the save database to it (bSave) or reads it back; the
+	/// result answers the cloud screen's popups.
+	/// </summary>
 	private void OpenSavedGame(string filename, bool bSave)
 	{
 		try
 		{
+			ISavedGameClient client = ((PlayGamesPlatform)Social.Active).SavedGame;
+			client.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime,
+				(SavedGameRequestStatus status, ISavedGameMetadata game) =>
+			{
+				if (status != SavedGameRequestStatus.Success)
+					OnCloudDone(false);
+				else if (bSave)
+					client.CommitUpdate(game, new SavedGameMetadataUpdate.Builder().WithUpdatedDescription(DateTime.Now.ToString()).Build(),
+						File.ReadAllBytes(Path.Combine(Application.persistentDataPath, GCloudMgr.STR_SaveFileName)),
+						(SavedGameRequestStatus st, ISavedGameMetadata meta) => OnCloudDone(st == SavedGameRequestStatus.Success));
+				else
+					client.ReadBinaryData(game, OnCloudRead);
+			});
 		}
 		catch (Exception e)
 		{
@@ -414,12 +432,46 @@ public class LBACGCMgr : MonoBehaviour
 		}
 	}
 	
+	// Signed out, a sign-in starts instead and OnSocialLogin answers the screen
 	public void SaveToCloud()
 	{
+		if (CheckLogin())
+			OpenSavedGame(GCloudMgr.STR_SaveFileName, true);
+		else
+			Login();
 	}
 	
 	public void LoadFromCloud()
 	{
+		if (CheckLogin())
+			OpenSavedGame(GCloudMgr.STR_SaveFileName, false);
+		else
+			Login();
+	}
+
+	// The loaded game replaces the save file; the old one is kept as the backup the restore button copies back
+	protected void OnCloudRead(SavedGameRequestStatus status, byte[] data)
+	{
+		if (status == SavedGameRequestStatus.Success && data.Length == 0)
+		{
+			cmpGCloudMgr.OpenMsgPopup(LocalizationText.GetText("cloud_load_nodata"));
+			return;
+		}
+		if (status == SavedGameRequestStatus.Success)
+		{
+			string spath = Path.Combine(Application.persistentDataPath, GCloudMgr.STR_SaveFileName);
+			File.Copy(spath, Path.Combine(Application.persistentDataPath, GCloudMgr.STR_BakupFileName), true);
+			File.WriteAllBytes(spath, data);
+		}
+		OnCloudDone(status == SavedGameRequestStatus.Success);
+	}
+
+	protected void OnCloudDone(bool bsuccess)
+	{
+		if (bsuccess)
+			cmpGCloudMgr.OpenCompPopup();
+		else
+			cmpGCloudMgr.OpenMsgPopup(LocalizationText.GetText("cloud_con_fail"));
 	}
 	
 

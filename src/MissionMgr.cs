@@ -239,12 +239,10 @@ public class MissionMgr : MonoBehaviour {
 
 	// 미션을 완료하고 보상을 받는다.
 	public void GetReward(){
-		// bLoading doubles as a re-entry guard so a double tap pays only once. On the early return
-		// below it stays true, and later claims are ignored until something clears it.
+		// bLoading doubles as a re-entry guard so a double tap pays only once.
 		if(bLoading)		return;
-		bLoading = true;
-
 		if(Singleton<TCDataMgr>.Instance.curMissionData.CurCond < Singleton<TCDataMgr>.Instance.curMissionData.MssCond)	return;
+		bLoading = true;
 
 		if(Singleton<TCDataMgr>.Instance.curMissionData.RewType == TCDataMgr.RT_Dia){
 			Singleton<GameMoneyMgr>.Instance.AddDiamond(ulReward);

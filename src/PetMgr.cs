@@ -180,11 +180,10 @@ public class PetMgr : MonoBehaviour
             // Disappear
             goPetBeen.SetActive(false);
             petFSMBeen.SetPet(false);
-            return;
         }
         else if (ltPetBeen.LeftTime > 0)
         {
-            return;
+            // Not yet: nothing to give
         }
         else
         {

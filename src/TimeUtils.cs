@@ -19,8 +19,9 @@ public static class TimeUtils
 	static bool bBase = false;
 	static DateTime dtBase;
 	static float fBaseReal;
-	// Real-time stamp of the last pause/quit; only needed within one run.
+	// Real-time stamp and game time of the last pause/quit; only needed within one run.
 	static float fRealLast = -1f;
+	static DateTime dtLast;
 	static Task<HttpResponseMessage> taskRetry;
 
 	public static bool IsNetworkTime()
@@ -114,17 +115,20 @@ public static class TimeUtils
 	public static void SetRealTimeLast()
 	{
 		fRealLast = Time.realtimeSinceStartup;
+		dtLast = NowInstant();
 	}
 
 	/// <summary>
-	/// Real seconds since SetRealTimeLast (the last pause or scene exit); 0 if none.
+	/// Real seconds since SetRealTimeLast (the last pause or scene exit); 0 if none. With network
+	/// time, the network clock's move since then (re-synced by SetDTNowInstant) when it is longer.
 	/// </summary>
 	public static long GetRealTimeStamp()
 	{
 		if (fRealLast < 0)
 			return 0;
 
-		return (long)Math.Max(0f, Time.realtimeSinceStartup - fRealLast);
+		long lreal = (long)Math.Max(0f, Time.realtimeSinceStartup - fRealLast);
+		return bNetwork ? Math.Max(lreal, GetSecondsSince(dtLast)) : lreal;
 	}
 
 	static long GetSecondsSince(DateTime dtlast)

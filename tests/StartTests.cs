@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // The start: a first run plays the prologue, a later run opens the game screen with the saved state.
@@ -8,6 +9,9 @@ public class StartTests
 	{
 		string sData;
 		string sMoney;
+		// the saved state on the labels: gold, diamonds, prestige, cook and chef levels
+		string[] arLabel = { "UIGame/lblGameMoney", "UIGame/lblGameDiamond", "UIGame/lblGamePrestige", "UIGame/lblCookLevel", "CharMgr/lblCharLevel" };
+		string[] arSaved;
 		using (GameSession game = new GameSession())
 		{
 			sData = game.sData;
@@ -17,11 +21,17 @@ public class StartTests
 			sMoney = game.Label("UIGame/lblGameMoney");
 			Assert.NotEqual("0", sMoney);
 			Assert.DoesNotContain("!!", game.Run("show"));
+			// dishes finished at once (the shop's finish-dish call) win a food card's prestige;
+			// the attendance reward pays diamonds; a chef level
+			game.Run(Enumerable.Repeat("press CookMgr.FinishCookRewardGet", 15).ToArray());
+			game.Run("press AttendMgr.BtnGetRewPressed", "press CharMgr.BtnLevelUpPressed", "wait 2");
+			arSaved = arLabel.Select(game.Label).ToArray();
+			Assert.DoesNotContain("0", arSaved);
 		}
 		using (GameSession game = new GameSession(sData))
 		{
 			Assert.Contains("GameScene", game.Run("wait 8", "scene"));
-			Assert.Equal(sMoney, game.Label("UIGame/lblGameMoney"));
+			Assert.Equal(arSaved, arLabel.Select(game.Label));
 		}
 	}
 }
