@@ -52,7 +52,10 @@ public static class HostRunner
 			switch (arWord[0])
 			{
 				case "wait":
-					EngineLoop.Run(float.Parse(arWord[1], CultureInfo.InvariantCulture));
+					// the stand-in time server's clock keeps pace with the game's
+					float fSeconds = float.Parse(arWord[1], CultureInfo.InvariantCulture);
+					EngineLoop.Run(fSeconds);
+					TimeServer.TimeServerStub.AddHours(fSeconds / 3600.0);
 					break;
 				case "press":
 					Press(arWord[1], arWord.Skip(2).ToArray());

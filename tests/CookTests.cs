@@ -354,6 +354,12 @@ public class CookTests
 		game.Run("press SkillItem.BtnUpgrade10Pressed");
 		Assert.Equal(14, game.Get(TD + "skillDataList[0].Level"));
 		Assert.Equal(gold - price, Gold(game));
+		AddGold(game, "1" + new string('0', 27));	// each level costs half as much again
+		gold = Gold(game);
+		price = Price(game, "SkillMgr.biSkillPrice100List[0]", "SkillItem(Clone)/lblLvUp100");
+		game.Run("press SkillItem.BtnUpgrade100Pressed");
+		Assert.Equal(114, game.Get(TD + "skillDataList[0].Level"));
+		Assert.Equal(gold - price, Gold(game));
 		// each skill: its effect at once, its cooldown blocks its button
 		decimal abil = Num(game, "CAbilMgr.Instance.biAbil"), hp = HP(game);
 		game.Run("press SkillMgr.InvokeSkillCookDamage");
@@ -378,7 +384,7 @@ public class CookTests
 		Assert.True((bool)game.Get("SkillMgr.arBtnSkillInvoke[0].isEnabled"));
 		Assert.False((bool)game.Get("SkillMgr.arBtnSkillInvoke[1].isEnabled"));
 		game.Run("pause");
-		Assert.Equal(14L, game.Db("SELECT Level FROM SkillData WHERE ID = 1"));
+		Assert.Equal(114L, game.Db("SELECT Level FROM SkillData WHERE ID = 1"));
 	}
 
 	// 9 passives

@@ -19,7 +19,7 @@ public class EventTests
 		return (bool)game.Get(sPath + ".activeSelf");
 	}
 
-	// (the kitchen's bonus dishes add 10 now and then: compared over a few frames or in ContestScene)
+	// (the kitchen's bonus dishes add 10 now and then: compare over a few frames or in ContestScene)
 	static ulong Dia(GameSession game)
 	{
 		return (ulong)game.Get("TCDataMgr.playData.GameDiamond");
@@ -222,7 +222,7 @@ public class EventTests
 		}
 	}
 
-	// runs until the fairy flies: within a minute on a new day or after a tap that missed it
+	// runs until the fairy flies: on a new day within a minute of the start or of a tap that missed it
 	static void WaitFairy(GameSession game)
 	{
 		for (int i = 0; i < 70 && !(bool)game.Get("FairyMgr.bMoveNow"); i++)

@@ -29,9 +29,25 @@ public sealed class GameSession : IDisposable
 	readonly MethodInfo miExecute;
 	public readonly string sData;
 
+	// under a memory-backed folder where there is one, as the save database writes often; the
+	// folders of the last test run are cleared at the first use
+	static readonly string sRoot = Path.Combine(Directory.Exists("/dev/shm") ? "/dev/shm" : Path.GetTempPath(), "game-tests");
+
+	static GameSession()
+	{
+		if (Directory.Exists(sRoot))
+			Directory.Delete(sRoot, true);
+	}
+
+	/// <summary>A new data folder: a first run on it is a new install.</summary>
+	public static string NewDataDir()
+	{
+		return Path.Combine(sRoot, Guid.NewGuid().ToString("N"));
+	}
+
 	public GameSession(string sDataDir = null)
 	{
-		sData = sDataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		sData = sDataDir ?? NewDataDir();
 		// the run's own time server stand-in, so `clock` in one test moves no other
 		Environment.SetEnvironmentVariable("TIME_SERVER_URL", (string)Call("TimeServer.TimeServerStub", "Start"));
 		Type runner = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Host.dll")).GetType("HostRunner");

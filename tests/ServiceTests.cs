@@ -21,7 +21,7 @@ public class ServiceTests
 				first.Run("wait 8", "press PrologueMgr.BtnSkipPressed", "wait 8");
 				sTemplate = first.sData;
 			}
-		string sData = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		string sData = GameSession.NewDataDir();
 		Directory.CreateDirectory(sData);
 		foreach (string s in Directory.GetFiles(sTemplate))
 			File.Copy(s, Path.Combine(sData, Path.GetFileName(s)));

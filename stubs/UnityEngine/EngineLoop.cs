@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static List<GameObject> s_roots = new List<GameObject>();
 		static List<Behaviour> s_behaviours = new List<Behaviour>();
 		static List<Coroutine> s_coroutines = new List<Coroutine>();
-		static List<(MonoBehaviour mb, string name, float at)> s_invokes = new List<(MonoBehaviour, string, float)>();
+		static List<(MonoBehaviour mb, string name, double at)> s_invokes = new List<(MonoBehaviour, string, double)>();
 		static List<Object> s_destroy = new List<Object>();
 		static Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
 		static AsyncOperation s_load;
@@ -24,7 +24,8 @@ namespace UnityEngine
 		static string s_loadName;
 		static Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
-		internal static float s_time, s_realTime;
+		// double, so that long runs keep whole frames per second
+		internal static double s_time, s_realTime;
 		public static int frameCount { get; private set; }
 		public static string activeScene { get; private set; } = "";
 		/// <summary>Where an exception thrown by game code goes; the host prints it.</summary>
@@ -287,9 +288,9 @@ namespace UnityEngine
 			if (endOfFrame)
 				return false;
 			if (y is WaitForSeconds)
-				return s_time >= co.until - 1e-4f;
+				return s_time >= co.until - 1e-4;
 			if (y is WaitForSecondsRealtime)
-				return s_realTime >= co.until - 1e-4f;
+				return s_realTime >= co.until - 1e-4;
 			if (y is Coroutine inner)
 				return inner.done;
 			if (y is AsyncOperation op)
@@ -320,8 +321,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frameCount++;
-			s_time += FrameTime * Time.timeScale;
-			s_realTime += FrameTime;
+			s_time += 1.0 / 30.0 * Time.timeScale;
+			s_realTime += 1.0 / 30.0;
 			foreach (Behaviour b in s_behaviours.ToArray())
 			{
 				if (b.m_started || !b.m_enabled || b.m_destroyed || !b.gameObject.activeInHierarchy)
@@ -334,7 +335,7 @@ namespace UnityEngine
 					Send(b, "Update");
 			foreach (var inv in s_invokes.ToArray())
 			{
-				if (inv.at > s_time + 1e-4f)
+				if (inv.at > s_time + 1e-4)
 					continue;
 				s_invokes.Remove(inv);
 				if (inv.mb != null)
@@ -501,7 +502,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal object wait;
-		internal float until;
+		internal double until;
 		internal int frame;
 		internal bool done;
 
@@ -544,8 +545,8 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return EngineLoop.FrameTime * timeScale; } }
 		public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
-		public static float time { get { return EngineLoop.s_time; } }
-		public static float realtimeSinceStartup { get { return EngineLoop.s_realTime; } }
+		public static float time { get { return (float)EngineLoop.s_time; } }
+		public static float realtimeSinceStartup { get { return (float)EngineLoop.s_realTime; } }
 		public static float timeScale { get; set; } = 1f;
 	}
 }
