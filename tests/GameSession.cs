@@ -64,7 +64,8 @@ public sealed class GameSession : IDisposable
 		return output.ToString().Substring(iFrom);
 	}
 
-	Type GameType(string sType)
+	/// <summary>A stand-in's or the game's type inside this run.</summary>
+	public Type GameType(string sType)
 	{
 		return context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(sType)
 			?? context.LoadFromAssemblyName(new AssemblyName("Game")).GetType(sType);
@@ -114,16 +115,46 @@ public sealed class GameSession : IDisposable
 		return sLine?.Substring(sLine.IndexOf(" = ") + 3).TrimEnd('\r');
 	}
 
-	/// <summary>A value from the saved database (after a pause or quit has saved it).</summary>
+	/// <summary>A value from the saved database (after a pause or quit has saved it), or a change to it
+	/// between runs.</summary>
 	public object Db(string sQuery)
 	{
-		using (SqliteConnection con = new SqliteConnection("Data Source=" + Path.Combine(sData, "CookingDatabase.bytes") + ";Pooling=False"))
+		return Db(sData, sQuery);
+	}
+
+	public static object Db(string sDataDir, string sQuery)
+	{
+		using (SqliteConnection con = new SqliteConnection("Data Source=" + Path.Combine(sDataDir, "CookingDatabase.bytes") + ";Pooling=False"))
 		{
 			con.Open();
 			SqliteCommand cmd = con.CreateCommand();
 			cmd.CommandText = sQuery;
 			return cmd.ExecuteScalar();
 		}
+	}
+
+	static string sPlayed;
+
+	/// <summary>A restart of one game played past the prologue (each caller gets its own copy), on the
+	/// game screen; sSql first changes its save, atTitle acts on the title screen.</summary>
+	public static GameSession Played(string sSql = null, Action<GameSession> atTitle = null)
+	{
+		if (sPlayed == null)
+			using (GameSession first = new GameSession())
+			{
+				first.Run("wait 8", "press PrologueMgr.BtnSkipPressed", "wait 8");
+				sPlayed = first.sData;
+			}
+		string sDataDir = NewDataDir();
+		Directory.CreateDirectory(sDataDir);
+		foreach (string s in Directory.GetFiles(sPlayed))
+			File.Copy(s, Path.Combine(sDataDir, Path.GetFileName(s)));
+		if (sSql != null)
+			Db(sDataDir, sSql);
+		GameSession game = new GameSession(sDataDir);
+		atTitle?.Invoke(game);
+		game.Run("wait 3");
+		return game;
 	}
 
 	public void Dispose()

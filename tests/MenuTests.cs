@@ -2,40 +2,13 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using Microsoft.Data.Sqlite;
 using Xunit;
 
 // The menus run from the start: shop, kitchen, costumes, cards, research, missions and achievements.
 public class MenuTests
 {
-	static string sTemplate;
-
-	// A restart of one game played past the prologue (a copy per test), on the game screen; sSql
-	// first changes its save
-	static GameSession Start(string sSql = null)
-	{
-		if (sTemplate == null)
-			using (GameSession first = new GameSession())
-			{
-				first.Run("wait 8", "press PrologueMgr.BtnSkipPressed", "wait 8", "pause");
-				sTemplate = first.sData;
-			}
-		string sData = GameSession.NewDataDir();
-		Directory.CreateDirectory(sData);
-		foreach (string s in Directory.GetFiles(sTemplate))
-			File.Copy(s, Path.Combine(sData, Path.GetFileName(s)));
-		if (sSql != null)
-			using (SqliteConnection con = new SqliteConnection("Data Source=" + Path.Combine(sData, "CookingDatabase.bytes") + ";Pooling=False"))
-			{
-				con.Open();
-				SqliteCommand cmd = con.CreateCommand();
-				cmd.CommandText = sSql;
-				cmd.ExecuteNonQuery();
-			}
-		GameSession game = new GameSession(sData);
-		game.Run("wait 3");
-		return game;
-	}
+	// A restart of one game played past the prologue, on the game screen; sSql first changes its save
+	static GameSession Start(string sSql = null) => GameSession.Played(sSql);
 
 	static ulong Dia(GameSession game) => (ulong)game.Get("TCDataMgr.playData.GameDiamond");
 

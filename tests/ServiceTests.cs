@@ -2,48 +2,14 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
-using Microsoft.Data.Sqlite;
 using Xunit;
 
 // The outside services through their stand-ins: rewarded ads, the store, cloud save, leaderboards,
 // settings, links, the Android plugin, and the small drag and press controls.
 public class ServiceTests
 {
-	static string sTemplate;
-
-	// A restart of one game played past the prologue (copied, so each test has its own), on the game
-	// screen; sSql first changes its save
-	static GameSession Start(string sSql = null, Action<GameSession> atTitle = null)
-	{
-		if (sTemplate == null)
-			using (GameSession first = new GameSession())
-			{
-				first.Run("wait 8", "press PrologueMgr.BtnSkipPressed", "wait 8");
-				sTemplate = first.sData;
-			}
-		string sData = GameSession.NewDataDir();
-		Directory.CreateDirectory(sData);
-		foreach (string s in Directory.GetFiles(sTemplate))
-			File.Copy(s, Path.Combine(sData, Path.GetFileName(s)));
-		if (sSql != null)
-			using (SqliteConnection con = new SqliteConnection("Data Source=" + Path.Combine(sData, "CookingDatabase.bytes") + ";Pooling=False"))
-			{
-				con.Open();
-				SqliteCommand cmd = con.CreateCommand();
-				cmd.CommandText = sSql;
-				cmd.ExecuteNonQuery();
-			}
-		GameSession game = new GameSession(sData);
-		atTitle?.Invoke(game);
-		game.Run("wait 3");
-		return game;
-	}
-
-	// A stand-in's or the game's type inside the run
-	static Type T(GameSession g, string sType)
-	{
-		return (Type)typeof(GameSession).GetMethod("GameType", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { sType });
-	}
+	// A restart of one game played past the prologue, on the game screen; sSql first changes its save
+	static GameSession Start(string sSql = null, Action<GameSession> atTitle = null) => GameSession.Played(sSql, atTitle);
 
 	const BindingFlags BF = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
@@ -75,15 +41,15 @@ public class ServiceTests
 	// What each ad network has: a result name, or null for no ad ready
 	static void Ads(GameSession g, string sUnity, string sVungle, string sAppLovin)
 	{
-		Set(T(g, "UnityEngine.Advertisements.Advertisement"), "testResult", sUnity);
-		Set(T(g, "Vungle"), "testResult", sVungle ?? "NotReady");
-		Set(T(g, "AppLovin"), "testResult", sAppLovin ?? "NotReady");
+		Set(g.GameType("UnityEngine.Advertisements.Advertisement"), "testResult", sUnity);
+		Set(g.GameType("Vungle"), "testResult", sVungle ?? "NotReady");
+		Set(g.GameType("AppLovin"), "testResult", sAppLovin ?? "NotReady");
 	}
 
 	// Steps of a Play Games incremental achievement, or a leaderboard's best score
 	static object Play(GameSession g, string sDict, string sId)
 	{
-		IDictionary dict = (IDictionary)Of(Of(T(g, "GooglePlayGames.PlayGamesPlatform"), "Instance"), sDict);
+		IDictionary dict = (IDictionary)Of(Of(g.GameType("GooglePlayGames.PlayGamesPlatform"), "Instance"), sDict);
 		return dict.Contains(sId) ? dict[sId] : null;
 	}
 
@@ -325,7 +291,7 @@ public class ServiceTests
 	public void SignedOutTheBoardsAskForASignInAndAchievementsWaitInTheQueue()
 	{
 		using GameSession game = Start();
-		object user = Of(Of(T(game, "GooglePlayGames.PlayGamesPlatform"), "Instance"), "localUser");
+		object user = Of(Of(game.GameType("GooglePlayGames.PlayGamesPlatform"), "Instance"), "localUser");
 		Set(user, "authenticated", false);
 		game.Run("press UIGame.OpenPanelFairy 0", "press UIGame.BtnFairyAdsPressed", "wait 0.5");
 		Assert.Null(Play(game, "steps", AC_Ads));
@@ -411,7 +377,7 @@ public class ServiceTests
 		Assert.Contains("OpenURL: https://cafe.naver.com/samplegame", Printed(game, "press SNSMgr.OpenCafe"));
 		Assert.NotEqual(oSaved, game.Db("SELECT LatestConnect FROM PlayData"));
 		Assert.Contains("OpenURL: https://www.facebook.com/samplegame/", Printed(game, "press SNSMgr.OpenFBPage"));
-		IList arApp = (IList)Of(T(game, "UnityEngine.AndroidJavaObject"), "installedPackages");
+		IList arApp = (IList)Of(game.GameType("UnityEngine.AndroidJavaObject"), "installedPackages");
 		arApp.Add("com.nhn.android.navercafe");
 		arApp.Add("com.facebook.katana");
 		Assert.Contains("OpenURL: navercafe://cafe?cafeUrl=samplegame&appId=com.naver.android.cafe", Printed(game, "press SNSMgr.OpenCafe"));
@@ -422,7 +388,7 @@ public class ServiceTests
 	public void ThePluginSchedulesAndCancelsNotificationsAndKnowsTheInstalledApps()
 	{
 		using GameSession game = Start();
-		IDictionary notes = (IDictionary)Of(T(game, "UnityEngine.AndroidJavaObject"), "notifications");
+		IDictionary notes = (IDictionary)Of(game.GameType("UnityEngine.AndroidJavaObject"), "notifications");
 		game.Run("pause");
 		Assert.NotEmpty(notes);	// the commute bonus reminders, scheduled on leaving
 		game.Run("resume");
@@ -432,7 +398,7 @@ public class ServiceTests
 		game.Invoke("TapChefPluginMgr.CancelNotification", new[] { iId });
 		Assert.Empty(notes);
 		Assert.False((bool)game.Invoke("TapChefPluginMgr.IsAppInstalled", "com.facebook.katana"));
-		((IList)Of(T(game, "UnityEngine.AndroidJavaObject"), "installedPackages")).Add("com.facebook.katana");
+		((IList)Of(game.GameType("UnityEngine.AndroidJavaObject"), "installedPackages")).Add("com.facebook.katana");
 		Assert.True((bool)game.Invoke("TapChefPluginMgr.IsAppInstalled", "com.facebook.katana"));
 	}
 
@@ -440,10 +406,10 @@ public class ServiceTests
 	static void Drag(GameSession g, string sType, float x0, float x1)
 	{
 		object c = g.Get(sType);
-		FieldInfo fiTouch = T(g, "UnityEngine.EngineLoop").GetField("touchPosition");
-		fiTouch.SetValue(null, Activator.CreateInstance(T(g, "UnityEngine.Vector2"), x0, 640f));
+		FieldInfo fiTouch = g.GameType("UnityEngine.EngineLoop").GetField("touchPosition");
+		fiTouch.SetValue(null, Activator.CreateInstance(g.GameType("UnityEngine.Vector2"), x0, 640f));
 		g.Call("UnityEngine.EngineLoop", "Send", c, "OnPress", new object[] { true });
-		fiTouch.SetValue(null, Activator.CreateInstance(T(g, "UnityEngine.Vector2"), x1, 640f));
+		fiTouch.SetValue(null, Activator.CreateInstance(g.GameType("UnityEngine.Vector2"), x1, 640f));
 		g.Run("wait 0.1");
 		g.Call("UnityEngine.EngineLoop", "Send", c, "OnPress", new object[] { false });
 		g.Run("wait 1");
@@ -474,7 +440,7 @@ public class ServiceTests
 		Assert.False((bool)game.Get("RouletteMgr.bStop"));
 		Set(game.Get("RouletteMgr.trfRlt"), "localRotation", game.Call("UnityEngine.Quaternion", "Euler", 0f, 0f, 90f));
 		game.Run("press RouletteMgr.BtnResetPressed");
-		Assert.Equal(Of(T(game, "UnityEngine.Quaternion"), "identity"), game.Get("RouletteMgr.trfRlt.localRotation"));
+		Assert.Equal(Of(game.GameType("UnityEngine.Quaternion"), "identity"), game.Get("RouletteMgr.trfRlt.localRotation"));
 		// a press on the degree box does nothing
 		Drag(game, "TouchBoxDegree", 5f, 715f);
 		Assert.Equal(-680f, game.Get("DraggableTag.transform.localPosition.x"));
