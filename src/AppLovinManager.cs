@@ -130,7 +130,10 @@ public class AppLovinManager : MonoBehaviour
 			{
 				Time.timeScale = 1f;
 				AudioListener.pause = false;
-				if (bReward) cmpAdsMgr.InvokeAdsFinishSucc(); else cmpAdsMgr.InvokeAdsFinishSkip();
+				if(bReward)
+					cmpAdsMgr.InvokeAdsFinishSucc();
+				else
+					cmpAdsMgr.InvokeAdsFinishSkip();
 				bRewardPlay = false;
 			}
 			AppLovin.LoadRewardedInterstitial();
