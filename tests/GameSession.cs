@@ -50,6 +50,8 @@ public sealed class GameSession : IDisposable
 		sData = sDataDir ?? NewDataDir();
 		// the run's own time server stand-in, so `clock` in one test moves no other
 		Environment.SetEnvironmentVariable("TIME_SERVER_URL", (string)Call("TimeServer.TimeServerStub", "Start"));
+		// the same chances on every run of a test
+		Call("UnityEngine.Random", "InitState", 1);
 		Type runner = context.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, "Host.dll")).GetType("HostRunner");
 		miExecute = runner.GetMethod("Execute");
 		runner.GetMethod("Start").Invoke(null, new object[] { sData, output });
