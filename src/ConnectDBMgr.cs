@@ -40,6 +40,7 @@ public class ConnectDBMgr : MonoBehaviour
 	public GetTouch             cmpGetTouch = null;						// 터치 클래스
 	public ATapMgr              cmpATapMgr = null;						// Auto Tap Manager 클래스
 	public ACookMgr             cmpACookMgr = null;						// Auto Cook Manager 클래스
+	public ContestStartMgr      cmpContestStartMgr = null;				// 대회 시작 Manager 클래스
 
 	//==================================
 	// MonoBehaviour 함수
@@ -422,6 +423,7 @@ public class ConnectDBMgr : MonoBehaviour
 			TCDataMgr.subData.ContestInvitation = TCDataMgr.subData.ContestInvitationMax;
 			// Invitations are refilled to the maximum once per new day and saved right away.
 			UpdateSubData(TCDataMgr.subData);
+			cmpContestStartMgr.SetInvitationInfo();
 
 			// 접속일 저장
 			LBACGCMgr.Instance.SaveACScore(0, (int)TCDataMgr.playData.ConnectCount, 1);

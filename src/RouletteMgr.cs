@@ -17,6 +17,38 @@ public class RouletteMgr : MonoBehaviour
 
     protected bool bStop = true;
 
+    /// <summary>
+    /// A spin, each frame: speeds up to F_MaxSpd, holds it for F_MaxTime seconds, slows down to
+    /// F_LowSpd and stops, turning the wheel about z by the current speed.
+    /// </summary>
+    void Update ()
+    {
+        if (bStop)
+            return;
+
+        if (bSpdUp)
+        {
+            fCurSpd += F_AddSpd * Time.deltaTime;
+            if (fCurSpd >= F_MaxSpd)
+            {
+                fCurSpd = F_MaxSpd;
+                fMaxSpdTime += Time.deltaTime;
+                bSpdUp = fMaxSpdTime < F_MaxTime;
+            }
+        }
+        else
+        {
+            fCurSpd += F_SubSpd * Time.deltaTime;
+            if (fCurSpd <= F_LowSpd)
+            {
+                fCurSpd = F_LowSpd;
+                bStop = true;
+            }
+        }
+
+        trfRlt.Rotate(0.0f, 0.0f, fCurSpd * Time.deltaTime);
+    }
+
     public void BtnResetPressed ()
     {
         trfRlt.localRotation = Quaternion.identity;

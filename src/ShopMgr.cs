@@ -1033,6 +1033,7 @@ public class ShopMgr : MonoBehaviour
 						cmpPrestigeMgr.ResetItems();
 
 						Singleton<GameMoneyMgr>.Instance.AddPrestige(TCDataMgr.playData.UsePrestige);
+						cmpUIGame.SetGamePrestige();
 						TCDataMgr.playData.UsePrestige = 0;
 
 						cmpConnectDBMgr.UpdatePlayData(TCDataMgr.playData);

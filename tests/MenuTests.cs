@@ -164,6 +164,7 @@ public class MenuTests
 		game.Run("press UIGame.BtnConfirmYesPressed");
 		Assert.Equal(d - 100, Dia(game));
 		Assert.Equal((int.Parse(sPrestige) + int.Parse(sUsed)).ToString(), game.Get("TCDataMgr.playData.GamePrestige").ToString());
+		Assert.Equal((int.Parse(sPrestige) + int.Parse(sUsed)).ToString("#,0"), game.Label("UIGame/lblGamePrestige"));
 		Assert.Equal("0", game.Get("TCDataMgr.playData.UsePrestige").ToString());
 		Assert.Equal(0, (int)game.Get("TCDataMgr.Instance.prestigeDataList[0].Level"));
 	}

@@ -435,12 +435,19 @@ public class ServiceTests
 		Assert.False((bool)game.Get("UIGame.goSideMenu.activeSelf"));
 		game.Run("press DraggableMssTag.OpenClosePanel");
 		Assert.False((bool)game.Get("MissionMgr.bOpenTouch"));
-		// the roulette: a spin starts from rest, reset turns it back
-		game.Run("press RouletteMgr.BtnRotatePressed");
+		// the roulette: a spin starts from rest, turns and comes to a stop; reset turns it back
+		object qtnRest = Of(game.GameType("UnityEngine.Quaternion"), "identity");
+		game.Run("press RouletteMgr.BtnRotatePressed", "wait 1");
 		Assert.False((bool)game.Get("RouletteMgr.bStop"));
+		Assert.NotEqual(qtnRest, game.Get("RouletteMgr.trfRlt.localRotation"));
+		game.Run("wait 20");	// 6 s up to 720, 1.5 s held, 11 s down to 60
+		Assert.True((bool)game.Get("RouletteMgr.bStop"));
+		object qtnStop = game.Get("RouletteMgr.trfRlt.localRotation");
+		game.Run("wait 1");
+		Assert.Equal(qtnStop, game.Get("RouletteMgr.trfRlt.localRotation"));
 		Set(game.Get("RouletteMgr.trfRlt"), "localRotation", game.Call("UnityEngine.Quaternion", "Euler", 0f, 0f, 90f));
 		game.Run("press RouletteMgr.BtnResetPressed");
-		Assert.Equal(Of(game.GameType("UnityEngine.Quaternion"), "identity"), game.Get("RouletteMgr.trfRlt.localRotation"));
+		Assert.Equal(qtnRest, game.Get("RouletteMgr.trfRlt.localRotation"));
 		// a press on the degree box does nothing
 		Drag(game, "TouchBoxDegree", 5f, 715f);
 		Assert.Equal(-680f, game.Get("DraggableTag.transform.localPosition.x"));

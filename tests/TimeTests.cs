@@ -68,6 +68,8 @@ public class TimeTests
 		Assert.False(Shown(game, "AttendMgr.goPanelAttend"));
 		game.Run("clock 24", "pause", "resume");
 		Assert.Equal(3, game.Get("TCDataMgr.subData.ContestInvitation"));
+		Assert.Equal("3 / 3", game.Label("ContestStartMgr/lblInvitation"));	// the entry screen is redrawn
+		Assert.True(Shown(game, "ContestStartMgr.goBtnInvitation"));
 		Assert.True(Shown(game, "AttendMgr.goPanelAttend"));
 		Assert.Equal(2L, game.Db("SELECT COUNT(*) FROM AttendData"));
 		Assert.Equal("Week 1, day 2 attendance reward", game.Label("lblAttendDay"));

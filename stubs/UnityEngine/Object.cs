@@ -264,6 +264,9 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation) { position = position + translation; }
 
+		/// <summary>Turns by Euler angles in degrees about the object's own axes.</summary>
+		public void Rotate(float xAngle, float yAngle, float zAngle) { localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
+
 		public Transform Find(string n)
 		{
 			foreach (Transform t in m_children)
