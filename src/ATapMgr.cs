@@ -102,9 +102,9 @@ public class ATapMgr : MonoBehaviour
                 sAutoTapQList.RemoveAt(0);
 
                 // After a switch the tick is primed to one interval of the new rate; a zero rate
-                // here divides a float by zero.
+                // primes it to zero.
                 if (sAutoTapQList.Count > 0)
-	                fAutoTapTick = 1.0f / sAutoTapQList[0].iAutoTapCount;
+	                fAutoTapTick = sAutoTapQList[0].iAutoTapCount != 0 ? 1.0f / sAutoTapQList[0].iAutoTapCount : 0.0f;
                 else
                     fAutoTapTick = 1.0f;
             }
@@ -138,7 +138,7 @@ public class ATapMgr : MonoBehaviour
                 itime -= (int)(sAutoTapQList[0].fAutoTapTime);
                 sAutoTapQList.RemoveAt(0);
                 if (sAutoTapQList.Count > 0)
-                    fAutoTapTick = 1.0f / sAutoTapQList[0].iAutoTapCount;
+                    fAutoTapTick = sAutoTapQList[0].iAutoTapCount != 0 ? 1.0f / sAutoTapQList[0].iAutoTapCount : 0.0f;
                 else
                     fAutoTapTick = 1.0f;
             }
