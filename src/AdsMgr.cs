@@ -347,9 +347,10 @@ public class AdsMgr : MonoBehaviour
 	{
 		B_ADS_PLAY = true;
 		int availableInterstitial = GetAvailableInterstitial();
-		// On this early return B_ADS_PLAY stays true, because nothing clears it before the return.
+		// On this early return B_ADS_PLAY is cleared, because no ad will play.
 		if (availableInterstitial == -1)
 		{
+			B_ADS_PLAY = false;
 			return;
 		}
 		// Unlike rewarded ads, interstitials do not increase the show count.
