@@ -299,6 +299,9 @@ public class ConnectDBMgr : MonoBehaviour
 			TimeUtils.SetDTNow();
 
 			yield return new WaitForSeconds(30.0f);
+
+			// NTP 시간 재요청
+			yield return StartCoroutine(TimeUtils.RecvDateTime());
 		}
 
 		// 연결 시 갱신
@@ -1142,6 +1145,10 @@ public class ConnectDBMgr : MonoBehaviour
 				return list[0].GetShort;
 			}
 		}
+		else
+		{
+			return TCDataMgr.curAttendData.GetShort;
+		}
 
 		return false;
 	}
@@ -1160,6 +1167,10 @@ public class ConnectDBMgr : MonoBehaviour
 			{
 				return list[0].GetLong;
 			}
+		}
+		else
+		{
+			return TCDataMgr.curAttendData.GetLong;
 		}
 
 		return false;

@@ -87,6 +87,23 @@ public class TimeTests
 		Assert.Equal(2, game.Get("TCDataMgr.playData.AttendGrade"));
 		Assert.Equal(2L, game.Db("SELECT IHave FROM CustomPData WHERE MGroup = 4 AND MNum = 29"));
 	}
+
+	[Fact]
+	public void WithoutTheTimeServerAttendanceWaitsAndComesOnceALaterRequestIsAnswered()
+	{
+		GameSession first = NewGame();
+		first.Run("pause");
+		first.Dispose();
+		using GameSession game = new GameSession(first.sData);
+		string sUrl = Environment.GetEnvironmentVariable("TIME_SERVER_URL");
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", null);	// the server does not answer
+		game.Run("wait 3", "clock 24", "pause", "resume", "wait 31");
+		Assert.False(Shown(game, "AttendMgr.goPanelAttend"));
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", sUrl);
+		game.Run("wait 31");	// asked again every 30 s
+		Assert.True(Shown(game, "AttendMgr.goPanelAttend"));
+		Assert.Equal("Week 1, day 2 attendance reward", game.Label("lblAttendDay"));
+	}
 	#endregion
 
 	#region Commute rewards
