@@ -63,8 +63,10 @@ public class ContestAudience : MonoBehaviour
       arGoEmoticon[i].SetActive(false);
     }
 
-    StartCoroutine(UpdateMotion());
-    StartCoroutine(UpdateEmoticon());
+    if (bMotion)
+      StartCoroutine(UpdateMotion());
+    if (bEmoticon)
+      StartCoroutine(UpdateEmoticon());
   }
 
   protected IEnumerator UpdateMotion()
