@@ -126,15 +126,18 @@ public class CookMgr : MonoBehaviour
 	// Cook Boss Time
 	protected IEnumerator UpdateBossTime()
 	{
+		float fLastTime = Time.time;
 		while (true)
 		{
 			yield return new WaitForSeconds(0.04f);
+			float fElapsed = Time.time - fLastTime;
+			fLastTime = Time.time;
 			if (false == bSubBossCook)
 			{
 				continue;
 			}
 			
-			fBossTime -= 0.04f;
+			fBossTime -= fElapsed;
 			// When the timer runs out, FailCook drops the level by one, so the level is no longer
 			// a multiple of 20 (40 becomes 39). That clears bSubBossCook and the countdown stops.
 			if (0.0f >= fBossTime)

@@ -210,8 +210,7 @@ public class CookTests
 		game.Run("press CookMgr.FoodImgPressed");	// a course has no food card
 		Assert.False(On(game, "UIGame.goPanelCardInfo"));
 		Assert.Equal(30, game.Get("CookMgr.leftTimeBoss.LeftTime"));
-		// the timeout fails the course (the timer takes 0.04 off per 0.04 s wait, two frames at 30
-		// frames a second): one level down, retry offered
+		// the timeout fails the course: one level down, retry offered
 		for (int i = 0; i < 20 && Level(game) == 20; i++)
 			game.Run("wait 5");
 		Assert.Equal(19, Level(game));
@@ -223,7 +222,7 @@ public class CookTests
 		Assert.Equal(19, Level(game));
 		game.Run("press CookMgr.BtnBossRetryPressed", "wait 10");
 		Assert.Equal(20, Level(game));
-		Assert.InRange(Label(game, "CookMgr/lblBossTime"), 23.9m, 24.1m);
+		Assert.InRange(Label(game, "CookMgr/lblBossTime"), 19.9m, 20.1m);	// 10 s of play take 10 s off
 		game.Run("press CookMgr.BtnBossCancelPressed");
 		Assert.Equal(19, Level(game));
 		game.Run("press CookMgr.BtnBossRetryPressed");
