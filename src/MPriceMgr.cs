@@ -114,7 +114,7 @@ public class MPriceMgr : Singleton<MPriceMgr>
 
         #region //{ 
         if( cmpManageMgr != null )
-            cmpManageMgr.ReInitBonus( itemindex );
+            cmpManageMgr.ReInitPrice();
         #endregion//}
     }
     /// <summary>
