@@ -45,6 +45,7 @@ public class NotiRewMgr : MonoBehaviour {
 		// Pending reminders are always cancelled first, even when nothing new is scheduled because
 		// network time is unavailable.
 		cmpTapChefPluginMgr.CancelNotificationAll();
+		bNotify	= false;
 
 		if(!TimeUtils.IsNetworkTime())		return;
 		// 출,퇴근을 다안받고 예약되어 있지 않을때
