@@ -393,8 +393,11 @@ public class ResMgr : MonoBehaviour
             return;
         }
 
-        goBtnInUse.SetActive (true);
-        goBtnBuyDia.SetActive (false);
+        if (index.Equals (iSelectedItem))
+        {
+            goBtnInUse.SetActive (!index.Equals (iUsedItem));
+            goBtnBuyDia.SetActive (false);
+        }
 
         // Must be called before the item is marked available.
         bool bnew = Singleton<TCDataMgr>.Instance.GetNewRes (index);
@@ -571,14 +574,14 @@ public class ResMgr : MonoBehaviour
 
     public bool IsHaveRes (int inum)
     {
-        // Resolves the index through resDataList but reads ownership from cardDataList.
-        return Singleton<TCDataMgr>.Instance.cardDataList [NumToIndex (inum)].IHave.Equals (2);
+        // Resolves the index through resDataList and reads ownership from the same list.
+        return Singleton<TCDataMgr>.Instance.resDataList [NumToIndex (inum)].IHave.Equals (2);
     }
 
     public bool IsUsedCustom (int inum)
     {
-        // Compares CitySelected, which this class stores as a list index, with the value passed
-        // in.
-        return TCDataMgr.customizeData.CitySelected.Equals (inum);
+        // CitySelected is stored as a list index, so it is mapped to its ID before comparing.
+        int iused = TCDataMgr.customizeData.CitySelected;
+        return iused >= 0 && iused < Singleton<TCDataMgr>.Instance.resDataList.Count && IndexToNum (iused).Equals (inum);
     }
 }
