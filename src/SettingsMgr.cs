@@ -212,6 +212,9 @@ public class SettingsMgr : MonoBehaviour
 		case SystemLanguage.Italian:
 			ireturn = LANG_IT;
 			break;
+		case SystemLanguage.Japanese:
+			ireturn = LANG_JA;
+			break;
 		// Both the simplified and the generic Chinese system language map to CN; only
 		// ChineseTraditional maps to TW.
 		case SystemLanguage.ChineseSimplified:
