@@ -44,8 +44,8 @@ public class ShakeObject : MonoBehaviour
 
                 ShakeIntensity -= ShakeDecay;
 
-                // The captured pose is restored only once intensity goes below zero.
-                if(ShakeIntensity < 0)
+                // The captured pose is restored once intensity reaches zero or below.
+                if(ShakeIntensity <= 0)
 				{
 					Shaking = false;
 					trfSelf.position = OriginalPos;
