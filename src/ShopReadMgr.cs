@@ -22,7 +22,7 @@ public class ShopReadMgr : MonoBehaviour
 		leftTimeList = cmpConnectDBMgr.GetLeftTimeData( 3);
 	}
 
-	void Start()
+	void OnEnable()
 	{
 		StartCoroutine(AutoAddTime());
 	}
@@ -37,6 +37,7 @@ public class ShopReadMgr : MonoBehaviour
 
 	void OnDisable()
 	{
+		StopAllCoroutines();
 		ProcessAtQuit();
 	}
 
