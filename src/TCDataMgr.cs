@@ -1270,17 +1270,17 @@ public class TCDataMgr : Singleton<TCDataMgr>
             if (bhave)
             {
                 // iKitchenLastList holds the index of the last item in the owned run that starts
-                // each type. Count−1 is this item's index before it is added, so the check says
-                // the previous item was still in the run; for example, last = 1 and Count = 2
-                // means this item becomes index 2.
-                if (iKitchenLastList[itypePre] >= kitchenDataWList[itypePre].Count - 2)
+                // each type. Count is this item's index before it is added, so the check says
+                // the previous item (Count−1) was still in the run; for example, last = 1 and
+                // Count = 2 means this item becomes index 2.
+                if (iKitchenLastList[itypePre] >= kitchenDataWList[itypePre].Count - 1)
                 {
-                    iKitchenLastList[itypePre] = kitchenDataWList[itypePre].Count - 1;
+                    iKitchenLastList[itypePre] = kitchenDataWList[itypePre].Count;
                 }
             }
             else
             {
-                if (iKitchenLastList[itypePre] >= kitchenDataWList[itypePre].Count - 2)
+                if (iKitchenLastList[itypePre] >= kitchenDataWList[itypePre].Count - 1)
                 {
                     sdata.IHave = 1;
                 }
