@@ -117,7 +117,7 @@ public class ToolFSM : MonoBehaviour
     /// </summary>
     public void SetToolImage(int itype, int index, bool banim)
     {
-        this.iSelectedStep = itype;
+        this.iSelectedStep = index;
         this.bAnim = banim;
         // Index zero is never playable; otherwise a touch needs either an animation or a
         // sound-only setup.
