@@ -1,5 +1,5 @@
 // The host's commands over the engine stand-in: wait, press, show, scene, pause, resume, back,
-// clock, quit (DESIGN.md, README.md). An exception in game code is printed and the host goes on.
+// clock, quit (README.md). An exception in game code is printed and the host goes on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -3,8 +3,7 @@ using ScottGarland;
 
 /// <summary>
 /// Shared tables, flags and small types. The string arrays hold localization keys, except
-/// AR_STR_NAME, which holds the Resources sub-folder of each costume group. Numbers the data files
-/// must agree with are listed in notes/constants.md.
+/// AR_STR_NAME, which holds the Resources sub-folder of each costume group.
 /// </summary>
 public static class Global
 {
