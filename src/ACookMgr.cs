@@ -240,7 +240,7 @@ public class ACookMgr : MonoBehaviour
 		lblEventTime.gameObject.SetActive(true);
 
 		// call ads
-		cmpAdsMgr.ShowRewardAds(6, "autocook", 0, 0, string.Empty);
+		cmpAdsMgr.ShowRewardAds(AdsMgr.ADS_TYPE_AUTOCOOK, AdsMgr.ZN_AUTOCOOK, 0, 0, string.Empty);
 
 		bLoading = false;
 	}
@@ -248,7 +248,7 @@ public class ACookMgr : MonoBehaviour
 	public void GetEventRew()
 	{
 		// open panelads
-		cmpUIGame.OpenPanelAdsRew(6, LocalizationText.GetText("shopdesc_autocookads"), -1, 0, 0, 0);
+		cmpUIGame.OpenPanelAdsRew(AdsMgr.ADS_TYPE_AUTOCOOK, LocalizationText.GetText("shopdesc_autocookads"), -1, 0, 0, 0);
 	}
 	
 	public void NoEventRew()

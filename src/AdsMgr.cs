@@ -120,7 +120,7 @@ public class AdsMgr : MonoBehaviour
 		// No network has an ad ready. After 30 shown ads (counted across sessions in PlayerPrefs)
 		// the reward is granted anyway; below that the request fails. Either way it finishes at
 		// once, with no cover screen and no network call.
-		if (availableAds == -1)
+		if (availableAds == AD_NONE)
 		{
 			if (CheckAdsCnt())
 			{
@@ -140,19 +140,18 @@ public class AdsMgr : MonoBehaviour
 		{
 			goCoverAds.SetActive(value: true);
 		}
-        // The case values match AD_AppLovin, AD_UnityAds and AD_Vungle. The cover stays up until a
-        // network callback reaches OnAdsFinished, which hides it.
+        // The cover stays up until a network callback reaches OnAdsFinished, which hides it.
         switch (availableAds)
         {
-		case 0:
+		case AD_AppLovin:
 			B_ADS_PLAY = true;
 			AppLovinManager.Instance.ShowAds();
 			break;
-		case 1:
+		case AD_UnityAds:
 			B_ADS_PLAY = true;
 			UnityAdsManager.Instance.ShowAds();
 			break;
-		case 2:
+		case AD_Vungle:
 			B_ADS_PLAY = true;
 			IVVungleManager.Instance.ShowAds();
 			break;
@@ -213,19 +212,19 @@ public class AdsMgr : MonoBehaviour
                 // Success, and this includes the no-ad grant after the threshold.
                 TCDataMgr.playData.AdsCount++;
                 TCDataMgr.Instance.CheckCard(14);
-                cmpAchieveMgr.ReInitItem(2);
-                LBACGCMgr.Instance.SaveACScore(3, (int)TCDataMgr.playData.AdsCount, 1);
-                // The case values match the ADS_TYPE_* constants. ADS_TYPE_RES (5) has a Success
-                // branch only, so skipping or failing the new-restaurant ad calls nothing.
+                cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Ads);
+                LBACGCMgr.Instance.SaveACScore((int)LBACGCMgr.ACSCore.ADS, (int)TCDataMgr.playData.AdsCount, 1);
+                // ADS_TYPE_RES (5) has a Success branch only, so skipping or failing the
+                // new-restaurant ad calls nothing.
                 switch (iRewardType)
                 {
-                case 0:
+                case ADS_TYPE_FAIRY:
                     cmpUIGame.OpenPanelFairyR(true);
                     break;
-                case 3:
+                case ADS_TYPE_SHOP:
                     cmpShopMgr.ShopAdsComplete(iRewardIndex1, iRewardIndex2);
                     break;
-                case 4:
+                case ADS_TYPE_SURPRISE:
                     // The drink and auto-cook managers may be unassigned, so they are
                     // null-checked. The fairy, shop and UI managers are used without a check.
                     if (cmpDrinkMgr != null)
@@ -233,10 +232,10 @@ public class AdsMgr : MonoBehaviour
                         cmpDrinkMgr.EventRewardReopen(iRewardIndex1, 1);
                     }
                     break;
-                case 5:
+                case ADS_TYPE_RES:
                     cmpUIGame.NewResAdsSuccess();
                     break;
-                case 6:
+                case ADS_TYPE_AUTOCOOK:
                     if (cmpACookMgr != null)
                     {
                         cmpACookMgr.GetEventRew();
@@ -247,19 +246,19 @@ public class AdsMgr : MonoBehaviour
             case eAdsFinish.Skip:
                 switch (iRewardType)
                 {
-                case 0:
+                case ADS_TYPE_FAIRY:
                     cmpUIGame.BtnFairyNoPressed();
                     break;
-                case 3:
+                case ADS_TYPE_SHOP:
                     cmpShopMgr.ShopBuyFail(iRewardIndex1, iRewardIndex2);
                     break;
-                case 4:
+                case ADS_TYPE_SURPRISE:
                     if (cmpDrinkMgr != null)
                     {
                         cmpDrinkMgr.EventRewardReopen(iRewardIndex1, 0);
                     }
                     break;
-                case 6:
+                case ADS_TYPE_AUTOCOOK:
                     if (cmpACookMgr != null)
                     {
                         cmpACookMgr.NoEventRew();
@@ -270,19 +269,19 @@ public class AdsMgr : MonoBehaviour
             case eAdsFinish.Fail:
                 switch (iRewardType)
                 {
-                case 0:
+                case ADS_TYPE_FAIRY:
                     cmpUIGame.BtnFairyNoPressed();
                     break;
-                case 3:
+                case ADS_TYPE_SHOP:
                     cmpShopMgr.ShopBuyFail(iRewardIndex1, iRewardIndex2);
                     break;
-                case 4:
+                case ADS_TYPE_SURPRISE:
                     if (cmpDrinkMgr != null)
                     {
                         cmpDrinkMgr.EventRewardReopen(iRewardIndex1, 0);
                     }
                     break;
-                case 6:
+                case ADS_TYPE_AUTOCOOK:
                     if (cmpACookMgr != null)
                     {
                         cmpACookMgr.NoEventRew();
@@ -307,19 +306,19 @@ public class AdsMgr : MonoBehaviour
 	/// </summary>
 	private static int GetAvailableAds()
 	{
-		if (GetAdsAvailable(1))
+		if (GetAdsAvailable(AD_UnityAds))
 		{
-			return 1;
+			return AD_UnityAds;
 		}
-		if (GetAdsAvailable(2))
+		if (GetAdsAvailable(AD_Vungle))
 		{
-			return 2;
+			return AD_Vungle;
 		}
-		if (GetAdsAvailable(0))
+		if (GetAdsAvailable(AD_AppLovin))
 		{
-			return 0;
+			return AD_AppLovin;
 		}
-		return -1;
+		return AD_NONE;
 	}
 
 	private static bool GetAdsAvailable(int adstype)
@@ -332,11 +331,11 @@ public class AdsMgr : MonoBehaviour
 		}
         switch (adstype)
         {
-		case 0:
+		case AD_AppLovin:
 			return AppLovinManager.GetAdsAvailable();
-		case 1:
+		case AD_UnityAds:
 			return UnityAdsManager.GetAdsAvailable();
-		case 2:
+		case AD_Vungle:
 			return IVVungleManager.GetAdsAvailable();
 		default:
 			return result;
@@ -348,7 +347,7 @@ public class AdsMgr : MonoBehaviour
 		B_ADS_PLAY = true;
 		int availableInterstitial = GetAvailableInterstitial();
 		// On this early return B_ADS_PLAY is cleared, because no ad will play.
-		if (availableInterstitial == -1)
+		if (availableInterstitial == AD_NONE)
 		{
 			B_ADS_PLAY = false;
 			return;
@@ -361,17 +360,17 @@ public class AdsMgr : MonoBehaviour
 		}
         switch (availableInterstitial)
         {
-		case 0:
+		case AD_AppLovin:
 			Debug.Log("AppLovin Interstitial");
 			B_ADS_PLAY = true;
 			AppLovinManager.Instance.ShowInterstitial();
 			break;
-		case 1:
+		case AD_UnityAds:
 			Debug.Log("UnityAds Interstitial");
 			B_ADS_PLAY = true;
 			UnityAdsManager.Instance.ShowInterstitial();
 			break;
-		case 2:
+		case AD_Vungle:
 			Debug.Log("Vungle Interstitial");
 			B_ADS_PLAY = true;
 			IVVungleManager.Instance.ShowInterstitial();
@@ -408,19 +407,19 @@ public class AdsMgr : MonoBehaviour
 	/// </summary>
 	private static int GetAvailableInterstitial()
 	{
-		if (GetInterstitialAvailable(1))
+		if (GetInterstitialAvailable(AD_UnityAds))
 		{
-			return 1;
+			return AD_UnityAds;
 		}
-		if (GetInterstitialAvailable(0))
+		if (GetInterstitialAvailable(AD_AppLovin))
 		{
-			return 0;
+			return AD_AppLovin;
 		}
-		if (GetInterstitialAvailable(2))
+		if (GetInterstitialAvailable(AD_Vungle))
 		{
-			return 2;
+			return AD_Vungle;
 		}
-		return -1;
+		return AD_NONE;
 	}
 
 	private static bool GetInterstitialAvailable(int adstype)
@@ -432,11 +431,11 @@ public class AdsMgr : MonoBehaviour
 		}
         switch (adstype)
         {
-		case 0:
+		case AD_AppLovin:
 			return AppLovinManager.GetInterstitialAvailable();
-		case 1:
+		case AD_UnityAds:
 			return UnityAdsManager.GetInterstitialAvailable();
-		case 2:
+		case AD_Vungle:
 			return IVVungleManager.GetInterstitialAvailable();
 		default:
 			return result;
