@@ -178,7 +178,7 @@ public class ShopMgr : MonoBehaviour
 
 				// Upgrade rows (item type 8) fill their description template with the current
 				// effect value. Rows that are not upgrades take the plain text.
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)8))
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(8))
 				{
 					// SubType is 1-based. Example: SubType 2 reads shopUpgradeDataList[1].
 					int idx = Singleton<TCDataMgr>.Instance.shopDataWList[x][y].SubType - 1;
@@ -267,7 +267,7 @@ public class ShopMgr : MonoBehaviour
 
 			for (int y = 0; y < Singleton<TCDataMgr>.Instance.shopDataWList[x].Count; y++)
 			{
-				GameObject objItem = (GameObject)Instantiate(prfShopItem);
+				GameObject objItem = Instantiate(prfShopItem);
 				objItem.transform.SetParent(arTrfTblShop[x]);
 				objItem.transform.localScale = Vector3.one;
 				objItem.transform.localPosition = Vector3.zero;
@@ -293,7 +293,7 @@ public class ShopMgr : MonoBehaviour
 
 				// The Platinum upgrade (type 8, subtype 1) gets its icon and name from
 				// SetUpgradeItemEfc, which adds the level number to both.
-				if (!(Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)8) && Singleton<TCDataMgr>.Instance.shopDataWList[x][y].SubType.Equals(1)))
+				if (!(Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(8) && Singleton<TCDataMgr>.Instance.shopDataWList[x][y].SubType.Equals(1)))
 				{
 					arShopItemList[x][y].SetIcon(Singleton<TCDataMgr>.Instance.shopDataWList[x][y].Path);
 					arShopItemList[x][y].SetName(LocalizationText.GetText(Singleton<TCDataMgr>.Instance.shopDataWList[x][y].Name));
@@ -301,7 +301,7 @@ public class ShopMgr : MonoBehaviour
 				arShopItemList[x][y].ChangeLanguage();
 
 				// Upgrade Item
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)8))
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(8))
 				{
 					int idx = Singleton<TCDataMgr>.Instance.shopDataWList[x][y].SubType - 1;
 					bool blvp = Singleton<TCDataMgr>.Instance.shopUpgradeDataList[idx].Level > 0;
@@ -386,7 +386,7 @@ public class ShopMgr : MonoBehaviour
 				{
 					// Remembers where the subtype-3 immediate item sits, so BtnBuyShopPressed and
 					// BuyShopSauce3 can read its price without the caller passing its position.
-					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)9) && Singleton<TCDataMgr>.Instance.shopDataWList[x][y].SubType.Equals(3))
+					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(9) && Singleton<TCDataMgr>.Instance.shopDataWList[x][y].SubType.Equals(3))
 					{
 						iSauce3Index1 = x;
 						iSauce3Index2 = y;
@@ -419,7 +419,7 @@ public class ShopMgr : MonoBehaviour
 					// ItemCount/10, then scaled by the total gold percent. The tiny 0.00001 pushes
 					// the float up so that exact rates do not fall just below their value. Any
 					// other buy type shows 0.
-					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)0))
+					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(0))
 					{
 						ScottGarland.BigInteger itemcount = 0;
 						if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].BuyType == ST_Ruby)
@@ -446,7 +446,7 @@ public class ShopMgr : MonoBehaviour
 				}
 
 				//--@ Timer Init
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].BuyType.Equals((byte)3))
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].BuyType.Equals(3))
 				{
 					GameObject objLeftTime = new GameObject();
 					objLeftTime.transform.SetParent(this.gameObject.transform);
@@ -462,7 +462,7 @@ public class ShopMgr : MonoBehaviour
 					{
 						leftTimeList[i].LeftTime = 0;
 						arShopItemList[x][y].SetBuyTime(0, 0);
-						if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)1))
+						if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(1))
 						{
 							cmpResMgr.SetDiaBtn(true);
 							cmpCustomMgr.SetDiaBtn(true);
@@ -474,7 +474,7 @@ public class ShopMgr : MonoBehaviour
 						int min = (leftTimeList[i].LeftTime / 60);
 						int sec = (leftTimeList[i].LeftTime % 60);
 						arShopItemList[x][y].SetBuyTime(min, sec);
-						if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)1))
+						if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(1))
 						{
 							cmpResMgr.SetDiaBtn(false);
 							cmpResMgr.SetDiaTime(min, sec);
@@ -490,7 +490,7 @@ public class ShopMgr : MonoBehaviour
 
 				// Gold rows are recorded so ReInitGoldItem can recompute their amounts later
 				// without scanning every row.
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)0))
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(0))
 				{
 					iGoldIndex1List.Add(x);
 					iGoldIndex2List.Add(y);
@@ -519,7 +519,7 @@ public class ShopMgr : MonoBehaviour
 		{
 			for (int y = 0; y < Singleton<TCDataMgr>.Instance.shopDataWList[x].Count; y++)
 			{
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].BuyType != 2)
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].BuyType != ST_Etc)
 				{
 					continue;
 				}
@@ -587,9 +587,9 @@ public class ShopMgr : MonoBehaviour
 			}
 		}
 
-		// Badge 5 is shown when fewer than Count - 1 timers are still running, which means at
+		// The Shop badge is shown when fewer than Count - 1 timers are still running, which means at
 		// least two are ready.
-		cmpUIGame.SetMenuBadge(5, iLeftTimeCount < (leftTimeList.Count - 1));
+		cmpUIGame.SetMenuBadge(Global.ePANEL.Shop, iLeftTimeCount < (leftTimeList.Count - 1));
 
 		if (iLTIndexArList == null)
 		{
@@ -609,7 +609,7 @@ public class ShopMgr : MonoBehaviour
 			{
 				leftTimeList[i].LeftTime = 0;
 				arShopItemList[iLTIndexArList[i][0]][iLTIndexArList[i][1]].SetBuyTime(0, 0);
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[iLTIndexArList[i][0]][iLTIndexArList[i][1]].ItemType.Equals((byte)1))
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[iLTIndexArList[i][0]][iLTIndexArList[i][1]].ItemType.Equals(1))
 				{
 					cmpResMgr.SetDiaBtn(true);
 					cmpCustomMgr.SetDiaBtn(true);
@@ -621,7 +621,7 @@ public class ShopMgr : MonoBehaviour
 				int min = (leftTimeList[i].LeftTime / 60);
 				int sec2 = (leftTimeList[i].LeftTime % 60);
 				arShopItemList[iLTIndexArList[i][0]][iLTIndexArList[i][1]].SetBuyTime(min, sec2);
-				if (Singleton<TCDataMgr>.Instance.shopDataWList[iLTIndexArList[i][0]][iLTIndexArList[i][1]].ItemType.Equals((byte)1))
+				if (Singleton<TCDataMgr>.Instance.shopDataWList[iLTIndexArList[i][0]][iLTIndexArList[i][1]].ItemType.Equals(1))
 				{
 					cmpResMgr.SetDiaBtn(false);
 					cmpResMgr.SetDiaTime(min, sec2);
@@ -665,20 +665,20 @@ public class ShopMgr : MonoBehaviour
 				{
 					leftTimeList[i].LeftTime = 0;
 					arShopItemList[x][y].SetBuyTime(0, 0);
-					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)1))
+					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(1))
 					{
 						cmpResMgr.SetDiaBtn(true);
 						cmpCustomMgr.SetDiaBtn(true);
 						cmpKitchenMgr.SetDiaBtn(true);
 					}
-					cmpUIGame.SetMenuBadge(5, true);
+					cmpUIGame.SetMenuBadge(Global.ePANEL.Shop, true);
 				}
 				else
 				{
 					int min = (leftTimeList[i].LeftTime / 60);
 					int sec = (leftTimeList[i].LeftTime % 60);
 					arShopItemList[x][y].SetBuyTime(min, sec);
-					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals((byte)1))
+					if (Singleton<TCDataMgr>.Instance.shopDataWList[x][y].ItemType.Equals(1))
 					{
 						cmpResMgr.SetDiaTime(min, sec);
 						cmpCustomMgr.SetDiaTime(min, sec);
@@ -704,7 +704,7 @@ public class ShopMgr : MonoBehaviour
 
 		int itemtype = Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemType;
 		int subtype = Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].SubType;
-		if (itemtype.Equals((byte)9) && subtype.Equals((byte)3))
+		if (itemtype.Equals(9) && subtype.Equals(3))
 		{
 			// This reset needs some spent prestige, so UsePrestige must not be zero. It needs
 			// enough diamonds too. The actual buy waits for the confirm panel, which calls
@@ -728,11 +728,11 @@ public class ShopMgr : MonoBehaviour
 				}
 			}
 		}
-		else if (itemtype.Equals((byte)9) && subtype.Equals((byte)2) && cmpSkillMgr.GetReuseSkillCount() <= 0)
+		else if (itemtype.Equals(9) && subtype.Equals(2) && cmpSkillMgr.GetReuseSkillCount() <= 0)
 		{
 			cmpUIGame.OpenPanelMessage(LocalizationText.GetText("all_needreuseskill"));
 		}
-		else if (itemtype.Equals((byte)9) && subtype.Equals((byte)4) && TCDataMgr.subData.ContestInvitationMax >= 5)
+		else if (itemtype.Equals(9) && subtype.Equals(4) && TCDataMgr.subData.ContestInvitationMax >= 5)
 		{
 			cmpUIGame.OpenPanelMessage(LocalizationText.GetText("all_invitationmax"));
 		}
@@ -740,11 +740,11 @@ public class ShopMgr : MonoBehaviour
 		{
 			switch (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].BuyType)
 			{
-				case 1: //--@ Diamond
+				case ST_Ruby: //--@ Diamond
 					ulong costdiamond = 0;
 					// Upgrades are priced by level: the base price at level 0, and CurPrice after
 					// that.
-					if (itemtype.Equals((byte)8))
+					if (itemtype.Equals(8))
 					{
 						//--@Upg
 						if (Singleton<TCDataMgr>.Instance.shopUpgradeDataList[subtype - 1].Level > 0)
@@ -783,7 +783,7 @@ public class ShopMgr : MonoBehaviour
 						cmpConnectDBMgr.UpdatePlayData(TCDataMgr.playData);
 					}
 					break;
-				case 2:
+				case ST_Etc:
 					// Without a SKU this stays null, and the message shows an empty price.
 					string itempricestr = null;
 					if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemSKU != null && Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemSKU.Length > 0)
@@ -806,16 +806,16 @@ public class ShopMgr : MonoBehaviour
 					switch (itemtype)
 					{
 						case 0: //--@ Gold
-							cmpAdsMgr.ShowRewardAds(3, "shop_gold", ishoptype, ishopindex, string.Empty);
+							cmpAdsMgr.ShowRewardAds(AdsMgr.ADS_TYPE_SHOP, "shop_gold", ishoptype, ishopindex, string.Empty);
 							break;
 						case 1: //--@ Diamond
-							cmpAdsMgr.ShowRewardAds(3, "shop_dia", ishoptype, ishopindex, string.Empty);
+							cmpAdsMgr.ShowRewardAds(AdsMgr.ADS_TYPE_SHOP, "shop_dia", ishoptype, ishopindex, string.Empty);
 							break;
 						case 5: //--@ Booster
-							cmpAdsMgr.ShowRewardAds(3, "shop_boost", ishoptype, ishopindex, string.Empty);
+							cmpAdsMgr.ShowRewardAds(AdsMgr.ADS_TYPE_SHOP, "shop_boost", ishoptype, ishopindex, string.Empty);
 							break;
 						default:
-							cmpAdsMgr.ShowRewardAds(3, "shop_etc", ishoptype, ishopindex, string.Empty);
+							cmpAdsMgr.ShowRewardAds(AdsMgr.ADS_TYPE_SHOP, "shop_etc", ishoptype, ishopindex, string.Empty);
 							break;
 					}
 					break;
@@ -827,16 +827,16 @@ public class ShopMgr : MonoBehaviour
 		// Scrolls only as far as needed so the pressed row fits in view. If it is cut off at the
 		// bottom, the list scrolls up so it sits at the last visible row. If it is above the top,
 		// the list scrolls down to it.
-		float translocaty = ((ishopindex - iMaxCellCount + 1) * (fCellHeight * -1)) + fSvOffset;
-		float movetransy = panelShop.clipOffset.y;
-		float targettransy = (ishopindex * fCellHeight) * -1;
-		if (movetransy > translocaty)
+		float fsvmin = ((ishopindex - iMaxCellCount + 1) * (fCellHeight * -1)) + fSvOffset;
+		float fsvcur = panelShop.clipOffset.y;
+		float fsvmax = (ishopindex * fCellHeight) * -1;
+		if (fsvcur > fsvmin)
 		{
-			svShop.MoveRelative(new Vector3(0, movetransy - translocaty, 0));
+			svShop.MoveRelative(new Vector3(0, fsvcur - fsvmin, 0));
 		}
-		else if (movetransy < targettransy)
+		else if (fsvcur < fsvmax)
 		{
-			svShop.MoveRelative(new Vector3(0, movetransy - targettransy, 0));
+			svShop.MoveRelative(new Vector3(0, fsvcur - fsvmax, 0));
 		}
 		bLoading = false;
 	}
@@ -860,7 +860,7 @@ public class ShopMgr : MonoBehaviour
 	/// </summary>
 	public void ShopBuyFail(int ishoptype, int ishopindex)
 	{
-		if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].BuyType.Equals((byte)3))
+		if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].BuyType.Equals(3))
 		{
 			int i = arShopItemList[ishoptype][ishopindex].ilefttimeindex;
 
@@ -869,7 +869,7 @@ public class ShopMgr : MonoBehaviour
 
 			arShopItemList[ishoptype][ishopindex].SetBuyTime(0, 0);
 
-			if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemType.Equals((byte)1))
+			if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemType.Equals(1))
 			{
 				cmpResMgr.SetDiaBtn(true);
 				cmpCustomMgr.SetDiaBtn(true);
@@ -930,7 +930,7 @@ public class ShopMgr : MonoBehaviour
 		}
 
 		//--@ Show Ads Panel
-		cmpUIGame.OpenPanelAdsRew(3, efcvalue, efctype, ishoptype, ishopindex,
+		cmpUIGame.OpenPanelAdsRew(AdsMgr.ADS_TYPE_SHOP, efcvalue, efctype, ishoptype, ishopindex,
 			Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].SubType);
 	}
 
@@ -966,7 +966,7 @@ public class ShopMgr : MonoBehaviour
 			case 1:
 				// The effect is split into 10 steps, each ItemCount / 10. Example: 500 diamonds
 				// makes 10 steps of 50.
-				cmpUIGame.SetIncDiamond(getDiaEfc.PlayDiaEffect(), 10, (ulong)(long)(Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemCount) / 10);
+				cmpUIGame.SetIncDiamond(getDiaEfc.PlayDiaEffect(), 10, (ulong)Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemCount / 10);
 				Singleton<GameMoneyMgr>.Instance.AddDiamond((ulong)Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemCount);
 				break;
 			case 5: //--@ Beenie
@@ -1057,7 +1057,7 @@ public class ShopMgr : MonoBehaviour
 
 		// Upgrades are redrawn in full. Other rows refresh only when BuyMulti is not 0, since a
 		// BuyMulti of 0 never locks the button.
-		if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemType.Equals((byte)8))
+		if (Singleton<TCDataMgr>.Instance.shopDataWList[ishoptype][ishopindex].ItemType.Equals(8))
 		{
 			ResetShopItemUpgrade(ishoptype, ishopindex);
 		}
