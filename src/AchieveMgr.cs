@@ -85,12 +85,12 @@ public class AchieveMgr : MonoBehaviour
 
 		for(int i=0; i<TCDataMgr.Instance.achieveDataList.Count; i++)
 		{
-			GameObject	obj = Instantiate(prfAchieveItem) as GameObject;
-			obj.transform.SetParent(trfTblAchieve);
-			obj.transform.localScale = Vector3.one;
-			obj.transform.localPosition = Vector3.zero;
+			GameObject	goItem = Instantiate(prfAchieveItem);
+			goItem.transform.SetParent(trfTblAchieve);
+			goItem.transform.localScale = Vector3.one;
+			goItem.transform.localPosition = Vector3.zero;
 
-			achieveItemList.Add(obj.GetComponent<AchieveItem>());
+			achieveItemList.Add(goItem.GetComponent<AchieveItem>());
 			achieveItemList[i].index = i;
 			achieveItemList[i].cmpAchieveMgr = this;
 			achieveItemList[i].SetSound(asGetDia);
@@ -339,8 +339,7 @@ public class AchieveMgr : MonoBehaviour
 
 	protected void CheckAvailCount()
 	{
-		// 10 selects which menu badge to set. The badge is shown while at least one reward is
-		// ready.
-		cmpUIGame.SetMenuBadge(10, (iAvailCount > 0));
+		// The badge is shown while at least one reward is ready.
+		cmpUIGame.SetMenuBadge(Global.ePANEL.Achieve, (iAvailCount > 0));
 	}
 }

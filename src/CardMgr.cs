@@ -111,7 +111,7 @@ public class CardMgr : MonoBehaviour
             for (int i = 0; i < Singleton<TCDataMgr>.Instance.iNewCardTempList.Count; i++)
             {
                 // Pending effects are always achievement cards with step 0.
-                iNewCardList.Add(new int[3] { 0, Singleton<TCDataMgr>.Instance.iNewCardTempList[i], 0 });
+                iNewCardList.Add(new int[3] { Index_Achieve, Singleton<TCDataMgr>.Instance.iNewCardTempList[i], 0 });
             }
             Singleton<TCDataMgr>.Instance.iNewCardTempList.Clear();
         }
@@ -209,8 +209,8 @@ public class CardMgr : MonoBehaviour
                 cardItemList[newCardList[i]].SetBadge(true);
             }
 
-            cmpUIGame.SetMenuBadge(9, true);
-            cmpUIGame.SetMenuBadge(4, true);
+            cmpUIGame.SetMenuBadge(Global.ePANEL.Card, true);
+            cmpUIGame.SetMenuBadge(Global.ePANEL.Prestige, true);
             cmpUIGame.SetGamePrestige();
             arTabBadge[Index_Achieve].SetActive(true);
         }
@@ -485,7 +485,7 @@ public class CardMgr : MonoBehaviour
 
     /// <summary>
     /// Clears the new badges for the current tab, or only the current page on the cooking tab. It
-    /// then turns off the tab badge, and turns off menu badge 9 only when no new card is left
+    /// then turns off the tab badge, and turns off the Card menu badge only when no new card is left
     /// anywhere.
     /// </summary>
     public void ResetNewCard()
@@ -521,7 +521,7 @@ public class CardMgr : MonoBehaviour
         arTabBadge[iCurTab].SetActive(false);
 
         if (newCardList.Count > 0) { return; }
-        // When leaving the achievement tab, any new cooking card keeps menu badge 9 on.
+        // When leaving the achievement tab, any new cooking card keeps the Card menu badge on.
         if (bmenubadge && !iCurTab.Equals(Index_Food))
         {
             for (int i = 0; i < newCardFoodWList.Count; i++)
@@ -529,16 +529,16 @@ public class CardMgr : MonoBehaviour
                 if (newCardFoodWList[i].Count > 0) { return; }
             }
         }
-        cmpUIGame.SetMenuBadge(9, false);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Card, false);
     }
 
     /// <summary>
-    /// Brings the card UI to the won card's tab and page. The labels are left alone while panel 9
-    /// is open.
+    /// Brings the card UI to the won card's tab and page. The labels are left alone while the Card
+    /// panel is open.
     /// </summary>
     protected void MoveCardTab(int itype, int ipage = 0)
     {
-        if (!cmpUIGame.GetCurPanel().Equals(9))
+        if (!cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Card))
         { ToggleTabItem(itype); }
 
         if (itype.Equals(Index_Food) && !iCurPageFood.Equals(ipage))
@@ -551,7 +551,7 @@ public class CardMgr : MonoBehaviour
             else if (iCurPageFood >= arTrfCardFood.Length) { iCurPageFood = arTrfCardFood.Length - 1; }
             arTrfCardFood[iCurPageFood].gameObject.SetActive(true);
 
-            if (!cmpUIGame.GetCurPanel().Equals(9))
+            if (!cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Card))
             {
                 lblCardMenu.text = string.Format(LocalizationText.GetText("card_menucook"), iCurPageFood + 1);
                 lblCardHave.text = string.Format(LocalizationText.GetText("card_have"), Singleton<TCDataMgr>.Instance.iCardFoodCountList[iCurPageFood], Singleton<TCDataMgr>.Instance.cardFoodDataWList[iCurPageFood].Count);
@@ -564,7 +564,7 @@ public class CardMgr : MonoBehaviour
         arGetCardEfc = new GetCardEfc[iCreateEfc];
         for(int i = 0; i < iCreateEfc; i++)
         {
-            GameObject go = GameObject.Instantiate(prfGetCardEfc) as GameObject;
+            GameObject go = GameObject.Instantiate(prfGetCardEfc);
             go.transform.SetParent(trfWarpperEfc);
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
@@ -600,8 +600,7 @@ public class CardMgr : MonoBehaviour
             // Before Start creates the pool, effects are only queued.
             if (arGetCardEfc == null)
             {
-                int[] device = new int[] { itype, index, istep };
-                iNewCardList.Add(device);
+                iNewCardList.Add(new int[] { itype, index, istep });
             }
             else
             {
@@ -638,23 +637,23 @@ public class CardMgr : MonoBehaviour
             cardItemList[index].SetItemHave(2);
             cardItemList[index].SetBadge(true);
         }
-        // The total count and the achievement count both grow, and achievement 31 is rechecked
-        // against them.
+        // The total count and the achievement count both grow, and the TYPE_Card achievement is
+        // rechecked against them.
         Singleton<TCDataMgr>.Instance.iCardCount++;
         Singleton<TCDataMgr>.Instance.iCardAllCount++;
-        cmpAchieveMgr.ReInitItem(31);
+        cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Card);
 
         if (iCurTab.Equals(Index_Achieve))
         { lblCardHave.text = string.Format(LocalizationText.GetText("card_have"), Singleton<TCDataMgr>.Instance.iCardCount, Singleton<TCDataMgr>.Instance.cardDataList.Count); }
 
-        cmpUIGame.SetMenuBadge(9, true);
-        cmpUIGame.SetMenuBadge(4, true);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Card, true);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Prestige, true);
         cmpUIGame.SetGamePrestige();
-        arTabBadge[0].SetActive(true);
+        arTabBadge[Index_Achieve].SetActive(true);
 
         // This jumps to the achievement tab without clearing existing badges.
-        MoveCardTab(0, 0);
-        ShowCardEffect(0, index);
+        MoveCardTab(Index_Achieve, 0);
+        ShowCardEffect(Index_Achieve, index);
         bLoading = false;
     }
 
@@ -676,19 +675,19 @@ public class CardMgr : MonoBehaviour
         }        
         Singleton<TCDataMgr>.Instance.iCardFoodCountList[istep]++;
         Singleton<TCDataMgr>.Instance.iCardAllCount++;
-        cmpAchieveMgr.ReInitItem(31);
+        cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Card);
 
         if (iCurTab.Equals(Index_Food) && iCurPageFood.Equals(istep))
         { lblCardHave.text = string.Format(LocalizationText.GetText("card_have"), Singleton<TCDataMgr>.Instance.iCardFoodCountList[iCurPageFood], Singleton<TCDataMgr>.Instance.cardFoodDataWList[iCurPageFood].Count); }
 
-        cmpUIGame.SetMenuBadge(9, true);
-        cmpUIGame.SetMenuBadge(4, true);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Card, true);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Prestige, true);
         cmpUIGame.SetGamePrestige();
-        arTabBadge[1].SetActive(true);
+        arTabBadge[Index_Food].SetActive(true);
 
         // This opens the won card's cooking page, clamped to the existing pages.
-        MoveCardTab(1, istep);
-        ShowCardEffect(1, index, istep);
+        MoveCardTab(Index_Food, istep);
+        ShowCardEffect(Index_Food, index, istep);
         bLoading = false;
     }
 }

@@ -98,7 +98,7 @@ public class CertMgr : MonoBehaviour
 		pasvItemList = new List<PasvItem>();
 		for (int i = 0; i < TCDataMgr.Instance.pasvDataList.Count; i++)
 		{
-			GameObject goitem = GameObject.Instantiate(prfPasvItem) as GameObject;
+			GameObject goitem = GameObject.Instantiate(prfPasvItem);
 			goitem.transform.SetParent(tblPasv.transform);
 			goitem.transform.localScale = Vector3.one;
 			goitem.transform.localPosition = Vector3.zero;
@@ -146,7 +146,7 @@ public class CertMgr : MonoBehaviour
 		// still cooks, but shows no effect.
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject goitem = GameObject.Instantiate(prfEfcSecTap) as GameObject;
+			GameObject goitem = GameObject.Instantiate(prfEfcSecTap);
 			goitem.transform.SetParent(trfEfcWrapper);
 			goitem.transform.localScale = Vector3.one;
 			
@@ -283,10 +283,10 @@ public class CertMgr : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Menu badge slot 2 belongs to the perk screen and stays lit until CheckedNewPasv clears it.
+	/// The Cert menu badge belongs to the perk screen and stays lit until CheckedNewPasv clears it.
 	/// </summary>
 	public void CheckCertBadge()
 	{
-		cmpUIGame.SetMenuBadge(2, bNewPasv);
+		cmpUIGame.SetMenuBadge(Global.ePANEL.Cert, bNewPasv);
 	}
 }

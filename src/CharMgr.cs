@@ -264,9 +264,9 @@ public class CharMgr : MonoBehaviour
 		twaLevelUp.ResetToBeginning();
 		twaLevelUp.PlayForward();
 
-		// Mission 2 receives the new level as its progress value.
-		cmpMissionMgr.ProcessMission(2, TCDataMgr.playData.CharLevel, 0);
-		cmpTutoMgr.SetTutoSubStep(1, 2);
+		// TYPE_ChefLevel receives the new level as its progress value.
+		cmpMissionMgr.ProcessMission(MissionMgr.TYPE_ChefLevel, TCDataMgr.playData.CharLevel, 0);
+		cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Chef, 2);
 
 		SetCurCAbilInfo();
         SetLvUpAvail(TCDataMgr.playData.GameMoney >= biLevelUpPrice, TCDataMgr.playData.GameMoney >= biLevelUpPrice10, TCDataMgr.playData.GameMoney >= biLevelUpPrice100);
@@ -394,14 +394,14 @@ public class CharMgr : MonoBehaviour
         BigInteger lcost = TCDataMgr.playData.CurCPrice;
         BigInteger ltcost = lcost;
         
-        int nacost = ibeflv + 1;
+        int inextlv = ibeflv + 1;
 		for (int i = 1; i < iaddlv; i++)
 		{
-			ltcost = Singleton<TCDataMgr>.Instance.CalcOrgCPrice(ibeflv, nacost, ltcost);
+			ltcost = Singleton<TCDataMgr>.Instance.CalcOrgCPrice(ibeflv, inextlv, ltcost);
             lcost += ScottGarland.BigInteger.MultiplyFloat(ltcost, Singleton<TPriceMgr>.Instance.GetTotalPercent());
 
 			ibeflv++;
-			nacost++;
+			inextlv++;
 		}
 
 		return lcost;
@@ -417,6 +417,6 @@ public class CharMgr : MonoBehaviour
 		
 		plasBtnLevelUp.enabled = bcan;
 
-		cmpUIGame.SetMenuBadge(0, bcan);
+		cmpUIGame.SetMenuBadge(Global.ePANEL.Char, bcan);
 	}
 }

@@ -178,19 +178,19 @@ public class CustomMgr : MonoBehaviour
             arGoBadge[i].SetActive(newCustomWList[i].Count > 0);
             for(int j = 0; j < newCustomWList[i].Count; j++)
             {
-                int itempnum = newCustomWList[i][j];
+                int iitemindex = newCustomWList[i][j];
                 
                 // Type 6 reads ownership from the skin list; the other types read it from their
                 // own data list. IHave == 2 means owned.
                 if(i == 6)
                 {
-                    arCmpMDItemList[i][itempnum].SetItemAvailable(Singleton<TCDataMgr>.Instance.skinDataList[itempnum].IHave == 2);
+                    arCmpMDItemList[i][iitemindex].SetItemAvailable(Singleton<TCDataMgr>.Instance.skinDataList[iitemindex].IHave == 2);
                 }
                 else
                 {
-                    arCmpMDItemList[i][itempnum].SetItemAvailable(Singleton<TCDataMgr>.Instance.customPDataWList[i][itempnum].IHave == 2);
+                    arCmpMDItemList[i][iitemindex].SetItemAvailable(Singleton<TCDataMgr>.Instance.customPDataWList[i][iitemindex].IHave == 2);
                 }
-                arCmpMDItemList[i][itempnum].SetBadge(true);
+                arCmpMDItemList[i][iitemindex].SetBadge(true);
                 if(!bhasnew)
                 {
                     bhasnew = true;
@@ -200,7 +200,7 @@ public class CustomMgr : MonoBehaviour
 
         if(bhasnew)
         {
-            cmpUIGame.SetMenuBadge(6, true);
+            cmpUIGame.SetMenuBadge(Global.ePANEL.Costume, true);
         }
 
         // Both the game character and the preview character start out wearing the equipped set;
@@ -736,7 +736,7 @@ public class CustomMgr : MonoBehaviour
                 return;
 
         }
-        cmpUIGame.SetMenuBadge(6, false);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Costume, false);
     }
 
     /// <summary>
@@ -752,7 +752,7 @@ public class CustomMgr : MonoBehaviour
         ulong iCost = 0;
         if(iCurrentModuleType == 6)
         {
-            iCost = (ulong)Singleton<TCDataMgr>.Instance.skinDataList[arISelectedItem[6]].BuyPrice;
+            iCost = Singleton<TCDataMgr>.Instance.skinDataList[arISelectedItem[6]].BuyPrice;
             if(TCDataMgr.playData.GameDiamond >= iCost)
             {
                 Singleton<GameMoneyMgr>.Instance.SubDiamond(iCost);
@@ -769,7 +769,7 @@ public class CustomMgr : MonoBehaviour
         }
         else
         {
-            iCost = (ulong)Singleton<TCDataMgr>.Instance.customPDataWList[iCurrentModuleType][arISelectedItem[iCurrentModuleType]].BuyPrice;
+            iCost = Singleton<TCDataMgr>.Instance.customPDataWList[iCurrentModuleType][arISelectedItem[iCurrentModuleType]].BuyPrice;
             if(TCDataMgr.playData.GameDiamond >= iCost)
             {
                 Singleton<GameMoneyMgr>.Instance.SubDiamond(iCost);
@@ -813,18 +813,18 @@ public class CustomMgr : MonoBehaviour
         if(type == 6)
         {
             arCmpMDItemList[6][index].SetItemAvailable(true);
-            cmpAchieveMgr.ReInitItem(6);
+            cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Costume);
         }
         else
         {
             arCmpMDItemList[type][index].SetItemAvailable(true);
-            cmpAchieveMgr.ReInitItem(6);
+            cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Costume);
         }
         if(bbadge)
         {
             arCmpMDItemList[type][index].SetBadge(true);
             arGoBadge[type].SetActive(true);
-            cmpUIGame.SetMenuBadge(6, true);
+            cmpUIGame.SetMenuBadge(Global.ePANEL.Costume, true);
 
             // The list is rebuilt on demand in case this runs before Awake.
             if(newCustomWList == null)

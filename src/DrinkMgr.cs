@@ -409,8 +409,8 @@ public class DrinkMgr : MonoBehaviour
 		TCDataMgr.playData.DrinkCount++;
 		Singleton<TCDataMgr>.Instance.CheckCard(0);
 		Singleton<TCDataMgr>.Instance.CheckCard(10);
-		cmpAchieveMgr.ReInitItem(4);
-		cmpMissionMgr.ProcessMission(4, 1, 0);
+		cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Drink);
+		cmpMissionMgr.ProcessMission(MissionMgr.TYPE_Surprise, 1, 0);
 
 		iCurEventList.Clear();
 		bLoading = false;

@@ -232,16 +232,16 @@ public class FairyMgr : MonoBehaviour
 
 	protected int GetRewardType()
 	{
-		int first = 0;
+		int irewtype = 0;
 		int probability = Random.Range(0, 100);
 		for (int i = 0; i < arI_RewardRate.Length; i++) {
 			if (probability < arI_RewardRate[i]) {
-				first = i;
+				irewtype = i;
 				break;
 			}
 			probability -= arI_RewardRate[i];
 		}
-		return first;
+		return irewtype;
 	}
 
 	public string GetRewardText(int irewtype, bool bads)

@@ -302,12 +302,12 @@ public class KitchenMgr : MonoBehaviour {
         // Get Scroll View
         float fheight = prfToolMenu.GetComponent<UISprite>().height;
         float fpaddingy = 0;
-        float fradius = svTool.GetComponent<UIPanel>().GetViewSize().y;
+        float fviewheight = svTool.GetComponent<UIPanel>().GetViewSize().y;
         // This counts how many rows fit in the scroll view. For example, a 420-high view with
         // 100-high rows gives 4 rows. The check below drops one row when padding pushes the total
         // past the view.
-        iMaxRowCount = (int)(fradius / (fheight));
-        if ((((fheight) * iMaxRowCount) + fpaddingy) > fradius){
+        iMaxRowCount = (int)(fviewheight / (fheight));
+        if ((((fheight) * iMaxRowCount) + fpaddingy) > fviewheight){
             iMaxRowCount--;
         }
         // Create Items List by count of Line (kitchenList_count / 4)
@@ -317,40 +317,40 @@ public class KitchenMgr : MonoBehaviour {
             arToolItemList[i].Clear();
             int i_index = 0;
             GameObject goline = null;
-            GameObject goLine = Instantiate(prfToolMenu);
-            goLine.transform.SetParent(tblToolMenu.transform);
-            goLine.transform.localScale = Vector3.one;
-            goLine.transform.localPosition = Vector3.zero;
-            ToolMenuItem cmpLine = goLine.GetComponent<ToolMenuItem>();
-            cmpLine.cmpKitchenMgr = this;
-            cmpLine.ChangeLanguage();
-            cmpLine.SetName(LocalizationText.GetText(arSTR_ToolType[i]));
-            cmpLine.SetCurHave(Singleton<TCDataMgr>.Instance.iKitchenCountList[i], Singleton<TCDataMgr>.Instance.iKitchenAllList[i]);
-            cmpLine.SetItemInfo(i);
-            cmpLine.SetSound(asCommon);
-            cmpLine.SetBadge(false);
-            cmpLine.SetOpenLv(Global.OPEN_KICHEN_AT[i]);
+            GameObject goMenu = Instantiate(prfToolMenu);
+            goMenu.transform.SetParent(tblToolMenu.transform);
+            goMenu.transform.localScale = Vector3.one;
+            goMenu.transform.localPosition = Vector3.zero;
+            ToolMenuItem cmpMenu = goMenu.GetComponent<ToolMenuItem>();
+            cmpMenu.cmpKitchenMgr = this;
+            cmpMenu.ChangeLanguage();
+            cmpMenu.SetName(LocalizationText.GetText(arSTR_ToolType[i]));
+            cmpMenu.SetCurHave(Singleton<TCDataMgr>.Instance.iKitchenCountList[i], Singleton<TCDataMgr>.Instance.iKitchenAllList[i]);
+            cmpMenu.SetItemInfo(i);
+            cmpMenu.SetSound(asCommon);
+            cmpMenu.SetBadge(false);
+            cmpMenu.SetOpenLv(Global.OPEN_KICHEN_AT[i]);
             bool bAvail = Global.OPEN_KICHEN_AT[i] <= TCDataMgr.playData.CookLevelMax;
             // A category is enabled when the cooking level has reached its open level, or when at
             // least one item in it was bought.
-            cmpLine.SetItemEnable(bAvail || Singleton<TCDataMgr>.Instance.iKitchenBuyCountList[i] > 0 );
+            cmpMenu.SetItemEnable(bAvail || Singleton<TCDataMgr>.Instance.iKitchenBuyCountList[i] > 0 );
             switch (i)
             {
                 // Wall (8) and floor (13) menu entries carry a colour swatch that
                 // BtnChangeColorPressed cycles.
                 case 8:
-                    cmpLine.SetColorAvail(true);
-                    cmpLine.SetIconColor(Global.AR_CLR_WallRightBG[TCDataMgr.customizeData.WallColor]);
+                    cmpMenu.SetColorAvail(true);
+                    cmpMenu.SetIconColor(Global.AR_CLR_WallRightBG[TCDataMgr.customizeData.WallColor]);
                     break;
                 case 13:
-                    cmpLine.SetColorAvail(true);
-                    cmpLine.SetIconColor(Global.AR_CLR_FloorBG[TCDataMgr.customizeData.FloorColor]);
+                    cmpMenu.SetColorAvail(true);
+                    cmpMenu.SetIconColor(Global.AR_CLR_FloorBG[TCDataMgr.customizeData.FloorColor]);
                     break;
                 default:
-                    cmpLine.SetColorAvail(false);
+                    cmpMenu.SetColorAvail(false);
                     break;
             }
-            toolMenuList.Add(cmpLine);
+            toolMenuList.Add(cmpMenu);
 
             for (int j=0; j<Singleton<TCDataMgr>.Instance.kitchenDataWList[i].Count; ++j)
             {
@@ -673,7 +673,7 @@ public class KitchenMgr : MonoBehaviour {
         toolMenuList[itype].SetCurHave(Singleton<TCDataMgr>.Instance.iKitchenCountList[itype]
             , Singleton<TCDataMgr>.Instance.iKitchenAllList[itype]);
 
-        cmpAchieveMgr.ReInitItem(32);
+        cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Kitchen);
 
         // Owning an item turns the next still-locked item in the same category into a buyable one.
         // Only the first such item changes.
@@ -688,15 +688,15 @@ public class KitchenMgr : MonoBehaviour {
             }
         }
 
-        // Category 4 counts owned counters, which BtnBuyToolPressed checks before buying items
-        // that sit on the counter.
-        if (itype.Equals(4))
+        // The counter category counts owned counters, which BtnBuyToolPressed checks before buying
+        // items that sit on the counter.
+        if (itype.Equals((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER))
         { Singleton<TCDataMgr>.Instance.iToolCounterCount++; }
 
         newToolWList[itype].Add(index);
         arToolItemList[itype][index].SetBadge(true);
         toolMenuList[itype].SetBadge(true);
-        cmpUIGame.SetMenuBadge(7, true);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Kitchen, true);
         cmpUIGame.OpenToastMsg(string.Format(
             LocalizationText.GetText("msg_newitem"), LocalizationText.GetText(arSTR_ToolType[itype]))
             , false);
@@ -705,15 +705,15 @@ public class KitchenMgr : MonoBehaviour {
         // position is saved and restored around it so the open panel is not disturbed.
         if (bautoset)
         {
-            int iback = iCurMenu;
-            int iback2 = iCurItem;
+            int ibackmenu = iCurMenu;
+            int ibackitem = iCurItem;
             iCurMenu = itype;
             iCurItem = Singleton<TCDataMgr>.Instance.kitchenSelDataList[itype].SELECTED;
             if (PreviewTool(itype, index)) {
                 BtnInUsePressed();
             }
-            iCurMenu = iback;
-            iCurItem = iback2;
+            iCurMenu = ibackmenu;
+            iCurItem = ibackitem;
         }
     }
 
@@ -733,7 +733,7 @@ public class KitchenMgr : MonoBehaviour {
         toolMenuList[iCurMenu].SetCurHave(Singleton<TCDataMgr>.Instance.iKitchenCountList[iCurMenu]
             , Singleton<TCDataMgr>.Instance.iKitchenAllList[iCurMenu]);
 
-        cmpAchieveMgr.ReInitItem(32);
+        cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Kitchen);
 
         // Unlockable Update
         for (int i = iCurItem + 1; i < Singleton<TCDataMgr>.Instance.kitchenDataWList[iCurMenu].Count; ++i)
@@ -747,10 +747,10 @@ public class KitchenMgr : MonoBehaviour {
             }
         }
 
-        if (iCurMenu.Equals(4))
+        if (iCurMenu.Equals((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER))
         { Singleton<TCDataMgr>.Instance.iToolCounterCount++; }
 
-        cmpUIGame.OpenPanelCBuy(7);
+        cmpUIGame.OpenPanelCBuy(Global.ePANEL.Kitchen);
         bLoading = false;
     }
 
@@ -768,13 +768,13 @@ public class KitchenMgr : MonoBehaviour {
 
         if (GetOnCounter(iCurMenu))
         {
-            if (Singleton<TCDataMgr>.Instance.kitchenSelDataList[4].SELECTED.Equals(0))
+            if (Singleton<TCDataMgr>.Instance.kitchenSelDataList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER].SELECTED.Equals(0))
             {
                 iCurItem = iitem;
                 return false;
             }
         }
-        if (iCurMenu.Equals(4))
+        if (iCurMenu.Equals((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER))
         {
             // Counter item 0 has nothing for category 6 and 10 items to stand on, so their images
             // are cleared. Moving off item 0 restores them.
@@ -830,18 +830,18 @@ public class KitchenMgr : MonoBehaviour {
 
         if (GetOnCounter(iCurMenu))
         {
-            if (Singleton<TCDataMgr>.Instance.kitchenSelDataList[4].SELECTED.Equals(0))
+            if (Singleton<TCDataMgr>.Instance.kitchenSelDataList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER].SELECTED.Equals(0))
             {
                 iCurItem = -1;
                 iCurMenu = -1;
                 return;
             }
         }
-        if (iCurMenu.Equals(4))
+        if (iCurMenu.Equals((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER))
         {
             if (Singleton<TCDataMgr>.Instance.kitchenSelDataList[iCurMenu].SELECTED.Equals(0))
             {
-                SetToolImage(4, 0);
+                SetToolImage((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER, 0);
             }
             else
             {
@@ -878,25 +878,25 @@ public class KitchenMgr : MonoBehaviour {
     {
         bLoading = true;
         // Items that sit on the counter cannot be equipped while counter item 0 is in use.
-        if (GetOnCounter(iCurMenu) && Singleton<TCDataMgr>.Instance.kitchenSelDataList[4].SELECTED.Equals(0))
+        if (GetOnCounter(iCurMenu) && Singleton<TCDataMgr>.Instance.kitchenSelDataList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER].SELECTED.Equals(0))
         {
             cmpUIGame.OpenPanelMessage(LocalizationText.GetText("tool_needcounter"));
         }
-        else if (iCurMenu.Equals(4) && iCurItem.Equals(0))
+        else if (iCurMenu.Equals((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER) && iCurItem.Equals(0))
         {
             // If Counter dont care it
             arToolItemList[10][Singleton<TCDataMgr>.Instance.kitchenSelDataList[10].SELECTED].SetItemUsed(false);
             arToolItemList[6][Singleton<TCDataMgr>.Instance.kitchenSelDataList[6].SELECTED].SetItemUsed(false);
-            arToolItemList[4][Singleton<TCDataMgr>.Instance.kitchenSelDataList[4].SELECTED].SetItemUsed(false);
+            arToolItemList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER][Singleton<TCDataMgr>.Instance.kitchenSelDataList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER].SELECTED].SetItemUsed(false);
             Singleton<TCDataMgr>.Instance.kitchenSelDataList[10].SELECTED = 0;
             Singleton<TCDataMgr>.Instance.kitchenSelDataList[6].SELECTED = 0;
-            Singleton<TCDataMgr>.Instance.kitchenSelDataList[4].SELECTED = 0;
+            Singleton<TCDataMgr>.Instance.kitchenSelDataList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER].SELECTED = 0;
             arToolItemList[10][Singleton<TCDataMgr>.Instance.kitchenSelDataList[10].SELECTED].SetItemUsed(true);
             arToolItemList[6][Singleton<TCDataMgr>.Instance.kitchenSelDataList[6].SELECTED].SetItemUsed(true);
-            arToolItemList[4][Singleton<TCDataMgr>.Instance.kitchenSelDataList[4].SELECTED].SetItemUsed(true);
+            arToolItemList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER][Singleton<TCDataMgr>.Instance.kitchenSelDataList[(int)KITCHEN_TYPE.TOOL_TYPE_COUNTER].SELECTED].SetItemUsed(true);
             cmpConnectDBMgr.UpdateKitchenSelectData(10, 0);
             cmpConnectDBMgr.UpdateKitchenSelectData(6, 0);
-            cmpConnectDBMgr.UpdateKitchenSelectData(4, 0);
+            cmpConnectDBMgr.UpdateKitchenSelectData((int)KITCHEN_TYPE.TOOL_TYPE_COUNTER, 0);
 
             goBtnUse.SetActive(false);
             goSprInuse.SetActive(true);
@@ -1029,7 +1029,7 @@ public class KitchenMgr : MonoBehaviour {
         {
             if (newToolWList[i].Count > 0) { return; }
         }
-        cmpUIGame.SetMenuBadge(7, false);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Kitchen, false);
     }
 
     public void ReInitItemsSprite()

@@ -150,21 +150,21 @@ public class ManageMgr : MonoBehaviour {
         if (!TimeUtils.IsNetworkTime())
             return;
 
-        int inum = iCashBoxTimeSec;
+        int ielapsedsec = iCashBoxTimeSec;
 
         if (totalsec < iCashBoxTimeSec)
-            inum = (int)totalsec;
+            ielapsedsec = (int)totalsec;
 
         BigInteger bitimeGold = new BigInteger(0);
         // Only items before the first unowned one are advanced. -1 means every item is owned, so
         // all are processed.
-        int jnum = iNewItemIndex;
+        int iitemcount = iNewItemIndex;
         if (iNewItemIndex < 0)
-            jnum = Singleton<TCDataMgr>.Instance.manageDataList.Count;
+            iitemcount = Singleton<TCDataMgr>.Instance.manageDataList.Count;
 
-        for (int i = 0; i < jnum; i++)
+        for (int i = 0; i < iitemcount; i++)
         {
-            float subsec = (float)inum;
+            float subsec = (float)ielapsedsec;
             int icrrunttime = 0;
             float remaintime = 0.0f;
             float dlRemainTime = manageItemgrList[i].GetRemainTime();
@@ -198,7 +198,7 @@ public class ManageMgr : MonoBehaviour {
 
         // The summary panel is only shown for an absence of at least 300 seconds that actually
         // earned something.
-        if (inum >= 300 && !bitimeGold.IsZero)
+        if (ielapsedsec >= 300 && !bitimeGold.IsZero)
             cmpUIGame.OpenTimeBonusPanel(bitimeGold.ToStringFormat());
     }
 
@@ -235,18 +235,18 @@ public class ManageMgr : MonoBehaviour {
         bool bavail = true;
         for (int i = 0; i < Singleton<TCDataMgr>.Instance.manageDataList.Count; i++)
         {
-            GameObject gobj = GameObject.Instantiate(prfMarketStaffItem) as GameObject;
+            GameObject gobj = GameObject.Instantiate(prfMarketStaffItem);
             gobj.transform.SetParent(tblMarketStaff.transform);
             gobj.transform.localScale = Vector3.one;
             gobj.transform.localPosition = Vector3.zero;
             ManageItem msitem = gobj.GetComponent<ManageItem>();
             msItemList.Add(msitem);
 
-            GameObject gprfManageItem = GameObject.Instantiate(prfManageItemgr);
-            gprfManageItem.transform.SetParent(transform);
-            gprfManageItem.transform.localScale = Vector3.one;
-            gprfManageItem.transform.localPosition = Vector3.zero;
-            ManagementItemgr itemmgr = gprfManageItem.GetComponent<ManagementItemgr>();
+            GameObject goManageItem = GameObject.Instantiate(prfManageItemgr);
+            goManageItem.transform.SetParent(transform);
+            goManageItem.transform.localScale = Vector3.one;
+            goManageItem.transform.localPosition = Vector3.zero;
+            ManagementItemgr itemmgr = goManageItem.GetComponent<ManagementItemgr>();
             manageItemgrList.Add(itemmgr);
 
 
@@ -524,7 +524,7 @@ public class ManageMgr : MonoBehaviour {
 
             if (i.Equals(0))
             {
-                cmpTutoMgr.SetTutoSubStep(2, false);
+                cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Manage, false);
             }
 
             if (Singleton<TCDataMgr>.Instance.manageDataList[i].Level < 1 && bavail)
@@ -589,7 +589,7 @@ public class ManageMgr : MonoBehaviour {
 
             if (i.Equals(0))
             {
-                cmpTutoMgr.SetTutoSubStep(2, false);
+                cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Manage, false);
             }
 
             if (Singleton<TCDataMgr>.Instance.manageDataList[i].Level < 1 && bavail)
@@ -710,8 +710,8 @@ public class ManageMgr : MonoBehaviour {
 
         msItemList[index].ShowLevelUpEfc();
 
-        cmpMissionMgr.ProcessMission(3, 1, index);
-        cmpTutoMgr.SetTutoSubStep(2, 3);
+        cmpMissionMgr.ProcessMission(MissionMgr.TYPE_ManageLevel, 1, index);
+        cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Manage, 3);
 
 
         // Keeps the upgraded row inside the visible clip area. refnum is the clip offset at which
@@ -888,7 +888,7 @@ public class ManageMgr : MonoBehaviour {
     {
         bool badgeavail = iNewItemIndex >= 0 && TCDataMgr.playData.GameMoney >= biMSPriceList[iNewItemIndex];
 
-        cmpUIGame.SetMenuBadge(1, badgeavail);
+        cmpUIGame.SetMenuBadge(Global.ePANEL.Manage, badgeavail);
     }
 
     /// <summary>

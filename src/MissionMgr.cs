@@ -180,7 +180,7 @@ public class MissionMgr : MonoBehaviour {
 			goIconGoldFix.SetActive(true);
 
 			ulReward	= 0;
-			biReward = BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, (int)CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * 
+			biReward = BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * 
 			                                                Singleton<TCDataMgr>.Instance.curMissionData.MssReward * Singleton<MSRewardMgr>.Instance.GetTotalPercent() * Singleton<TGoldMgr>.Instance.GetTotalPercent() + 0.00001f);
 			lblReward.text	= biReward.ToStringFormat();
 		}
@@ -259,7 +259,7 @@ public class MissionMgr : MonoBehaviour {
 		TCDataMgr.playData.MissionCountMax++;
 		Singleton<TCDataMgr>.Instance.iMissionCountMax++;
 		Singleton<TCDataMgr>.Instance.CheckCard(16);
-		cmpAchieveMgr.ReInitItem(8);
+		cmpAchieveMgr.ReInitItem(AchieveMgr.TYPE_Mission);
 		if(TCDataMgr.playData.MissionCount >= I_GetDiaCount){
 			TCDataMgr.playData.MissionCount = 0;
 		}

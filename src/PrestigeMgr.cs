@@ -103,8 +103,8 @@ public class PrestigeMgr : MonoBehaviour
             {
                 // The effect the item would have at the next level, which is BaseEffect +
                 // AddEffect * Level. For example, Base 5, Add 2, Level 3 gives 11.
-                int _potentialIncrease = Singleton<TCDataMgr>.Instance.prestigeDataList[i].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[i].Level;
-                prsItemList[i].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[i]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, _potentialIncrease));
+                int inexteffect = Singleton<TCDataMgr>.Instance.prestigeDataList[i].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[i].Level;
+                prsItemList[i].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[i]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, inexteffect));
             }
         }
     }
@@ -166,8 +166,8 @@ public class PrestigeMgr : MonoBehaviour
             }
             else
             {
-                int _potentialIncrease = Singleton<TCDataMgr>.Instance.prestigeDataList[i].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[i].Level;
-                prsItemList[i].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[i]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, _potentialIncrease));
+                int inexteffect = Singleton<TCDataMgr>.Instance.prestigeDataList[i].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[i].Level;
+                prsItemList[i].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[i]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, inexteffect));
                 prsItemList[i].SetEffectAdd(Singleton<StringCombineMgr>.Instance.GetEfcTextAdd(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect));
                 prsItemList[i].SetPrice(biPrsPriceList[i].ToStringFormatL());
             }
@@ -229,8 +229,8 @@ public class PrestigeMgr : MonoBehaviour
             }
             else
             {
-                int _potentialIncrease = Singleton<TCDataMgr>.Instance.prestigeDataList[i].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[i].Level;
-                prsItemList[i].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[i]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, _potentialIncrease));
+                int inexteffect = Singleton<TCDataMgr>.Instance.prestigeDataList[i].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[i].Level;
+                prsItemList[i].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[i]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, inexteffect));
                 prsItemList[i].SetEffectAdd(Singleton<StringCombineMgr>.Instance.GetEfcTextAdd(Singleton<TCDataMgr>.Instance.prestigeDataList[i].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].SubType, Singleton<TCDataMgr>.Instance.prestigeDataList[i].AddEffect));
                 prsItemList[i].SetPrice(biPrsPriceList[i].ToStringFormatL());
             }
@@ -356,9 +356,9 @@ public class PrestigeMgr : MonoBehaviour
         }
         else
         {
-            int _potentialIncrease = Singleton<TCDataMgr>.Instance.prestigeDataList[index].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[index].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[index].Level;
+            int inexteffect = Singleton<TCDataMgr>.Instance.prestigeDataList[index].BaseEffect + Singleton<TCDataMgr>.Instance.prestigeDataList[index].AddEffect * Singleton<TCDataMgr>.Instance.prestigeDataList[index].Level;
 
-            prsItemList[index].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[index].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[index].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[index]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[index].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[index].SubType, _potentialIncrease));
+            prsItemList[index].SetDesc(Singleton<StringCombineMgr>.Instance.GetEfcText(Singleton<TCDataMgr>.Instance.prestigeDataList[index].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[index].SubType, Singleton<TCDataMgr>.Instance.iPrsEffectList[index]), Singleton<StringCombineMgr>.Instance.GetEfcTextNextLv(Singleton<TCDataMgr>.Instance.prestigeDataList[index].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[index].SubType, inexteffect));
             prsItemList[index].SetEffectAdd(Singleton<StringCombineMgr>.Instance.GetEfcTextAdd(Singleton<TCDataMgr>.Instance.prestigeDataList[index].EfcType, Singleton<TCDataMgr>.Instance.prestigeDataList[index].SubType, Singleton<TCDataMgr>.Instance.prestigeDataList[index].AddEffect));
             prsItemList[index].SetPrice(biPrsPriceList[index].ToStringFormatL());
         }
@@ -411,9 +411,9 @@ public class PrestigeMgr : MonoBehaviour
             return;
         }
 
-        cmpTutoMgr.SetTutoSubStep(5, 4);
+        cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Res, 4);
         TCDataMgr _cmpTCData = Singleton<TCDataMgr>.Instance;
-        long _charPrs = TCDataMgr.playData.CookLevel;
+        long lcooklevel = TCDataMgr.playData.CookLevel;
 
         float fbonusPoint;
         if (bads)
@@ -425,7 +425,7 @@ public class PrestigeMgr : MonoBehaviour
             fbonusPoint = 0f;
         }
 
-        BigInteger _calPrs = _cmpTCData.GetAvailablePrestige((ulong)_charPrs, fbonusPoint);
+        BigInteger _calPrs = _cmpTCData.GetAvailablePrestige((ulong)lcooklevel, fbonusPoint);
 
         Singleton<GameMoneyMgr>.Instance.AddPrestige(_calPrs);
         cmpUIGame.SetGamePrestige();

@@ -182,7 +182,7 @@ public class ResMgr : MonoBehaviour
 
         for (int i = 0; i < Singleton<TCDataMgr>.Instance.resDataList.Count; i++)
         {
-            GameObject item = Instantiate (prfResItem) as GameObject;
+            GameObject item = Instantiate (prfResItem);
             trfResItemList.Add (item.GetComponent<Transform> ());
             trfResItemList [i].SetParent (trfTblResItem);
             trfResItemList [i].localScale = Vector3.one;
@@ -333,7 +333,7 @@ public class ResMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the "new" badges on items and on menu slot 8 when the screen closes.
+    /// Clears the "new" badges on items and on the World menu slot when the screen closes.
     /// </summary>
     public void ResetNewRes ()
     {
@@ -345,7 +345,7 @@ public class ResMgr : MonoBehaviour
             }
             newResList.Clear ();
         }
-        cmpUIGame.SetMenuBadge (8, false);
+        cmpUIGame.SetMenuBadge (Global.ePANEL.World, false);
     }
 
     public void BtnBuyDiaPressed ()
@@ -408,7 +408,7 @@ public class ResMgr : MonoBehaviour
             if (bbadge)
             {
                 resItemList [index].SetBadge (true);
-                cmpUIGame.SetMenuBadge (8, true);
+                cmpUIGame.SetMenuBadge (Global.ePANEL.World, true);
                 if (newResList == null)
                 {
                     newResList = new List<int> ();
@@ -422,7 +422,7 @@ public class ResMgr : MonoBehaviour
             }
             else
             {
-                cmpUIGame.OpenPanelCBuy (8);
+                cmpUIGame.OpenPanelCBuy (Global.ePANEL.World);
                 return;
             }
         }

@@ -182,7 +182,7 @@ public class SkillMgr : MonoBehaviour
 
 		for(int i = 0; i < Singleton<TCDataMgr>.Instance.skillDataList.Count; i++)
 		{
-			GameObject pObjSkillItem = Object.Instantiate(prfSkillItem) as GameObject;
+			GameObject pObjSkillItem = Object.Instantiate(prfSkillItem);
 			// Set Transform.
 			pObjSkillItem.transform.SetParent(tblSkill.transform);
 			pObjSkillItem.transform.localScale = Vector3.one;
@@ -670,7 +670,7 @@ public class SkillMgr : MonoBehaviour
 	/// </summary>
 	public float GetSkillCAbil()
 	{
-		return fCurSkillEfcList[1];
+		return fCurSkillEfcList[(int)eSkillList.eSkill2];
 	}
 
 	/// <summary>
@@ -702,7 +702,7 @@ public class SkillMgr : MonoBehaviour
 	/// </summary>
 	public int GetSkillAutoTap()
 	{
-		return Mathf.RoundToInt(fCurSkillEfcList[3]);
+		return Mathf.RoundToInt(fCurSkillEfcList[(int)eSkillList.eSkill4]);
 	}
 
 	/// <summary>
@@ -733,7 +733,7 @@ public class SkillMgr : MonoBehaviour
 	/// </summary>
 	public float GetSkillGoldTap()
 	{
-		return fCurSkillEfcList[2];
+		return fCurSkillEfcList[(int)eSkillList.eSkill3];
 	}
 
 	/// <summary>
@@ -755,8 +755,8 @@ public class SkillMgr : MonoBehaviour
 		cmpUIGame.ShowUseSkillName(LocalizationText.GetText(Singleton<TCDataMgr>.Instance.skillDataList[index].Name));
 		// The effect is truncated to an int before multiplying, so 2.9 counts as 2. The result is
 		// current CAbil times the CAbilMgr percent times that int.
-		BigInteger dnum = BigInteger.MultiplyFloat(TCDataMgr.playData.CurCAbil, Singleton<CAbilMgr>.Instance.GetTotalPercent() * (int)fCurSkillEfcList[index]);
-		cmpCookMgr.ProcessCook(dnum);
+		BigInteger bidamage = BigInteger.MultiplyFloat(TCDataMgr.playData.CurCAbil, Singleton<CAbilMgr>.Instance.GetTotalPercent() * (int)fCurSkillEfcList[index]);
+		cmpCookMgr.ProcessCook(bidamage);
 		arMethodSkillStart[index].Invoke();
 
 		// Loading
@@ -768,7 +768,7 @@ public class SkillMgr : MonoBehaviour
 	/// </summary>
 	public float GetSkillCookDamage()
 	{
-		return fCurSkillEfcList[0];
+		return fCurSkillEfcList[(int)eSkillList.eSkill1];
 	}
 
 	protected BigInteger GetLvUpPrice(int index, int iaddlv)
