@@ -155,7 +155,7 @@ public class CookMgr : MonoBehaviour
 				}
 				lblBossTime.text = string.Format("{0:#,0.00}", fBossTime);
 				// The bar is scaled against I_BossDia (30). For example, 15 s left gives 0.5.
-				prgBossTime.value = (float)fBossTime / (float)I_BossDia;
+				prgBossTime.value = fBossTime / (float)I_BossDia;
 				
 				// boss timer effect
 				if (10.0f >= fBossTime && false == goBossEfc.activeSelf)
@@ -308,14 +308,14 @@ public class CookMgr : MonoBehaviour
 
 		ReInitCookReward();
 		// HP bar
-		float myDivPow = 1.0f;
+		float fHpRatio = 1.0f;
 		// 먼저, 보스 체력이 최대치를 넘은 경우 최대치로 대체
 		if (TCDataMgr.playData.CookLeftHP > biCookHP)
 		{
 			TCDataMgr.playData.CookLeftHP = biCookHP;
 		}
 		// 현재 체력을 최대 체력으로 나눈 값
-		myDivPow = BigInteger.DivideToFloat(TCDataMgr.playData.CookLeftHP, biCookHP);
+		fHpRatio = BigInteger.DivideToFloat(TCDataMgr.playData.CookLeftHP, biCookHP);
 
 		cmpCharacterFSM.ChangeState((CharacterFSM.eFoodCookState)GetFoodAnimType(myFoodIndex));
 		// A positive inext means a new dish and plays the start effect. A negative inext means a
@@ -401,11 +401,11 @@ public class CookMgr : MonoBehaviour
 		// 0.75.
 		cmpUICookBar.SetCookHP(
 			string.Format("{0} / {1}", TCDataMgr.playData.CookLeftHP.ToStringFormat(), biCookHP.ToStringFormat()),
-			1.0f - myDivPow);
+			1.0f - fHpRatio);
 			// 보스 체력이 0 될 경우 보스 클리어!
 			if (TCDataMgr.playData.CookLeftHP.IsZero)
 			{
-				// #76661 [오류][기획] 코인비 나오는 도중에 다시 도전하면 보스 타이머가 계속 관련 이펙트가 계속 튀어나옴
+				// 코인비 나오는 도중에 다시 도전하면 보스 타이머가 계속 관련 이펙트가 계속 튀어나옴
 				if (goBossEfc.activeSelf)
 				{
 					twaBossEfc.ResetToBeginning();
@@ -438,13 +438,13 @@ public class CookMgr : MonoBehaviour
 		}
 
 		// HP bar
-		float myDivPow = 1.0f;
+		float fHpRatio = 1.0f;
 		// 현재 체력을 최대 체력으로 나눈 값
-		myDivPow = BigInteger.DivideToFloat(TCDataMgr.playData.CookLeftHP, biCookHP);
+		fHpRatio = BigInteger.DivideToFloat(TCDataMgr.playData.CookLeftHP, biCookHP);
 		
 		cmpUICookBar.SetCookHP(
 			string.Format("{0} / {1}", TCDataMgr.playData.CookLeftHP.ToStringFormat(), biCookHP.ToStringFormat()),
-			1.0f - myDivPow);
+			1.0f - fHpRatio);
 		// 보스 체력이 0 될 경우 보스 클리어!
 		if (TCDataMgr.playData.CookLeftHP.IsZero)
 		{
@@ -606,17 +606,17 @@ public class CookMgr : MonoBehaviour
 	{
 		ReCalcCookHP();
 		// HP bar
-		float myDivPow = 1.0f;
+		float fHpRatio = 1.0f;
 		// 먼저, 보스 체력이 최대치를 넘은 경우 최대치로 대체
 		if (TCDataMgr.playData.CookLeftHP > biCookHP)
 		{
 			TCDataMgr.playData.CookLeftHP = biCookHP;
 		}
 		// 현재 체력을 최대 체력으로 나눈 값
-		myDivPow = BigInteger.DivideToFloat(TCDataMgr.playData.CookLeftHP, biCookHP);
+		fHpRatio = BigInteger.DivideToFloat(TCDataMgr.playData.CookLeftHP, biCookHP);
 		cmpUICookBar.SetCookHP(
 			string.Format("{0} / {1}", TCDataMgr.playData.CookLeftHP.ToStringFormat(), biCookHP.ToStringFormat()),
-			1.0f - myDivPow);
+			1.0f - fHpRatio);
 	}
 
 	// CRewardMgr의 계산치를 사용한다.
@@ -754,14 +754,14 @@ public class CookMgr : MonoBehaviour
 		BeginCook(1);
 		cmpSkillMgr.ReInitItems();
 		cmpCertMgr.OpenPasv();
-		cmpTutoMgr.SetTutoSubStep(1, false);
+		cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Chef, false);
 		if (false == cmpTutoMgr.GetTutoRes())
 		{
-			cmpTutoMgr.SetTutoSubStep(5, false);
+			cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Res, false);
 		}
 		if (300 == TCDataMgr.playData.CookLevel)
 		{
-			cmpTutoMgr.SetTutoSubStep(7, false);
+			cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Boss, false);
 		}
 	}
 	#endregion // Fail Cooking
@@ -821,7 +821,7 @@ public class CookMgr : MonoBehaviour
 
 		BeginCook(1);
 		cmpSkillMgr.ReInitItems();
-		cmpTutoMgr.SetTutoSubStep(1, false);
+		cmpTutoMgr.SetTutoSubStep(TutoMgr.TUTO_Chef, false);
 		bLoading = false;
 	}
 	

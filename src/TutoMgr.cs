@@ -363,7 +363,7 @@ public class TutoMgr : MonoBehaviour {
 		if (bTutoFinish)
 			return;
 		
-		int icurpanel = 0;
+		int isubstep = 0;
 		
 		switch (iTutoStep) {
 			
@@ -384,20 +384,20 @@ public class TutoMgr : MonoBehaviour {
 						}
 						// Sub-step 8 is past every named case and falls into the default branch,
 						// which moves on to TUTO_Chef.
-						if (iTutoTap2 < 1)	icurpanel = 2;
-						else if (iTutoTap2 < 2)	icurpanel = 3;
-						else if (iTutoTap2 < 3)	icurpanel = 4;
-						else if (iTutoTap2 < 4)	icurpanel = 5;
-						else if (iTutoTap2 < 5)	icurpanel = 6;
-						else	icurpanel = 8;
+						if (iTutoTap2 < 1)	isubstep = 2;
+						else if (iTutoTap2 < 2)	isubstep = 3;
+						else if (iTutoTap2 < 3)	isubstep = 4;
+						else if (iTutoTap2 < 4)	isubstep = 5;
+						else if (iTutoTap2 < 5)	isubstep = 6;
+						else	isubstep = 8;
 					}
 					else if (bTutoPopup) {
-						icurpanel = 1;
+						isubstep = 1;
 						iTutoTap1 = 0;
 						iTutoTap2 = 0;
 					}
 					else {
-						icurpanel = 0;
+						isubstep = 0;
 						iTutoTap1 = 0;
 						iTutoTap2 = 0;
 					}
@@ -406,7 +406,7 @@ public class TutoMgr : MonoBehaviour {
 				else {
 					// While a full-screen panel covers the game, sub-step 7 hides the guide and
 					// resets the tap count, so the tap sequence starts over.
-					icurpanel = 7;
+					isubstep = 7;
 					iTutoTap1 = 0;
 					iTutoTap2 = 0;
 				}
@@ -415,13 +415,13 @@ public class TutoMgr : MonoBehaviour {
 			case TUTO_Chef :
 				
 				if (TCDataMgr.playData.CharLevel < 2) {
-					if (cmpUIGame.GetCurPanel().Equals(0)) {
-						icurpanel = 1;
+					if (cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Char)) {
+						isubstep = 1;
 						iTutoTap1 = 0;
 						iTutoTap2 = 0;
 					}
 					else {
-						icurpanel = 0;
+						isubstep = 0;
 						iTutoTap1 = 0;
 						iTutoTap2 = 0;
 					}
@@ -439,18 +439,18 @@ public class TutoMgr : MonoBehaviour {
 							// reached.
 							if (iTutoTap1 >= 5) {
 								iTutoTap1 = 0;
-								icurpanel = 4;
+								isubstep = 4;
 							}
 							else {
-								icurpanel = 2;
+								isubstep = 2;
 							}
 						}
 						else {
-							icurpanel = 2;
+							isubstep = 2;
 						}
 					}
 					else {
-						icurpanel = 3;
+						isubstep = 3;
 					}
 				}
 				break;
@@ -465,30 +465,30 @@ public class TutoMgr : MonoBehaviour {
 						SetRandPos();
 						if (iTutoTap1 >= 5) {
 							iTutoTap1 = 0;
-							icurpanel = 4;
+							isubstep = 4;
 						}
 						else {
-							icurpanel = 2;
+							isubstep = 2;
 						}
 					}
 					else {
-						icurpanel = 2;
+						isubstep = 2;
 					}
 				}
 				else {
 					if (TCDataMgr.playData.GameMoney < Singleton<TCDataMgr>.Instance.manageDataList[0].CurPrice) {
-						icurpanel = 3;
+						isubstep = 3;
 						iTutoTap1 = 0;
 						iTutoTap2 = 0;
 					}
 					else {
-						if (cmpUIGame.GetCurPanel().Equals(1)) {
-							icurpanel = 1;
+						if (cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Manage)) {
+							isubstep = 1;
 							iTutoTap1 = 0;
 							iTutoTap2 = 0;
 						}
 						else {
-							icurpanel = 0;
+							isubstep = 0;
 							iTutoTap1 = 0;
 							iTutoTap2 = 0;
 						}
@@ -502,40 +502,40 @@ public class TutoMgr : MonoBehaviour {
 				// done, and sub-step 5 has no case here, so it advances.
 				if (Singleton<TCDataMgr>.Instance.kitchenDataWList[0][Global.OPEN_KITCHEN_NUM[0]].IHave != 2) {
 					//Kitchen Open Clear.
-					icurpanel = 5;
+					isubstep = 5;
 				}
 				else {
-					if (cmpUIGame.GetCurPanel().Equals((int)Global.ePANEL.Kitchen)) {
+					if (cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Kitchen)) {
 						if (cmpKitchenMgr.IsToolMenuOn()) {
-							icurpanel = 2;	
+							isubstep = 2;	
 						}
 						else if (cmpKitchenMgr.GetCurMenu().Equals(0)) {
 							if (cmpKitchenMgr.IsUsedItem(0, 1)) {
-								icurpanel = 6;
+								isubstep = 6;
 							}
 							else if (cmpKitchenMgr.GetCurItem() == 1) {
-								icurpanel = 4;
+								isubstep = 4;
 							}
 							else {
-								icurpanel = 3;
+								isubstep = 3;
 							}
 						}
 						else {
-							icurpanel = 5;
+							isubstep = 5;
 						}
 					}
 					
 					//Unopend Kitchen panel... OR..
 					else if (cmpUIGame.GetIsPanelFull()) {
-						icurpanel = 5;
+						isubstep = 5;
 					}
 					else if (cmpUIGame.GetIsSideMenu()) {
 						//Side menu Show.
-						icurpanel = 1;
+						isubstep = 1;
 					}
 					else {
 						//Initial state.
-						icurpanel = 0;
+						isubstep = 0;
 					}
 				}
 				break;
@@ -545,13 +545,13 @@ public class TutoMgr : MonoBehaviour {
 				// Step is done once skill index 3 has been used at least once; sub-step 2 then
 				// advances.
 				if (Singleton<TCDataMgr>.Instance.skillDataList[3].UseCount >= 1) {
-					icurpanel = 2;
+					isubstep = 2;
 				}
 				else if (cmpUIGame.GetIsPanelNone()) {
-					icurpanel = 0;
+					isubstep = 0;
 				}
 				else {
-					icurpanel = 1;
+					isubstep = 1;
 				}
 				break;
 			
@@ -561,32 +561,32 @@ public class TutoMgr : MonoBehaviour {
 				// TUTO_Prs.
 				if (bTutoRes) {
 					
-					icurpanel = 3;
+					isubstep = 3;
 				}
 				//IsNewRestarauntShowed
 				else if (cmpUIGame.goPanelNewRestaurant.activeSelf) {
 					
-					icurpanel = 2;
+					isubstep = 2;
 				}
-				else if (cmpUIGame.GetCurPanel().Equals(4)) {
+				else if (cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Prestige)) {
 					
-					icurpanel = 1;
+					isubstep = 1;
 				}
 				else {
-					icurpanel = 0;
+					isubstep = 0;
 				}
 				break;
 			
 			case TUTO_Prs :
 				
 				if (bTutoPrs) {
-					icurpanel = 2;
+					isubstep = 2;
 				}
-				else if (cmpUIGame.GetCurPanel().Equals(4)) {
-					icurpanel = 1;
+				else if (cmpUIGame.GetCurPanel().Equals(Global.ePANEL.Prestige)) {
+					isubstep = 1;
 				}
 				else {
-					icurpanel = 0;
+					isubstep = 0;
 				}
 				break;
 				
@@ -611,7 +611,7 @@ public class TutoMgr : MonoBehaviour {
 				return;//Exit.
 		}
 		
-		ShowTutoStep(icurpanel);
+		ShowTutoStep(isubstep);
 	}
 	
 	//Each steps byStep Tutos.
@@ -1278,8 +1278,8 @@ public class TutoMgr : MonoBehaviour {
 			
 			// The target is entry 1 of the accessory list; the guide counts as done only when that
 			// exact accessory is equipped.
-			int icoutacc = Singleton<TCDataMgr>.Instance.customPDataWList[(int)Global.eCUSTOMCHAR.Acc][1].MNum;
-			if (TCDataMgr.customizeData.Acc == icoutacc) {
+			int itargetacc = Singleton<TCDataMgr>.Instance.customPDataWList[(int)Global.eCUSTOMCHAR.Acc][1].MNum;
+			if (TCDataMgr.customizeData.Acc == itargetacc) {
 				bTutoCostume2 = true;
 				
 				tutoPoint.DisablePoint();
@@ -1287,7 +1287,7 @@ public class TutoMgr : MonoBehaviour {
 				
 				ShowTutoPopup(LocalizationText.GetText("tuto_cost_3"), eTutoPopPos.Center);
 			}
-			else if (cmpCustomMgr.GetCurItem() == icoutacc) {
+			else if (cmpCustomMgr.GetCurItem() == itargetacc) {
 				tutoPointCostume.DisablePoint();
 				tutoPoint.SetPoint(arW_V3pos[TUTO_Costume][2], TutoPoint.PointAngle.Normal);
 				
