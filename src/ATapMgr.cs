@@ -65,13 +65,13 @@ public class ATapMgr : MonoBehaviour
     /// </summary>
     public void StartAutoTap(int itime, int imultiple)
     {
-        sAutoTapQ sDummy = new sAutoTapQ();
+        sAutoTapQ sNewTap = new sAutoTapQ();
 
 	    // A skill auto-tap value of zero gives a zero-rate entry that fires no taps while it is at
 	    // the head.
-	    sDummy.iAutoTapCount = cmpSkillMgr.GetSkillAutoTap() * imultiple;
-        sDummy.fAutoTapTime = itime;
-        sAutoTapQList.Add(sDummy);
+	    sNewTap.iAutoTapCount = cmpSkillMgr.GetSkillAutoTap() * imultiple;
+        sNewTap.fAutoTapTime = itime;
+        sAutoTapQList.Add(sNewTap);
 
         // SetBooster is called only on the off-to-on change, not once per queued boost.
         if (bAutoTap == true)

@@ -182,11 +182,11 @@ public class CAbilMgr : Singleton<CAbilMgr> // CAbilMgr() 통합 Manager
 
     public void StartPercentAdd(int itime, float fpercent)
     {
-        sPercentTime sDummy = new sPercentTime();
+        sPercentTime sNewPercent = new sPercentTime();
 
-        sDummy.fPercent = fpercent;
-        sDummy.fTime = itime;
-        sPTAddList.Add(sDummy);
+        sNewPercent.fPercent = fpercent;
+        sNewPercent.fTime = itime;
+        sPTAddList.Add(sNewPercent);
 
         // bSkill tracks only the additive queue and bBoostAnim only the multiplicative one, while
         // bIncNow covers both.
@@ -205,11 +205,11 @@ public class CAbilMgr : Singleton<CAbilMgr> // CAbilMgr() 통합 Manager
 
     public void StartPercentMultiple(int itime, float fpercent)
     {
-        sPercentTime sDummy = new sPercentTime();
+        sPercentTime sNewPercent = new sPercentTime();
 
-        sDummy.fPercent = fpercent;
-        sDummy.fTime = itime;
-        sPTMulList.Add(sDummy);
+        sNewPercent.fPercent = fpercent;
+        sNewPercent.fTime = itime;
+        sPTMulList.Add(sNewPercent);
 
         bBoostAnim = true;
 
@@ -369,27 +369,27 @@ public class CAbilMgr : Singleton<CAbilMgr> // CAbilMgr() 통합 Manager
     /// </summary>
     public void CalcAddPercent()
     {
-        float fbackup = 0.0F;
+        float fsum = 0.0F;
 
-        fbackup += fAddPrestige;
+        fsum += fAddPrestige;
 
-        fbackup += fAddPrestige2;
+        fsum += fAddPrestige2;
 
         for (int i1 = 0; i1 < fAddKitchenList.Count; i1++)
-            fbackup += fAddKitchenList[i1];
+            fsum += fAddKitchenList[i1];
 
         for (int i1 = 0; i1 < fAddCustomList.Count; i1++)
-            fbackup += fAddCustomList[i1];  // 손님
+            fsum += fAddCustomList[i1];  // 손님
 
 		for (int i1 = 0; i1 < fAddCardList.Count; i1++)
-			fbackup += fAddCardList[i1]; // 카드 강화
+			fsum += fAddCardList[i1]; // 카드 강화
 
-		fStatPercent = fbackup;
+		fStatPercent = fsum;
 
 		if (sPTAddList.Count > 0)
-            fbackup += sPTAddList[0].fPercent;
+            fsum += sPTAddList[0].fPercent;
 
-        fAddPercent = fbackup;
+        fAddPercent = fsum;
 
         CalcAbil();
     }
@@ -400,37 +400,37 @@ public class CAbilMgr : Singleton<CAbilMgr> // CAbilMgr() 통합 Manager
     /// </summary>
     public void CalcMultiplePercent()
     {
-        float fbackup = 1.0F;
+        float fpercent = 1.0F;
 
         if (sPTMulList.Count > 0)
-            fbackup *= sPTMulList[0].fPercent;
+            fpercent *= sPTMulList[0].fPercent;
 
 		for (int i1 = 0; i1 < fMulCardList.Count; i1++) // 카드 곱
-			fbackup *= fMulCardList[i1]; // 카드 곱
+			fpercent *= fMulCardList[i1]; // 카드 곱
 
 
 
         if (bBoost == true)
-            fbackup *= 3.0F;
+            fpercent *= 3.0F;
 
-        fMultiplePercent = fbackup;
+        fMultiplePercent = fpercent;
 
         CalcAbil();
     }
 
     public void CalcPasvLv100Per()
     {
-        float fbackup = 0.0F;
+        float fpercent = 0.0F;
 
         if (iPasvLv100Unit > 0)
         {
-            fbackup += fAddPasvLv100;
+            fpercent += fAddPasvLv100;
             // The level-100 bonus scales by the number of whole hundreds, e.g. 0.05 at level 230
             // gives 0.1.
-            fbackup *= iPasvLv100Unit;
+            fpercent *= iPasvLv100Unit;
         }
 
-        fAddPasvLv100Per = fbackup;
+        fAddPasvLv100Per = fpercent;
 
         CalcAbil();
     }
@@ -467,111 +467,111 @@ public class CAbilMgr : Singleton<CAbilMgr> // CAbilMgr() 통합 Manager
 
 	public float GetTotalUnitPercent(int itouch)
 	{
-		float ffloat = 1.0F;
+		float ftotal = 1.0F;
 
-		ffloat += fAddPercent;
+		ftotal += fAddPercent;
 
-		ffloat += fAddPasvLv100Per;
+		ftotal += fAddPasvLv100Per;
 
 		if ((itouch % 10).Equals(0))
-			ffloat += fAddPasvUnit10;
+			ftotal += fAddPasvUnit10;
 
-        ffloat *= fMultiplePercent;
+        ftotal *= fMultiplePercent;
 
         // The small offset is added to every total before use.
-        ffloat += 0.00001F;
+        ftotal += 0.00001F;
 
-		return ffloat;
+		return ftotal;
     }
 
 	public float GetTotalUnitPercent()
 	{
-		float ffloat = 1.0F;
+		float ftotal = 1.0F;
 
-		ffloat += fAddPercent;
+		ftotal += fAddPercent;
 
-		ffloat += fAddPasvLv100Per;
+		ftotal += fAddPasvLv100Per;
 
-		ffloat += fAddPasvUnit10;
+		ftotal += fAddPasvUnit10;
 
-		ffloat *= fMultiplePercent;
+		ftotal *= fMultiplePercent;
 
-		ffloat += 0.00001F;
+		ftotal += 0.00001F;
 
-		return ffloat;
+		return ftotal;
 	}
 
 	public float GetTotalUnitPercentCritical(int itouch)
 	{
-		float ffloat = 1.0F;
+		float ftotal = 1.0F;
 
-		ffloat += fAddPercent;
+		ftotal += fAddPercent;
 
-		ffloat += fAddPasvLv100Per;
+		ftotal += fAddPasvLv100Per;
 
 		if ((itouch % 10).Equals(0))
-			ffloat += fAddPasvUnit10;
+			ftotal += fAddPasvUnit10;
 
 		// Critical power applies to the additive sum before the global multiplier; because both
 		// are products the order does not change the result.
-		ffloat *= Singleton<CCMultipleMgr>.Instance.GetTotalCrtPower();
+		ftotal *= Singleton<CCMultipleMgr>.Instance.GetTotalCrtPower();
 
-		ffloat *= fMultiplePercent;
+		ftotal *= fMultiplePercent;
 
-		ffloat += 0.00001F;
+		ftotal += 0.00001F;
 
-		return ffloat;
+		return ftotal;
 	}
 
 	public float GetTotalUnitPercentCritical()
 	{
-		float ffloat = 1.0F;
+		float ftotal = 1.0F;
 
-		ffloat += fAddPercent;
+		ftotal += fAddPercent;
 
-		ffloat += fAddPasvLv100Per;
+		ftotal += fAddPasvLv100Per;
 
-		ffloat += fAddPasvUnit10;
+		ftotal += fAddPasvUnit10;
 
-		ffloat *= Singleton<CCMultipleMgr>.Instance.GetTotalCrtPower();
+		ftotal *= Singleton<CCMultipleMgr>.Instance.GetTotalCrtPower();
 
-		ffloat *= fMultiplePercent;
+		ftotal *= fMultiplePercent;
 
-		ffloat += 0.00001F;
+		ftotal += 0.00001F;
 
-		return ffloat;
+		return ftotal;
 	}
 
 	public float GetTotalPercent()
     {
-        float ffloat = 1.0F;
+        float ftotal = 1.0F;
 
-        ffloat += fAddPercent;
+        ftotal += fAddPercent;
 
-        ffloat += fAddPasvLv100Per;
+        ftotal += fAddPasvLv100Per;
 
-        ffloat *= fMultiplePercent;
+        ftotal *= fMultiplePercent;
 
-        ffloat += 0.00001F;
+        ftotal += 0.00001F;
 
-        return ffloat;
+        return ftotal;
     }
 
 	public float GetTotalPercentCritical()
 	{
-		float ffloat = 1.0F;
+		float ftotal = 1.0F;
 
-		ffloat += fAddPercent;
+		ftotal += fAddPercent;
 
-		ffloat += fAddPasvLv100Per;
+		ftotal += fAddPasvLv100Per;
 
-		ffloat *= Singleton<CCMultipleMgr>.Instance.GetTotalCrtPower();
+		ftotal *= Singleton<CCMultipleMgr>.Instance.GetTotalCrtPower();
 
-		ffloat *= fMultiplePercent;
+		ftotal *= fMultiplePercent;
 
-		ffloat += 0.00001F;
+		ftotal += 0.00001F;
 
-		return ffloat;
+		return ftotal;
 	}
 
 	/// <summary>
@@ -579,27 +579,27 @@ public class CAbilMgr : Singleton<CAbilMgr> // CAbilMgr() 통합 Manager
 	/// </summary>
 	public float GetTotalContestPercent()
 	{
-		float ffloat = 1.0F;
+		float ftotal = 1.0F;
 
-		ffloat += fAddPrestige;
+		ftotal += fAddPrestige;
 
-		ffloat += fAddPrestige2;
+		ftotal += fAddPrestige2;
 
 		for (int i1 = 0; i1 < fAddKitchenList.Count; i1++)
-			ffloat += fAddKitchenList[i1];
+			ftotal += fAddKitchenList[i1];
 
 		for (int i1 = 0; i1 < fAddCustomList.Count; i1++)
-			ffloat += fAddCustomList[i1];
+			ftotal += fAddCustomList[i1];
 
 		for (int i1 = 0; i1 < fAddCardList.Count; i1++)
-			ffloat += fAddCardList[i1]; // 카드 강화,
+			ftotal += fAddCardList[i1]; // 카드 강화,
 
 		for (int i1 = 0; i1 < fMulCardList.Count; i1++)
-			ffloat *= fMulCardList[i1]; // 카드 곱
+			ftotal *= fMulCardList[i1]; // 카드 곱
 
-		ffloat += 0.00001F;
+		ftotal += 0.00001F;
 
-		return ffloat;
+		return ftotal;
 	}
 
 	public bool GetIncNow()

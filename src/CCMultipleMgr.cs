@@ -29,11 +29,11 @@ public class CCMultipleMgr : Singleton<CCMultipleMgr> //CCManager() 통합 Manag
 
     public void CalcTotalPercent()
     {
-        float fbackup = 1.0F;
+        float fpercent = 1.0F;
 
-        fbackup += 0.00001F;
+        fpercent += 0.00001F;
 
-        fTotalPercent = fbackup;
+        fTotalPercent = fpercent;
 
 		// The offset is removed again before scaling, so the power stays exactly 1.5 while the
 		// total is 1.

@@ -140,15 +140,15 @@ public class CCRateMgr : Singleton<CCRateMgr> //CCManager() 통합 Manager
 
     public void CalcTotalPoint()
     {
-        int ifloat = iRateBase;
+        int itotalpoint = iRateBase;
 
         if (sPTAddList.Count > 0)
-            ifloat += sPTAddList[0].iPoint;
+            itotalpoint += sPTAddList[0].iPoint;
 
         for (int i1 = 0; i1 < iAddCardList.Count; i1++)
-            ifloat += iAddCardList[i1];
+            itotalpoint += iAddCardList[i1];
 
-        iTotalPoint = ifloat;
+        iTotalPoint = itotalpoint;
     }
 
     public int GetTotalPoint()
@@ -160,9 +160,9 @@ public class CCRateMgr : Singleton<CCRateMgr> //CCManager() 통합 Manager
 	{
 		// Range with int bounds excludes the maximum, giving 0 to 99, so points count as percent:
 		// 10 is a 10% chance and 100 or more is always critical.
-		int ifloat = UnityEngine.Random.Range(0, iRateTotal);
+		int iroll = UnityEngine.Random.Range(0, iRateTotal);
 
-		return ifloat < GetTotalPoint();
+		return iroll < GetTotalPoint();
     }
 
     public bool GetIncNow()

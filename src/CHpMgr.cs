@@ -81,14 +81,14 @@ public class CHpMgr : Singleton<CHpMgr> //CCM통합 Manager
 
     public void CalcTotalPercent()
     {
-        float fbackup = 1.0F;
+        float fsum = 1.0F;
 
-        fbackup += fAddPrestige;
+        fsum += fAddPrestige;
 
         for (int i1 = 0; i1 < fAddCardList.Count; i1++)
-            fbackup += fAddCardList[i1];
+            fsum += fAddCardList[i1];
 
-        fTotalPercent = fbackup;
+        fTotalPercent = fsum;
 
 		// 음식 체력 증가,
         for (int i1 = 0; i1 < arFFoodPercent.Length; i1++)
@@ -106,14 +106,14 @@ public class CHpMgr : Singleton<CHpMgr> //CCM통합 Manager
 
     public float GetTotalPercent(int ifoodindex)
     {
-        float fbackup = fTotalPercent;
+        float ftotal = fTotalPercent;
 
         // 음식 체력 증가,
-        fbackup += arFFoodPercent[ifoodindex];
+        ftotal += arFFoodPercent[ifoodindex];
 
         // Returns the inverse, e.g. a total of 1.25 gives 0.8; a total of zero would divide by
         // zero.
-        return 1.0F / fbackup;
+        return 1.0F / ftotal;
     }
 
     public float GetStatUpPercent()

@@ -41,11 +41,7 @@ public class CPPointMgr : Singleton<CPPointMgr> //CPManager() 통합 Manager
 
     public void CalcTotalPoint()
     {
-        int ifloat = 0;
-
-        ifloat += iAddPrestige;
-
-        iTotalPoint = ifloat;
+        iTotalPoint = iAddPrestige;
     }
 
     public int GetTotalPoint()

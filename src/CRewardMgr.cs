@@ -40,7 +40,7 @@ public class CRewardMgr : Singleton<CRewardMgr>
         fAddCardList            = new List<float>();
         // One per-food card bonus slot per food type; the food index passed to GetTotalPercent
         // must stay below this count.
-        arFFoodPercent          = new float[(int)Singleton<TCDataMgr>.Instance.iCntFood];
+        arFFoodPercent          = new float[Singleton<TCDataMgr>.Instance.iCntFood];
         arFAddCardFoodList      = new List<float>[arFFoodPercent.Length];
         for( int ii = 0; ii < arFAddCardFoodList.Length; ii++ )
         {

@@ -37,10 +37,10 @@ public class MMoneyMgr : Singleton<MMoneyMgr>
 
         // All per-item arrays are sized by the manage item count, and item indexes must stay below
         // it.
-        arFTotalPercent         = new float[(int)Singleton<TCDataMgr>.Instance.iCntManage];
-        arFTotalBasePercent     = new float[(int)Singleton<TCDataMgr>.Instance.iCntManage];
-        arFAddCardList          = new List<float>[(int)Singleton<TCDataMgr>.Instance.iCntManage];
-        arFMulCardList          = new List<float>[(int)Singleton<TCDataMgr>.Instance.iCntManage];
+        arFTotalPercent         = new float[Singleton<TCDataMgr>.Instance.iCntManage];
+        arFTotalBasePercent     = new float[Singleton<TCDataMgr>.Instance.iCntManage];
+        arFAddCardList          = new List<float>[Singleton<TCDataMgr>.Instance.iCntManage];
+        arFMulCardList          = new List<float>[Singleton<TCDataMgr>.Instance.iCntManage];
         for( int ii = 0; ii < arFTotalPercent.Length; ii++ )
         {
             arFTotalPercent[ii]         = 1.00001f;

@@ -19,8 +19,8 @@ public class MPriceMgr : Singleton<MPriceMgr>
     {
         fStatPercent        = 0;
         fAddCardList        = new List<float>();
-        arFTotalPercent     = new float[(int)Singleton<TCDataMgr>.Instance.iCntManage];
-        arFAddCardList      = new List<float>[(int)Singleton<TCDataMgr>.Instance.iCntManage];
+        arFTotalPercent     = new float[Singleton<TCDataMgr>.Instance.iCntManage];
+        arFAddCardList      = new List<float>[Singleton<TCDataMgr>.Instance.iCntManage];
         for( int ii = 0; ii < arFTotalPercent.Length; ii++ )
         {
             arFTotalPercent[ii] = 1f;

@@ -17,8 +17,8 @@ public class MTimeMgr : Singleton<MTimeMgr>
     {
         fStatPercent        = 0;
         fAddCardList        = new List<float>();
-        arFTotalPercent     = new float[(int)Singleton<TCDataMgr>.Instance.iCntManage];
-        arFAddCardList      = new List<float>[(int)Singleton<TCDataMgr>.Instance.iCntManage];
+        arFTotalPercent     = new float[Singleton<TCDataMgr>.Instance.iCntManage];
+        arFAddCardList      = new List<float>[Singleton<TCDataMgr>.Instance.iCntManage];
         for( int ii = 0; ii < arFTotalPercent.Length; ii++ )
         {
             arFTotalPercent[ii] = 1.00001f;

@@ -143,7 +143,7 @@ public class NotiRewMgr : MonoBehaviour {
 						if(System.DateTime.Now.Date < new System.DateTime(cnoti.EndAt)){
 							// The shown amount must match GetBonusShort's payout (10x); the long
 							// bonus uses 20x.
-							cmpUIGame.OpenTimeShortPanel((BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, (int)CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 10).ToStringFormat(), cnoti.NotiText);
+							cmpUIGame.OpenTimeShortPanel((BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 10).ToStringFormat(), cnoti.NotiText);
 						}
 					}
 				}						
@@ -166,7 +166,7 @@ public class NotiRewMgr : MonoBehaviour {
 					// 시간이 된경우
 					if(System.DateTime.Now >= new System.DateTime(cnoti.BeginAt)){
 						if(System.DateTime.Now.Date < new System.DateTime(cnoti.EndAt)){
-							cmpUIGame.OpenTimeLongPanel((BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, (int)CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 20).ToStringFormat(), cnoti.NotiText);
+							cmpUIGame.OpenTimeLongPanel((BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 20).ToStringFormat(), cnoti.NotiText);
 						}
 					}
 				}
@@ -178,7 +178,7 @@ public class NotiRewMgr : MonoBehaviour {
 	public void GetBonusShort(){
 		if(!TimeUtils.IsNetworkTime())		return;
 		
-		Singleton<GameMoneyMgr>.Instance.AddMoney(BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, (int)CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 10);
+		Singleton<GameMoneyMgr>.Instance.AddMoney(BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 10);
 		cmpUIGame.SetGameMoney();
 
 		// The claim flag is saved with the attendance data, and CheckNotiRew uses it to hide the
@@ -190,7 +190,7 @@ public class NotiRewMgr : MonoBehaviour {
 	public void GetBonusLong(){
 		if(!TimeUtils.IsNetworkTime())		return;
 		
-		Singleton<GameMoneyMgr>.Instance.AddMoney(BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, (int)CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 20);
+		Singleton<GameMoneyMgr>.Instance.AddMoney(BigInteger.MultiplyFloat(TCDataMgr.playData.CurCookRew, Singleton<CRewardMgr>.Instance.GetTotalPercent(TCDataMgr.playData.CookLevel, CookMgr.GetFoodIndex(), TCDataMgr.playData.BonusCook) * Singleton<TGoldMgr>.Instance.GetTotalPercent()) * 20);
 		cmpUIGame.SetGameMoney();
 
 		TCDataMgr.curAttendData.GetLong	= true;

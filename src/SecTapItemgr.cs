@@ -52,9 +52,6 @@ public class SecTapItemgr : MonoBehaviour {
 	
 	protected void CookProcessEfc(bool btouch = false)
 	{
-		BigInteger biscore;
-		
-		biscore = BigInteger.MultiplyFloat(Singleton<CAbilMgr>.Instance.GetAbil(), fEfcPercent);
-		cmpCertMgr.ProcessSecTap(biscore);
+		cmpCertMgr.ProcessSecTap(BigInteger.MultiplyFloat(Singleton<CAbilMgr>.Instance.GetAbil(), fEfcPercent));
 	}
 }
