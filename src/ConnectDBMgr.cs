@@ -429,7 +429,7 @@ public class ConnectDBMgr : MonoBehaviour
 			cmpContestStartMgr.SetInvitationInfo();
 
 			// 접속일 저장
-			LBACGCMgr.Instance.SaveACScore(0, (int)TCDataMgr.playData.ConnectCount, 1);
+			LBACGCMgr.Instance.SaveACScore((int)LBACGCMgr.ACSCore.CONNECT, (int)TCDataMgr.playData.ConnectCount, 1);
 
 			// 광고 갱신
 			cmpAdsMgr.ResetAdsCnt();
@@ -663,74 +663,74 @@ public class ConnectDBMgr : MonoBehaviour
 		List<LeftTimeData> dataList = new List<LeftTimeData>();
 
 		int isize = (int)Global.EScrewWhere.MAX;
-		int iterator = 0;
+		int irowid = 0;
 
-		iterator++;
-		LeftTimeData ltData_GSmart = new LeftTimeData();
-		ltData_GSmart.ID = iterator;
-		ltData_GSmart.TYPE = 0;
-		ltData_GSmart.NUM = 0;
-		ltData_GSmart.LeftTime = 0;
-		dataList.Add(ltData_GSmart);
+		irowid++;
+		LeftTimeData ltBossTime = new LeftTimeData();
+		ltBossTime.ID = irowid;
+		ltBossTime.TYPE = 0;
+		ltBossTime.NUM = 0;
+		ltBossTime.LeftTime = 0;
+		dataList.Add(ltBossTime);
 
-		iterator++;
-		LeftTimeData ltData_GDouble = new LeftTimeData();
-		ltData_GDouble.ID = iterator;
-		ltData_GDouble.TYPE = 8;
-		ltData_GDouble.NUM = 0;
-		ltData_GDouble.LeftTime = 0;
-		dataList.Add(ltData_GDouble);
+		irowid++;
+		LeftTimeData ltDrink = new LeftTimeData();
+		ltDrink.ID = irowid;
+		ltDrink.TYPE = 8;
+		ltDrink.NUM = 0;
+		ltDrink.LeftTime = 0;
+		dataList.Add(ltDrink);
 
-		iterator++;
-		LeftTimeData ltData_GDrink = new LeftTimeData();
-		ltData_GDrink.ID = iterator;
-		ltData_GDrink.TYPE = 9;
-		ltData_GDrink.NUM = 0;
-		ltData_GDrink.LeftTime = 0;
-		dataList.Add(ltData_GDrink);
+		irowid++;
+		LeftTimeData ltAutoCook = new LeftTimeData();
+		ltAutoCook.ID = irowid;
+		ltAutoCook.TYPE = 9;
+		ltAutoCook.NUM = 0;
+		ltAutoCook.LeftTime = 0;
+		dataList.Add(ltAutoCook);
 
 		for(int i = 0; i < isize; i++)
 		{
-			iterator++;
-			LeftTimeData ltData_SScrew = new LeftTimeData();
-			ltData_SScrew.ID = iterator;
-			ltData_SScrew.TYPE = 7;
-			ltData_SScrew.NUM = i;
-			ltData_SScrew.LeftTime = 0;
-			dataList.Add(ltData_SScrew);
+			irowid++;
+			LeftTimeData ltSkill = new LeftTimeData();
+			ltSkill.ID = irowid;
+			ltSkill.TYPE = 7;
+			ltSkill.NUM = i;
+			ltSkill.LeftTime = 0;
+			dataList.Add(ltSkill);
 		}
 
 		for(int i = 0; i < (int)Global.EGold.MAX; i++)
 		{
-			iterator++;
-			LeftTimeData ltData_Gold = new LeftTimeData();
-			ltData_Gold.ID = iterator;
-			ltData_Gold.TYPE = 4;
-			ltData_Gold.NUM = i;
-			ltData_Gold.LeftTime = 0;
-			dataList.Add(ltData_Gold);
+			irowid++;
+			LeftTimeData ltBoost = new LeftTimeData();
+			ltBoost.ID = irowid;
+			ltBoost.TYPE = 4;
+			ltBoost.NUM = i;
+			ltBoost.LeftTime = 0;
+			dataList.Add(ltBoost);
 		}
 
 		int isizeCost = (int)Global.ESaleCost.MAX;
 		for(int i = 0; i < isizeCost; i++)
 		{
-			iterator++;
-			LeftTimeData ltData_SCost = new LeftTimeData();
-			ltData_SCost.ID = iterator;
-			ltData_SCost.TYPE = 3;
-			ltData_SCost.NUM = i;
-			ltData_SCost.LeftTime = 0;
-			dataList.Add(ltData_SCost);
+			irowid++;
+			LeftTimeData ltShopAds = new LeftTimeData();
+			ltShopAds.ID = irowid;
+			ltShopAds.TYPE = 3;
+			ltShopAds.NUM = i;
+			ltShopAds.LeftTime = 0;
+			dataList.Add(ltShopAds);
 		}
 
-		iterator++;
-		LeftTimeData ltData_AdsScrew = new LeftTimeData();
-		ltData_AdsScrew.ID = iterator;
-		ltData_AdsScrew.TYPE = 10;
-		ltData_AdsScrew.NUM = 0;
+		irowid++;
+		LeftTimeData ltPetEvent = new LeftTimeData();
+		ltPetEvent.ID = irowid;
+		ltPetEvent.TYPE = 10;
+		ltPetEvent.NUM = 0;
 		// This row alone starts at -1 rather than 0.
-		ltData_AdsScrew.LeftTime = -1;
-		dataList.Add(ltData_AdsScrew);
+		ltPetEvent.LeftTime = -1;
+		dataList.Add(ltPetEvent);
 
 		return dataList;
 	}
@@ -831,10 +831,10 @@ public class ConnectDBMgr : MonoBehaviour
 		else
 		{
 			// When no row exists, one is inserted with version 2, and 2 is returned.
-			DatabaseInfo subData = new DatabaseInfo();
-			subData.ID = 1;
-			subData.DBVer = 2;
-			dbMgr.Insert(subData);
+			DatabaseInfo dbInfoRow = new DatabaseInfo();
+			dbInfoRow.ID = 1;
+			dbInfoRow.DBVer = 2;
+			dbMgr.Insert(dbInfoRow);
 		}
 
 		return idbver;
@@ -1347,12 +1347,12 @@ public class ConnectDBMgr : MonoBehaviour
 	{
 		string query;
 		int result = 0;
-		int startRange = (int)EKitchenType.COOK;
+		int ihave = (int)EKitchenType.COOK;
 
 		// COUNT is read back through the ID field of KitchenData. It counts owned kitchens with
 		// NUM above 0, with the value of EKitchenType.COOK as the IHave argument.
 		query = "SELECT COUNT(ID) AS ID FROM KitchenData WHERE IHave = ? AND NUM > 0";
-		result += dbMgr.Query<KitchenData>(query, startRange)[0].ID;
+		result += dbMgr.Query<KitchenData>(query, ihave)[0].ID;
 
 		// Adds EKitchenType.MAX to the counted rows. For example, 3 counted rows with MAX 2 give
 		// 5.

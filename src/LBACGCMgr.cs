@@ -262,7 +262,7 @@ public class LBACGCMgr : MonoBehaviour
 		{
 			switch (actype)
 			{
-				case 0:
+				case (int)ACSCore.CONNECT:
 					Social.ReportProgress("CgkIl7j56_IBEAIQAg", 100.0f, (bool bsuccess) => 
 					                      {
 						OnUnlockAC(bsuccess);
@@ -285,7 +285,7 @@ public class LBACGCMgr : MonoBehaviour
 						OnIncrementAC(bsuccess);
 					});
 					break;
-				case 1:
+				case (int)ACSCore.NEW_RES:
 					Social.ReportProgress("CgkIl7j56_IBEAIQBw", 100.0f, (bool bsuccess) => 
 					                      {
 						OnUnlockAC(bsuccess);
@@ -303,7 +303,7 @@ public class LBACGCMgr : MonoBehaviour
 						OnIncrementAC(bsuccess);
 					});
 					break;
-				case 2:
+				case (int)ACSCore.USER_PROGRESS:
 					((PlayGamesPlatform)Social.Active).IncrementAchievement("CgkIl7j56_IBEAIQCw", iaddstep, (bool bsuccess) => 
 					                                                        {
 						OnIncrementAC(bsuccess);
@@ -321,7 +321,7 @@ public class LBACGCMgr : MonoBehaviour
 						OnIncrementAC(bsuccess);
 					});
 					break;
-				case 3:
+				case (int)ACSCore.ADS:
 					((PlayGamesPlatform)Social.Active).IncrementAchievement("CgkIl7j56_IBEAIQDw", iaddstep, (bool bsuccess) => 
 					                                                        {
 						OnIncrementAC(bsuccess);
