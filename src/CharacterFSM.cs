@@ -888,7 +888,7 @@ public class CharacterFSM : MonoBehaviour
     // still triggers the animator change.
     bool bstate = animSelf.GetInteger("iState").Equals((int)state);
     // True when the burner's boost flag (iState 1) already matches the requested booster value.
-    bool bbstate = animBurn.GetInteger("iState").Equals(1).Equals(bbooster);
+    bool bbstate = animBurn.GetInteger("iState").Equals((int)eBurnState.boost).Equals(bbooster);
 
 
     if (bstate && bbstate)
@@ -927,8 +927,8 @@ public class CharacterFSM : MonoBehaviour
 
     }
 
-    // Local shadows the foodState field; it holds the food animator state, not the food type.
-    eFoodState foodState = eFoodState.idle;
+    // Holds the food animator state, not the food type.
+    eFoodState foodAnimState = eFoodState.idle;
 
     if(bstate == false)
     {
@@ -937,7 +937,7 @@ public class CharacterFSM : MonoBehaviour
         case eCharState.finish:
           bAnimFan = false;
           animEyes.SetInteger("iState", (int)eEyesState.finish);
-          foodState = eFoodState.finish;
+          foodAnimState = eFoodState.finish;
           break;
         case eCharState.idle:
           bAnimFan = false;
@@ -951,11 +951,11 @@ public class CharacterFSM : MonoBehaviour
             animEyes.SetInteger("iState", (int)eEyesState.idle);
           }
 
-          foodState = eFoodState.idle;
+          foodAnimState = eFoodState.idle;
           break;
         case eCharState.cook:
           bAnimFan = true;
-          foodState = eFoodState.invisible;
+          foodAnimState = eFoodState.invisible;
           break;
         default:
           break;
@@ -965,7 +965,7 @@ public class CharacterFSM : MonoBehaviour
 
       if (goAnimFood.activeSelf == true)
       {
-        animFood.SetInteger("iState", (int)foodState);
+        animFood.SetInteger("iState", (int)foodAnimState);
       }
     }
 

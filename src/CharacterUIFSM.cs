@@ -88,24 +88,24 @@ public class CharacterUIFSM : MonoBehaviour
 	{  
 		switch(type)
 		{
-			case 0 :
+			case (int)Global.eCUSTOMCHAR.Hair :
 			sprendHair.sprite2D = Resources.Load<Sprite>(path);
 			sprendHair.MakePixelPerfect();
 			// Shifts the base offset by the gap between rect centre and pivot, so art with any
 			// pivot lands in the same place. Example: width 40, pivot x 10 gives base + 10.
-			float a = fBaseHairX+(sprendHair.sprite2D.rect.width/2f-sprendHair.sprite2D.pivot.x); 
-			float b = fBaseHairY+(sprendHair.sprite2D.rect.height/2f-sprendHair.sprite2D.pivot.y);
-			trfHair.localPosition = new Vector3(a,b,0f);
+			float fhairx = fBaseHairX+(sprendHair.sprite2D.rect.width/2f-sprendHair.sprite2D.pivot.x); 
+			float fhairy = fBaseHairY+(sprendHair.sprite2D.rect.height/2f-sprendHair.sprite2D.pivot.y);
+			trfHair.localPosition = new Vector3(fhairx,fhairy,0f);
 			break;
-			case 1 :
+			case (int)Global.eCUSTOMCHAR.Eyes :
 			sprendEyes.sprite2D = Resources.Load<Sprite>(path);
 			sprendEyes.MakePixelPerfect();
 			break;
-			case 2 :
+			case (int)Global.eCUSTOMCHAR.Mouth :
 			sprendMouth.sprite2D = Resources.Load<Sprite>(path);
 			sprendMouth.MakePixelPerfect();
 			break;
-			case 3 :
+			case (int)Global.eCUSTOMCHAR.Body :
 
 			// Body path is a sliced sheet; only sub-sprites named "body", "legs" and "arm" are
 			// used and any other names are ignored.
@@ -119,9 +119,9 @@ public class CharacterUIFSM : MonoBehaviour
 					case "body" :
 					sprendBody.sprite2D = arSprData[i];
 					sprendBody.MakePixelPerfect();
-					float c = fBaseBodyX+(sprendBody.sprite2D.rect.width/2f-sprendBody.sprite2D.pivot.x); 
-					float d = fBaseBodyY+(sprendBody.sprite2D.rect.height/2f-sprendBody.sprite2D.pivot.y);
-					trfBody.localPosition = new Vector3(c,d,0f);
+					float fbodyx = fBaseBodyX+(sprendBody.sprite2D.rect.width/2f-sprendBody.sprite2D.pivot.x); 
+					float fbodyy = fBaseBodyY+(sprendBody.sprite2D.rect.height/2f-sprendBody.sprite2D.pivot.y);
+					trfBody.localPosition = new Vector3(fbodyx,fbodyy,0f);
 				break;
 
 					case "legs" :
@@ -141,19 +141,19 @@ public class CharacterUIFSM : MonoBehaviour
 				}
 			}
 			break;
-			case 4 :
+			case (int)Global.eCUSTOMCHAR.Acc :
 			sprendAcc.sprite2D = Resources.Load<Sprite>(path);
 			sprendAcc.MakePixelPerfect();
-			float e = fBaseAccX+(sprendAcc.sprite2D.rect.width/2f-sprendAcc.sprite2D.pivot.x); 
-			float f = fBaseAccY+(sprendAcc.sprite2D.rect.height/2f-sprendAcc.sprite2D.pivot.y);
-			trfAcc.localPosition = new Vector3(e,f,0f);
+			float faccx = fBaseAccX+(sprendAcc.sprite2D.rect.width/2f-sprendAcc.sprite2D.pivot.x); 
+			float faccy = fBaseAccY+(sprendAcc.sprite2D.rect.height/2f-sprendAcc.sprite2D.pivot.y);
+			trfAcc.localPosition = new Vector3(faccx,faccy,0f);
 			break;
-			case 5 :
+			case (int)Global.eCUSTOMCHAR.Tools :
 			sprendKit.sprite2D = Resources.Load<Sprite>(path);
 			sprendKit.MakePixelPerfect();
-			float g = fBaseToolX+(sprendKit.sprite2D.rect.width/2f-sprendKit.sprite2D.pivot.x); 
-			float h = fBaseToolY+(sprendKit.sprite2D.rect.height/2f-sprendKit.sprite2D.pivot.y);
-			trfTool.localPosition = new Vector3(g,h,0f);
+			float ftoolx = fBaseToolX+(sprendKit.sprite2D.rect.width/2f-sprendKit.sprite2D.pivot.x); 
+			float ftooly = fBaseToolY+(sprendKit.sprite2D.rect.height/2f-sprendKit.sprite2D.pivot.y);
+			trfTool.localPosition = new Vector3(ftoolx,ftooly,0f);
 			break;
 		}
 	}
@@ -200,24 +200,24 @@ public class CharacterUIFSM : MonoBehaviour
 		sprendArmLeft.MakePixelPerfect();
 
 		sprendHair.MakePixelPerfect();
-		float a = fBaseHairX+(sprendHair.sprite2D.rect.width/2f-sprendHair.sprite2D.pivot.x); 
-		float b = fBaseHairY+(sprendHair.sprite2D.rect.height/2f-sprendHair.sprite2D.pivot.y);
-		trfHair.localPosition = new Vector3(a,b,0f);
+		float fhairx = fBaseHairX+(sprendHair.sprite2D.rect.width/2f-sprendHair.sprite2D.pivot.x); 
+		float fhairy = fBaseHairY+(sprendHair.sprite2D.rect.height/2f-sprendHair.sprite2D.pivot.y);
+		trfHair.localPosition = new Vector3(fhairx,fhairy,0f);
 
 		sprendBody.MakePixelPerfect();
-		float c = fBaseBodyX+(sprendBody.sprite2D.rect.width/2f-sprendBody.sprite2D.pivot.x); 
-		float d = fBaseBodyY+(sprendBody.sprite2D.rect.height/2f-sprendBody.sprite2D.pivot.y);
-		trfBody.localPosition = new Vector3(c,d,0f);
+		float fbodyx = fBaseBodyX+(sprendBody.sprite2D.rect.width/2f-sprendBody.sprite2D.pivot.x); 
+		float fbodyy = fBaseBodyY+(sprendBody.sprite2D.rect.height/2f-sprendBody.sprite2D.pivot.y);
+		trfBody.localPosition = new Vector3(fbodyx,fbodyy,0f);
 
 		sprendAcc.MakePixelPerfect();
-		float e = fBaseAccX+(sprendAcc.sprite2D.rect.width/2f-sprendAcc.sprite2D.pivot.x); 
-		float f = fBaseAccY+(sprendAcc.sprite2D.rect.height/2f-sprendAcc.sprite2D.pivot.y);
-		trfAcc.localPosition = new Vector3(e,f,0f);
+		float faccx = fBaseAccX+(sprendAcc.sprite2D.rect.width/2f-sprendAcc.sprite2D.pivot.x); 
+		float faccy = fBaseAccY+(sprendAcc.sprite2D.rect.height/2f-sprendAcc.sprite2D.pivot.y);
+		trfAcc.localPosition = new Vector3(faccx,faccy,0f);
 
 		sprendKit.MakePixelPerfect();
-		float g = fBaseToolX+(sprendKit.sprite2D.rect.width/2f-sprendKit.sprite2D.pivot.x); 
-		float h = fBaseToolY+(sprendKit.sprite2D.rect.height/2f-sprendKit.sprite2D.pivot.y);
-		trfTool.localPosition = new Vector3(g,h,0f);
+		float ftoolx = fBaseToolX+(sprendKit.sprite2D.rect.width/2f-sprendKit.sprite2D.pivot.x); 
+		float ftooly = fBaseToolY+(sprendKit.sprite2D.rect.height/2f-sprendKit.sprite2D.pivot.y);
+		trfTool.localPosition = new Vector3(ftoolx,ftooly,0f);
 	}
 
 	/// <summary>

@@ -23,8 +23,7 @@ public class ContestMgr : MonoBehaviour
     /// </summary>
     private const float F_EnemySkillTime = 8.0f;
     /// <summary>
-    /// Seconds without a tap before the player's skill gauge starts to drain. ProcessPlayerCook
-    /// resets the delay with the literal 2f, so keep the two equal.
+    /// Seconds without a tap before the player's skill gauge starts to drain.
     /// </summary>
     private const float F_SkillDecTime = 2.0f;
     /// <summary>
@@ -427,13 +426,13 @@ public class ContestMgr : MonoBehaviour
 
         for (int i = 0; i < iLblCreateTouchCAbil; i++)
         {
-            arGoTouchCAbil[i] = (GameObject)Instantiate(prfTouchCAbil);
+            arGoTouchCAbil[i] = Instantiate(prfTouchCAbil);
             arTouchCAbilEfc[i] = arGoTouchCAbil[i].GetComponent<GetNumerEfc>();
             arGoTouchCAbil[i].transform.SetParent(trfNGUILbl);
             arGoTouchCAbil[i].transform.localScale = Vector3.one;
             arGoTouchCAbil[i].SetActive(false);
 
-            arGoTouchCAbilCrt[i] = (GameObject)Instantiate(prfTouchCAbilCrt);
+            arGoTouchCAbilCrt[i] = Instantiate(prfTouchCAbilCrt);
 			arTouchCAbilEfcCrt[i] = arGoTouchCAbilCrt[i].GetComponent<GetNumerEfc> ();
             arGoTouchCAbilCrt[i].transform.SetParent(trfNGUILbl);
             arGoTouchCAbilCrt[i].transform.localScale = Vector3.one;
@@ -904,27 +903,27 @@ public class ContestMgr : MonoBehaviour
         // the zero test below fires.
         if (biEnemyCHp.IsNegative)
             biEnemyCHp = (BigInteger)0;
-        float biRatio = 1.0f;
-        biRatio = BigInteger.DivideToFloat(biEnemyCHp, biMaxCHp);
+        float fRatio = 1.0f;
+        fRatio = BigInteger.DivideToFloat(biEnemyCHp, biMaxCHp);
         lblEnemyCHp.text = string.Format("{0} / {1}", biEnemyCHp.ToStringFormat(), biMaxCHp.ToStringFormat());
-        prgEnemyCHp.value = biRatio;
+        prgEnemyCHp.value = fRatio;
 
         // The phase checks still run after this in the same call. The round ends through the
         // coroutine, which also guards on bContestNow.
         if (biEnemyCHp.IsZero)
             StartCoroutine(PlayerLose());
 
-        if (bEnemyPhase1 && biRatio < 0.8f)
+        if (bEnemyPhase1 && fRatio < 0.8f)
         {
             bEnemyPhase1 = false;
             ChangeEnemyAnim();
         }
-        if (bEnemyPhase2 && biRatio < 0.5f)
+        if (bEnemyPhase2 && fRatio < 0.5f)
         {
             bEnemyPhase2 = false;
             ChangeEnemyAnim();
         }
-        if (bEnemyPhase3 && biRatio < F_SkillDec)
+        if (bEnemyPhase3 && fRatio < F_SkillDec)
         {
             bEnemyPhase3 = false;
             ChangeEnemyAnim();
@@ -945,7 +944,7 @@ public class ContestMgr : MonoBehaviour
 
         // Any tap restarts the 2 s grace before the gauge drains. The gauge is filled before
         // damage is rolled, so the tap that fills it already deals skill damage.
-        fPlayerSkillDecTick = 2f;
+        fPlayerSkillDecTick = F_SkillDecTime;
         fPlayerSkillPrg += F_SkillInc;
         if (fPlayerSkillPrg > 1.0f)
             fPlayerSkillPrg = 1.0f;

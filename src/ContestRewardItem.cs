@@ -77,20 +77,20 @@ public class ContestRewardItem : MonoBehaviour {
             // "none" is forced to fill the box exactly, whatever its native size.
             if (path.Equals("none") != true)
             {
-                float fwidth = (float)iWidth / (float)imgSelf.width;
-                float fheight = (float)iHeight / (float)imgSelf.height;
+                float fratiow = (float)iWidth / (float)imgSelf.width;
+                float fratioh = (float)iHeight / (float)imgSelf.height;
 
                 // Uses the smaller ratio so both sides fit. Example: 256x128 in a 128x128 box
                 // gives ratios 0.5 and 1, so the icon becomes 128x64.
-                if (fwidth < fheight)
+                if (fratiow < fratioh)
                 {
-                    imgSelf.width = (int)(imgSelf.width * (fwidth));
-                    imgSelf.height = (int)(imgSelf.height * (fwidth));
+                    imgSelf.width = (int)(imgSelf.width * (fratiow));
+                    imgSelf.height = (int)(imgSelf.height * (fratiow));
                 }
                 else
                 {
-                    imgSelf.width = (int)(imgSelf.width * (fheight));
-                    imgSelf.height = (int)(imgSelf.height * (fheight));
+                    imgSelf.width = (int)(imgSelf.width * (fratioh));
+                    imgSelf.height = (int)(imgSelf.height * (fratioh));
                 }
             }
             else

@@ -185,7 +185,7 @@ public class ContestStartMgr : MonoBehaviour
 		bLoading = true;
 		
 		cmpShopMgr.BtnSelectTabItem(2);
-		cmpUIGame.BtnMenuOpenPressed(5);
+		cmpUIGame.BtnMenuOpenPressed(Global.ePANEL.Shop);
 		
 		bLoading = false;
 	}

@@ -134,10 +134,7 @@ public class GetTouchContest : MonoBehaviour
     {
         // Reads touch 0 with no touchCount check, so a call when no finger is down fails inside
         // GetTouch.
-        Vector3 vTouchPos = Vector2.zero;
-        vTouchPos = Input.GetTouch(0).position;
-
-        cmpContestMgr.ProcessPlayerCook(vTouchPos);
+        cmpContestMgr.ProcessPlayerCook(Input.GetTouch(0).position);
     }
 
     protected void GetTouchContestEvent()

@@ -220,7 +220,7 @@ public class PetFSM : MonoBehaviour
 			return;
 
 		// A tap is ignored while moving (iState 1) or while the action sound is still playing.
-		if(!animPet.GetInteger("iState").Equals(1) && asPetAction.clip!=null && !asPetAction.isPlaying)
+		if(!animPet.GetInteger("iState").Equals((int)ePetState.move) && asPetAction.clip!=null && !asPetAction.isPlaying)
 		{
 			animPet.SetTrigger("trgTouch");
 			asPetAction.Play();
