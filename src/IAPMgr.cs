@@ -154,25 +154,15 @@ public class IAPMgr: MonoBehaviour, IStoreListener
 			return;
 		}
 		
-		Product product0 = m_StoreController.products.WithID(arStr_NonconsumSKU[0]);
-		bool bool0 = product0.hasReceipt;
-		CheckBuy(3,bool0);
+		CheckBuy(3,m_StoreController.products.WithID(arStr_NonconsumSKU[0]).hasReceipt);
 		
-		Product product1 = m_StoreController.products.WithID(arStr_NonconsumSKU[1]);
-		bool bool1 = product1.hasReceipt;
-		CheckBuy(21,bool1);
+		CheckBuy(21,m_StoreController.products.WithID(arStr_NonconsumSKU[1]).hasReceipt);
 		
-		Product product2 = m_StoreController.products.WithID(arStr_NonconsumSKU[2]);
-		bool bool2 = product2.hasReceipt;
-		CheckBuy(22,bool2);
+		CheckBuy(22,m_StoreController.products.WithID(arStr_NonconsumSKU[2]).hasReceipt);
 		
-		Product product3 = m_StoreController.products.WithID(arStr_NonconsumSKU[3]);
-		bool bool3 = product3.hasReceipt;
-		CheckBuy(23,bool3);
+		CheckBuy(23,m_StoreController.products.WithID(arStr_NonconsumSKU[3]).hasReceipt);
 		
-		Product product6 = m_StoreController.products.WithID(arStr_NonconsumSKU[4]);
-		bool bool6 = product6.hasReceipt;
-		CheckBuy(25,bool6);
+		CheckBuy(25,m_StoreController.products.WithID(arStr_NonconsumSKU[4]).hasReceipt);
 	}
 	
 	protected void CheckBuy(int iid, bool bbuy)
@@ -308,8 +298,8 @@ public class IAPMgr: MonoBehaviour, IStoreListener
 	}
 	
 	
-	public void OnPurchaseFailed(Product i, PurchaseFailureReason p){
-		Debug.Log ("UnityIAP OnPurchaseFailed: " +i.definition.storeSpecificId + " : " + p.ToString());
+	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason){
+		Debug.Log ("UnityIAP OnPurchaseFailed: " +product.definition.storeSpecificId + " : " + reason.ToString());
 		CheckNonConsum();
 		if (curIAPMgr != null)
 		{

@@ -57,18 +57,18 @@ public class SettingsReadMgr : MonoBehaviour
 
 		switch(Application.systemLanguage)
 		{
-		case SystemLanguage.Korean: ireturn = 1; break;
-		case SystemLanguage.Spanish: ireturn = 2; break;
-		case SystemLanguage.Portuguese: ireturn = 3; break;
-		case SystemLanguage.German: ireturn = 4; break;
-		case SystemLanguage.French: ireturn = 5; break;
-		case SystemLanguage.Russian: ireturn = 6; break;
-		case SystemLanguage.Italian: ireturn = 7; break;
+		case SystemLanguage.Korean: ireturn = SettingsMgr.LANG_KO; break;
+		case SystemLanguage.Spanish: ireturn = SettingsMgr.LANG_ES; break;
+		case SystemLanguage.Portuguese: ireturn = SettingsMgr.LANG_PT; break;
+		case SystemLanguage.German: ireturn = SettingsMgr.LANG_DE; break;
+		case SystemLanguage.French: ireturn = SettingsMgr.LANG_FR; break;
+		case SystemLanguage.Russian: ireturn = SettingsMgr.LANG_RU; break;
+		case SystemLanguage.Italian: ireturn = SettingsMgr.LANG_IT; break;
 		case SystemLanguage.ChineseSimplified:
-		case SystemLanguage.Chinese: ireturn = 9; break;
-		case SystemLanguage.ChineseTraditional: ireturn = 10; break;
-		case SystemLanguage.Indonesian: ireturn = 11; break;
-		default: ireturn = 0; break;
+		case SystemLanguage.Chinese: ireturn = SettingsMgr.LANG_CN; break;
+		case SystemLanguage.ChineseTraditional: ireturn = SettingsMgr.LANG_TW; break;
+		case SystemLanguage.Indonesian: ireturn = SettingsMgr.LANG_IN; break;
+		default: ireturn = SettingsMgr.LANG_EN; break;
 		}
 
 		return ireturn;

@@ -41,7 +41,7 @@ public class StringCombineMgr : Singleton<StringCombineMgr>
 
 	public string CombineAllStringLinebreak(string[] strs)
 	{
-		bool flag = false;
+		bool bappended = false;
 
 		sbCombine.Length = 0;
 
@@ -51,11 +51,11 @@ public class StringCombineMgr : Singleton<StringCombineMgr>
 			{
 				// The newline goes before every non-null piece except the first, so skipped nulls
 				// leave no blank lines and there is no trailing newline.
-				if(flag){
+				if(bappended){
 					sbCombine.Append("\n");
 				}
 				else{
-					flag = true;
+					bappended = true;
 				}
 
 				sbCombine.Append(strs[i]);
@@ -137,9 +137,7 @@ public class StringCombineMgr : Singleton<StringCombineMgr>
 
 	public string GetCondText(int condindex, ulong condvalue)
 	{
-		string str = null;
-		str = string.Format(LocalizationText.GetText(Global.AR_Cond[condindex]), condvalue);
-		return str;
+		return string.Format(LocalizationText.GetText(Global.AR_Cond[condindex]), condvalue);
 	}
 
 	public string GetCondText(int condindex, int condvalue)

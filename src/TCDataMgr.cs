@@ -627,47 +627,47 @@ public class TCDataMgr : Singleton<TCDataMgr>
         // Recomputed from CharLevel on every load, not stored.
         playData.CurCAbil = CalcOrgCAbil(playData.CharLevel);
 		
-		bool bupdate2 = (PlayerPrefs.GetInt("updatechp", -1) == UPDATE_CHP) ? false : true;
-		bool bupdate3 = (PlayerPrefs.GetInt("updatecrew", -1) == UPDATE_CREW) ? false : true;
+		bool bupdatehp = (PlayerPrefs.GetInt("updatechp", -1) == UPDATE_CHP) ? false : true;
+		bool bupdaterew = (PlayerPrefs.GetInt("updatecrew", -1) == UPDATE_CREW) ? false : true;
         // HP and reward chains share one loop over CookLevel, but each is only rewritten when its
         // own version key is stale. Both keys are then marked current together.
-        if (bupdate2 || bupdate3)
+        if (bupdatehp || bupdaterew)
         {
 			int iedlv = 1;
 			BigInteger iedbef = new BigInteger(0L);
 			BigInteger iedvalue = new BigInteger("250");
 
-			BigInteger iedbef2 = new BigInteger(0L);
-			BigInteger iedvalue2 = new BigInteger("1500");
+			BigInteger iedbefrew = new BigInteger(0L);
+			BigInteger iedvaluerew = new BigInteger("1500");
 			
 			// 셰프 HP는 100lv당 2배시 50% 증가하는 구조이므로 RecheckBonus()에서 처리했습니다.
             for (int i = 2; i <= playData.CookLevel; ++i)
             {
-				if (bupdate2)
+				if (bupdatehp)
 				{
 					iedbef = iedvalue;
 					iedvalue = CalcOrgCHp(iedlv, i, iedbef);
 				}
 				
-				if (bupdate3)
+				if (bupdaterew)
 				{
-					iedbef2 = iedvalue2;
-					iedvalue2 = CalcOrgCRew(iedlv, i, iedbef2);					
+					iedbefrew = iedvaluerew;
+					iedvaluerew = CalcOrgCRew(iedlv, i, iedbefrew);					
 				}
 
                 iedlv++;
             }
 
-			if (bupdate2)
+			if (bupdatehp)
 			{            	
 				playData.BefCookHP = iedbef;
 				playData.CurCookHP = iedvalue;                
 			}
 			
-			if (bupdate3)
+			if (bupdaterew)
 			{
-				playData.BefCookRew = iedbef2;
-				playData.CurCookRew = iedvalue2;                
+				playData.BefCookRew = iedbefrew;
+				playData.CurCookRew = iedvaluerew;                
 			}
 			
 			PlayerPrefs.SetInt("updatechp", UPDATE_CHP);
@@ -978,13 +978,13 @@ public class TCDataMgr : Singleton<TCDataMgr>
                 {
                     // AddBonus is 40% of BaseBonus, rounded down to a multiple of 100 by integer
                     // division. For example, 12345 → 4938 → 4900.
-                    sdata.AddBonus = (BigInteger.MultiplyDouble(sdata.BaseBonus, 0.4) / 100 * 100);
+                    sdata.AddBonus = (BigInteger.MultiplyDouble(sdata.BaseBonus, ManageMgr.D_LvUpBonus) / 100 * 100);
                     // CurBonus = Base + Add·(Level−1); for example, 12345 + 4900·2 = 22145 at
                     // level 3.
                     sdata.CurBonus = (sdata.BaseBonus + (sdata.AddBonus * (BigInteger)(sdata.Level - 1)));
-                    // The factor 0.10526315789473684 is 2/19. For example, BasePrice 1900 at level
+                    // The factor ManageMgr.D_LvUpPrice is 2/19. For example, BasePrice 1900 at level
                     // 3 gives 200·3 = 600.
-                    sdata.CurPrice = (BigInteger.MultiplyDouble(sdata.BasePrice, 0.10526315789473684)) * (BigInteger)sdata.Level;
+                    sdata.CurPrice = (BigInteger.MultiplyDouble(sdata.BasePrice, ManageMgr.D_LvUpPrice)) * (BigInteger)sdata.Level;
 
                     // The DB row is rewritten when the formula version is stale, or when the XML
                     // base bonus or base price no longer matches what was stored.
@@ -1065,9 +1065,9 @@ public class TCDataMgr : Singleton<TCDataMgr>
 
                     if (manageDataList[i].Level > 0)
                     {
-                        manageDataList[i].AddBonus = (BigInteger.MultiplyDouble(manageDataList[i].BaseBonus, 0.4) / 100 * 100);
+                        manageDataList[i].AddBonus = (BigInteger.MultiplyDouble(manageDataList[i].BaseBonus, ManageMgr.D_LvUpBonus) / 100 * 100);
                         manageDataList[i].CurBonus = (manageDataList[i].BaseBonus + (manageDataList[i].AddBonus * (BigInteger)(manageDataList[i].Level - 1)));
-                        manageDataList[i].CurPrice = (BigInteger.MultiplyDouble(manageDataList[i].BasePrice, 0.10526315789473684)) * (BigInteger)manageDataList[i].Level;                        
+                        manageDataList[i].CurPrice = (BigInteger.MultiplyDouble(manageDataList[i].BasePrice, ManageMgr.D_LvUpPrice)) * (BigInteger)manageDataList[i].Level;                        
                     }
                     else
                     {
@@ -1527,10 +1527,10 @@ public class TCDataMgr : Singleton<TCDataMgr>
             {
                 // 오래된 DB를 보유하고 있으면 새로운 데이타를 생성합니다.
                 sdata.BuyCount = 0;
-                ShopData newData2 = new ShopData();
-                newData2.ID = sdata.ID;
-                newData2.BuyCount = sdata.BuyCount;
-                newDataList.Add(newData2);       
+                ShopData newData = new ShopData();
+                newData.ID = sdata.ID;
+                newData.BuyCount = sdata.BuyCount;
+                newDataList.Add(newData);       
             }
 
             // Same grouping rule as kitchen: XML must be ordered by ShopType ascending, and
@@ -1638,8 +1638,7 @@ public class TCDataMgr : Singleton<TCDataMgr>
             LoadShopUpgradeData();
         }
 
-        int ihr = shopUpgradeDataList[(int)SHOP_UPGRADE_TYPE.CASHBOX_LV].CurEfc;
-        return ihr;
+        return shopUpgradeDataList[(int)SHOP_UPGRADE_TYPE.CASHBOX_LV].CurEfc;
     }
 
     /// <summary>
@@ -1744,13 +1743,13 @@ public class TCDataMgr : Singleton<TCDataMgr>
                 sdata.Level = 0;
                 sdata.CurPrice = sdata.BasePrice;
 
-                PrestigeData newData2 = new PrestigeData();
-                newData2.ID = sdata.ID;
-                newData2.BasePrice = sdata.BasePrice.ToString();
-                newData2.CurPrice = newData2.BasePrice;
-                newData2.Level = sdata.Level;
+                PrestigeData newData = new PrestigeData();
+                newData.ID = sdata.ID;
+                newData.BasePrice = sdata.BasePrice.ToString();
+                newData.CurPrice = newData.BasePrice;
+                newData.Level = sdata.Level;
 
-                newPrestigeDataList.Add(newData2);
+                newPrestigeDataList.Add(newData);
             }
 
             prestigeDataList.Add(sdata);
@@ -3365,7 +3364,7 @@ public class TCDataMgr : Singleton<TCDataMgr>
 
     /// <summary>
     /// Only owned (2) entries with a non-negative type and a positive value add anything. Two
-    /// scales are used: fVal = value/1000 for additive slots (250 → 0.25) and iVal = value/10 for
+    /// scales are used: fVal = value/1000 for additive slots (250 → 0.25) and fVal10 = value/10 for
     /// unit/multiple slots (250 → 25). Some staff entries receive the raw value instead. istep is
     /// not used.
     /// </summary>
@@ -3377,12 +3376,12 @@ public class TCDataMgr : Singleton<TCDataMgr>
         }
 
         float fVal = 0.0f;
-        float iVal = 0.0f;
+        float fVal10 = 0.0f;
 
         if (ivalue > 0)
         {
             fVal = (float)ivalue / 1000f;
-            iVal = (float)ivalue / 10f;
+            fVal10 = (float)ivalue / 10f;
         }        
 
         switch ((PASSIVE_EFFECT)iefctype)
@@ -3394,7 +3393,7 @@ public class TCDataMgr : Singleton<TCDataMgr>
                         Singleton<CAbilMgr>.Instance.InsertCardAdd(fVal);
                         break;
                     case CHEF_EFFECT.CHEF_CAPABILITY_UNIT:
-                        Singleton<CAbilMgr>.Instance.InsertCardMul(iVal);
+                        Singleton<CAbilMgr>.Instance.InsertCardMul(fVal10);
                         break;
                     case CHEF_EFFECT.CHEF_REWARD:
                         Singleton<CRewardMgr>.Instance.InsertCardAdd(fVal);
@@ -3429,14 +3428,14 @@ public class TCDataMgr : Singleton<TCDataMgr>
                         Singleton<MMoneyMgr>.Instance.InsertCardAdd(fVal);
                         break;
                     case MENU_EFFECT.MENU_REWARD_UNIT:
-                        Singleton<MMoneyMgr>.Instance.InsertCardMultiple(iVal);
+                        Singleton<MMoneyMgr>.Instance.InsertCardMultiple(fVal10);
                         break;
                     default:
                         break;
                 }
                 break;
             case PASSIVE_EFFECT.MENU_TYPE_ADD:
-                Singleton<MMoneyMgr>.Instance.InsertCardItemMul(iVal, isubtype);
+                Singleton<MMoneyMgr>.Instance.InsertCardItemMul(fVal10, isubtype);
                 break;
             case PASSIVE_EFFECT.MENU_TYPE_ADD_AG:
                 Singleton<MTimeMgr>.Instance.InsertCardItemAdd(fVal, isubtype);
@@ -3507,7 +3506,7 @@ public class TCDataMgr : Singleton<TCDataMgr>
                         Singleton<MSRewardMgr>.Instance.InsertCardAdd(fVal);
                         break;
                     case MSHR_EFFECT.MSHR_REWARD_UNIT:
-                        Singleton<MSRewardMgr>.Instance.InsertCardMul(iVal);
+                        Singleton<MSRewardMgr>.Instance.InsertCardMul(fVal10);
                         break;
                     default:
                     break;
@@ -3528,8 +3527,7 @@ public class TCDataMgr : Singleton<TCDataMgr>
     public BigInteger CalcOrgCAbil(int ilevel)
     {
         BigInteger biv = new BigInteger("100");
-        BigInteger biedvalue = (biv + (BigInteger.MultiplyFloat((biv * ilevel), 2.20001f))); 
-        return biedvalue;
+        return (biv + (BigInteger.MultiplyFloat((biv * ilevel), 2.20001f)));
     }
 
     // 셰프 게임 등록비용 초기화용

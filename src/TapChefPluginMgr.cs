@@ -48,7 +48,7 @@ public class TapChefPluginMgr : MonoBehaviour {
 			
 			// The current activity doubles as the Java context for the service, badge, package and
 			// share calls; if it is null, nothing is started and every call needing it falls back.
-			_AndroidpluginObj		= (AndroidJavaObject)UnityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+			_AndroidpluginObj		= UnityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
 			
 			UnityPlayerClass.Dispose();
 			
@@ -73,7 +73,7 @@ public class TapChefPluginMgr : MonoBehaviour {
 		if (_AndroidpluginClass != null) {
 			// Java receives the flags as ints, 1 for true and 0 for false; -1 means the plugin
 			// class was never loaded.
-			return (int) _AndroidpluginClass.CallStatic<int>("SendNotification", ltick, ticker, title, msg, (sound == true) ? 1 : 0, (vibrate == true)? 1 : 0, (lights==true)? 1:0, largeIcon, smallIcon, mainActivityClassName);
+			return _AndroidpluginClass.CallStatic<int>("SendNotification", ltick, ticker, title, msg, (sound == true) ? 1 : 0, (vibrate == true)? 1 : 0, (lights==true)? 1:0, largeIcon, smallIcon, mainActivityClassName);
 		}
 		return -1;
 	}
