@@ -47,6 +47,13 @@ public class UnityAdsManager : MonoBehaviour
 	/// </summary>
 	IEnumerator Start()
 	{
+		// The result callbacks are attached before the wait, so an ad shown meanwhile still reports.
+		showOptions = new ShowOptions();
+		showOptionsInterstitial = new ShowOptions();
+
+		showOptions.resultCallback = HandleShowResult;
+		showOptionsInterstitial.resultCallback = HandleShowInterstitial;
+
 		if(Advertisement.isSupported && !Advertisement.isInitialized)
 		{
 			Advertisement.Initialize(UnityAds_ID, false);
@@ -54,13 +61,6 @@ public class UnityAdsManager : MonoBehaviour
 			while(!Advertisement.isInitialized || !Advertisement.IsReady())
 				yield return new WaitForSeconds(0.5f);
 		}
-
-		// The result callbacks are only attached here, after the wait in Start.
-		showOptions = new ShowOptions();
-		showOptionsInterstitial = new ShowOptions();
-
-		showOptions.resultCallback = HandleShowResult;
-		showOptionsInterstitial.resultCallback = HandleShowInterstitial;
 
 		yield return null;
 	}

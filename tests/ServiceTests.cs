@@ -135,7 +135,7 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void WithNoAdReadyTheRewardFailsUntilThirtyAdsWereShown()
+	public void WithNoAdReadyTheRewardFailsUntilThirtyAdsWereShownOrOneIsReady()
 	{
 		using (GameSession game = Start())
 		{
@@ -150,6 +150,13 @@ public class ServiceTests
 			game.Run("press UIGame.OpenPanelFairy 0", "press UIGame.BtnFairyAdsPressed");
 			Assert.True((bool)game.Get("UIGame.goPanelFairyR.activeSelf"));
 			Assert.Equal(1UL, Convert.ToUInt64(game.Get("TCDataMgr.playData.AdsCount")));
+		}
+		// none ready at the start, then one is: it is shown and its result still comes back
+		using (GameSession game = Start(null, g => Ads(g, null, null, null)))
+		{
+			Ads(game, "Finished", null, null);
+			game.Run("press UIGame.OpenPanelFairy 0", "press UIGame.BtnFairyAdsPressed", "wait 1");
+			Assert.True((bool)game.Get("UIGame.goPanelFairyR.activeSelf"));
 		}
 	}
 
