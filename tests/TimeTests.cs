@@ -55,6 +55,9 @@ public class TimeTests
 	static void Due(GameSession game, string sKey)
 	{
 		string[] ar = ((string)game.Call("UnityEngine.PlayerPrefs", "GetString", sKey, "")).Split('@');
+		// none stored: it would fall on a day whose bonus is taken (before 11:00 for the short one)
+		if (ar.Length < 3)
+			return;
 		ar[2] = DateTime.Now.AddMinutes(-1).Ticks.ToString();
 		game.Call("UnityEngine.PlayerPrefs", "SetString", sKey, string.Join("@", ar));
 	}
